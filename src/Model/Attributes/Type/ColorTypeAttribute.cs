@@ -1,0 +1,12 @@
+using System;
+
+namespace Dradavex.Model.Attributes.Type
+{
+    /// <summary>
+    /// Marks a property as a color value. It can be used only once per property and is inherited.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+    public class ColorTypeAttribute : TypeAttribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradavex.Model
+{
+    /// <summary>
+    /// Callback that takes no arguments and returns nothing.
+    /// </summary>
+    public delegate void EmptyEventHandler();
+}

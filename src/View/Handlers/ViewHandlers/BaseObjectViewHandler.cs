@@ -1,0 +1,114 @@
+using Dradavex.Model;
+using Dradavex.Model.Attributes.Type;
+using Dradavex.Model.Metadata;
+using Dradavex.Model.Objects;
+using Dradavex.View.Controls.Generic;
+using Dradavex.View.Controls.Generic.Base;
+using Dradavex.View.Controls.WithLabel.Base;
+
+namespace Dradavex.View.Handlers.ViewHandlers
+{
+    /// <summary>
+    /// Shows a linked-record field as a drop-down or a text box, chosen by the field's type
+    /// attribute.
+    /// </summary>
+    public class BaseObjectViewHandler : ViewHandler
+    {
+        BaseObjectTypeView _viewType;
+
+        public override int PaddingRight
+        {
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// The cast must match the wrapper CreateView built; _viewType picks which one.
+        /// </summary>
+        private SelectObjectControl View
+        {
+            get
+            {
+                // Any view type other than DropDown is read as the text-box wrapper.
+                if (this._viewType == BaseObjectTypeView.DropDown)
+                    return ((WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>)_view).InnerControl as SelectObjectControl;
+                else
+                    return ((WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>)_view).InnerControl as SelectObjectControl;
+            }
+        }
+
+        public BaseObjectViewHandler(FieldInfo fieldInfo, bool @readonly, TypeAttribute typeAttribute)
+            : base(fieldInfo, @readonly, typeAttribute)
+        {
+        }
+
+        protected override bool HasValue
+        {
+            get
+            {
+                return View.SelectedItem != null;
+            }
+        }
+
+        protected override void CreateView()
+        {
+            var typeAttr = (BaseObjectTypeAttribute)this._typeAttribute;
+            this._viewType = typeAttr.View;
+
+            // Only TextBox gets the text box; every other view type falls through to the
+            // drop-down.
+            if (this._viewType == BaseObjectTypeView.TextBox)
+            {
+                var view = new WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
+                this._view = view;
+                ViewHelper.HookEventToSelectDeselectOnEnter((TextBoxSelectObjectControl)View);
+            }
+            else
+            {
+                var view = new WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
+                this._view = view;
+                ViewHelper.HookEventToSelectDeselectOnEnter((DropDownSelectObjectControl)View);
+            }
+
+            View.MainAction = typeAttr.MainAction;
+            View.HideEraser = typeAttr.HideEraser;
+        }
+
+        public override bool RefreshView(BaseObject baseObject)
+        {
+            // Only the drop-down lists candidate records, so only it asks the record for them.
+            if (this._viewType == BaseObjectTypeView.DropDown)
+                ((DropDownSelectObjectControl)View).GetItems += () =>
+                    baseObject.GetObjects(this._fieldInfo.Info);
+
+            // These handlers are added on every call and never removed, so repeated refreshes of
+            // the same view run each action once per earlier refresh.
+            View.CreateItem += (f) => baseObject.CreateRelationItem(f, this._fieldInfo.Info);
+            View.ShowItem += (f, item) => baseObject.ShowRelationItem(f, this._fieldInfo.Info, item);
+            View.SelectItem += (f) => baseObject.SelectRelationItem(f, this._fieldInfo.Info);
+
+            View.RefreshView(this._fieldInfo.Info.GetValue<BaseObject>(baseObject));
+            return true;
+        }
+
+        protected override bool OnSaveView(BaseObject baseObject)
+        {
+            // A null selection clears the link on the record.
+            this._fieldInfo.Info.SetValue<BaseObject>(baseObject, View.SelectedItem);
+            return true;
+        }
+
+        protected override bool HasLookupIcon
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override bool ClearView()
+        {
+            View.ClearView();
+            return true;
+        }
+    }
+}

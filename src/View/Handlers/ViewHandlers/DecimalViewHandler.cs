@@ -1,0 +1,65 @@
+using System.Windows.Forms;
+using Dradavex.Model.Attributes.Type;
+using Dradavex.Model.Metadata;
+using Dradavex.Model.Objects;
+using Dradavex.View.Controls.WithLabel.Base;
+
+namespace Dradavex.View.Handlers.ViewHandlers
+{
+    /// <summary>
+    /// Edits a decimal with two places, within the control's default range.
+    /// </summary>
+    public class DecimalViewHandler : ViewHandler
+    {
+        private NumericUpDown View
+        {
+            get { return ((WithLabelBase<NumericUpDown, decimal>)_view).InnerControl; }
+        }
+
+        public DecimalViewHandler(FieldInfo fieldInfo, bool @readonly, TypeAttribute typeAttribute)
+            : base(fieldInfo, @readonly, typeAttribute)
+        {
+        }
+
+        protected override bool HasValue
+        {
+            get { return true; }
+        }
+
+        protected override void CreateView()
+        {
+            _view = new WithLabelBase<NumericUpDown, decimal>(_fieldInfo.Info);
+            ViewHelper.HookEventToSelectDeselectOnEnter(View);
+            View.ReadOnly = _isReadonly;
+            // The default bounds stay in place, so values outside them cannot be shown.
+            View.DecimalPlaces = 2;
+        }
+
+        public override bool RefreshView(BaseObject baseObject)
+        {
+            var doubleValue = _fieldInfo.Info.GetValue<decimal?>(baseObject);
+            if (doubleValue != null)
+            {
+                // Resetting to 0 first forces the display to refresh when the value is unchanged.
+                View.Value = 0;
+                View.Value = (decimal)doubleValue;
+            }
+            else
+                ClearView();
+            return true;
+        }
+
+        protected override bool OnSaveView(BaseObject baseObject)
+        {
+            // Always saves a number; a cleared box writes its current Value, never null.
+            _fieldInfo.Info.SetValue(baseObject, View.Value);
+            return true;
+        }
+
+        public override bool ClearView()
+        {
+            View.ResetText();
+            return true;
+        }
+    }
+}

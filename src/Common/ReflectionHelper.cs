@@ -67,7 +67,7 @@ namespace Dradavex.Common
         /// Requires a public parameterless constructor; a type not derived from BaseObject surfaces
         /// as an InvalidCastException naming the type.
         /// </summary>
-        public static BaseObject CreateInstance(System.Type type)
+        public static BaseObject CreateInstance(this System.Type type)
         {
             try
             {

@@ -34,7 +34,7 @@ namespace Dradavex.Common
             return string.Format(Currency, d);
         }
 
-        public static string ConvertToString(object o, FieldInfo fieldInfo)
+        public static string ConvertToString(this object o, FieldInfo fieldInfo)
         {
             ValueHandler valueHandler = new ValueHandler();
             return valueHandler.ConvertValueToString(o, fieldInfo);

@@ -35,11 +35,12 @@ namespace Dradavex.Internationalization
 				_activeTranslator = new Translator(language);
 				// Persisted so the next start reopens the same language.
 				Configurator.Set("ActiveLanguage", language.Filename);
-				return;
 			}
-
-			string filename = Configurator.GetString("ActiveLanguage", null);
-			_activeTranslator = new Translator(Languages.Instance.Find(filename) ?? Languages.Instance.DefaultLanguage);
+			else
+			{
+				string filename = Configurator.GetString("ActiveLanguage", null);
+				_activeTranslator = new Translator(Languages.Instance.Find(filename) ?? Languages.Instance.DefaultLanguage);
+			}
 			
 			// Default-language texts are merged in after the active file; existing keys are kept,
 			// so they only fill missing entries.

@@ -7,7 +7,6 @@ using Dradavex.Model.Objects;
 using Dradavex.Model.Attributes;
 using Dradavex.Model.Attributes.ORM;
 using Dradavex.Model.Attributes.Type;
-using Dradavex.Model.Metadata.Creator;
 using Dradavex.Internationalization;
 
 namespace Dradavex.Model.Metadata {
@@ -206,6 +205,10 @@ namespace Dradavex.Model.Metadata {
       // For DateTime, only values after 13 May 1979 count as set, so earlier dates read as empty.
       return _propertyInfo.PropertyType == typeof(DateTime) ? (DateTime) _propertyInfo.GetValue(item, null) > new DateTime(1979, 5, 13) : _propertyInfo.GetValue(item, null) != null;
     }
+    public T GetTypeAttribute<T>() where T : TypeAttribute {
+      return (T)Attribute.GetCustomAttribute(_propertyInfo, typeof(T), false);
+    }
+
     public T GetValue<T>(BaseObject item) {
       object o = GetValue(item);
       // A null value gives default(T), e.g. 0 for int; a value of another type throws on the cast.

@@ -22,6 +22,10 @@ namespace Dradavex.Model.Objects {
       return (T) base.FindById(id);
     }
 
+    new public System.Collections.Generic.IEnumerator<T> GetEnumerator() {
+      for (int i = 0; i < Count; i++) yield return this[i];
+    }
+
     public override Type GetSingleType() { return typeof (T); }
   }
 }

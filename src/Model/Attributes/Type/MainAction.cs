@@ -10,5 +10,6 @@ namespace Dradavex.Model.Attributes.Type
     {
         Create,
         DropDown,
+        None,
     }
 }

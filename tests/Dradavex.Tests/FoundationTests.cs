@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using Dradavex.Config;
+using Dradavex.Internationalization;
+using Dradavex.Security;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Dradavex.Tests
+{
+    public class FoundationTests
+    {
+        public FoundationTests()
+        {
+            Assert.NotNull(TestHome.Folder);
+        }
+
+        [Fact]
+        public void ConfiguratorWritesValuesThatANewInstanceReadsBack()
+        {
+            string file = TestHome.NewFile("config.xml");
+            Configurator.CreateActive(file);
+            Configurator.Set("CalendarFontSize", 11);
+            Configurator.Set("PrintCalendarLandscape", true);
+            Assert.True(TestHome.PumpUntil(() => File.Exists(file)));
+
+            Configurator.CreateActive(file);
+            Assert.Equal(11, Configurator.GetInt("CalendarFontSize", 8));
+            Assert.True(Configurator.GetBool("PrintCalendarLandscape", false));
+            Assert.Equal("none", Configurator.GetString("Missing", "none"));
+        }
+
+        [Fact]
+        public void TranslatorReadsKeysFallsBackToEnglishAndMarksUnknownKeys()
+        {
+            Configurator.CreateActive(TestHome.NewFile("config.xml"));
+            Translator.CreateActive(Languages.Instance.Find(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LanguageFiles", "Nederlands.xml")));
+
+            Assert.Equal("&Bestand", Translator.Get(MenuText.File));
+            Assert.Equal("Save", Translator.Get(MenuText.Save));
+            Assert.Equal("[No.Such.Key]", Translator.Get("No.Such.Key"));
+        }
+
+        [Fact]
+        public void LicenseWhoseSignatureDoesNotVerifyIsRefused()
+        {
+            string forged = "Name:Someone;someone@example.org;9.9.9;100;Expires:20991231;1;" + Convert.ToBase64String(new byte[64]);
+            Assert.False(Security.Security.IsValidLicense(forged));
+            Assert.False(Security.Security.IsValidLicense(""));
+        }
+
+        [Fact]
+        public void TrialStartsAtThirtyDaysAndATamperedValueEndsIt()
+        {
+            Assert.Equal(30, Trial.GetNumberOfTrialDaysRemaining());
+
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Drivers", true))
+            {
+                foreach (string name in key.GetValueNames())
+                    if (name.StartsWith("soundFX")) key.SetValue(name, "300");
+            }
+            Assert.Null(Trial.GetNumberOfTrialDaysRemaining());
+            Assert.False(Security.Security.IsAllowedToSave());
+        }
+    }
+}

@@ -70,5 +70,74 @@ namespace Dradavex.Reporting
         {
             return new ReportColumnSettings(HorizontalAlignment.Left,ColumnSizeType.Max);
         }
+
+        /// <summary>
+        /// Yes/No values are centred and sized to fit.
+        /// </summary>
+        protected override ReportColumnSettings HandleBooleanType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Center, ColumnSizeType.Fit);
+        }
+
+        /// <summary>
+        /// Numbers are right-aligned like currency.
+        /// </summary>
+        protected override ReportColumnSettings HandleDecimalType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Right, ColumnSizeType.Fit);
+        }
+
+        protected override ReportColumnSettings HandleNumberType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Right, ColumnSizeType.Fit);
+        }
+
+        protected override ReportColumnSettings HandleColorType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Center, ColumnSizeType.Fit);
+        }
+
+        /// <summary>
+        /// Text of any kind is left-aligned and takes the remaining width, like object references.
+        /// </summary>
+        protected override ReportColumnSettings HandleTextType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleMemoType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleTextSectionType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleUrlType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleLocationType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleEnumerationType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleBaseObjectCollectionType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
+
+        protected override ReportColumnSettings HandleMultiSelectionType(TypeAttribute typeAttribute)
+        {
+            return new ReportColumnSettings(HorizontalAlignment.Left, ColumnSizeType.Max);
+        }
     }
 }

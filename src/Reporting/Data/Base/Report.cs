@@ -2,9 +2,10 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using Dradavex.Internationalization;
 
 namespace Dradavex.Reporting.Data.Base
@@ -44,7 +45,7 @@ namespace Dradavex.Reporting.Data.Base
             return Path.Combine(_reportDataLocation, location);
         }
 
-        protected void SetAlternatingColor(MigraDoc.DocumentObjectModel.Tables.Cell cell)
+        protected void SetAlternatingColor(MigraDocCore.DocumentObjectModel.Tables.Cell cell)
         {
             // SteelBlue at alpha 64 of 255, about 25% opacity.
             cell.Shading.Color = this.ConvertColor(System.Drawing.Color.FromArgb(64, System.Drawing.Color.SteelBlue));
@@ -80,7 +81,10 @@ namespace Dradavex.Reporting.Data.Base
                 backgroundImage = GetReportLocation(backgroundImage);
                 if (File.Exists(backgroundImage))
                 {
-                    Image image = section.AddImage(backgroundImage);
+                    // MigraDocCore reads image files through an image source, set once per process.
+                    if (ImageSource.ImageSourceImpl == null)
+                        ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+                    Image image = section.AddImage(ImageSource.FromFile(backgroundImage));
                     // Through wrapping lets later content flow over the image, so it acts as a
                     // background.
                     image.WrapFormat.Style = WrapStyle.Through;
@@ -184,9 +188,9 @@ namespace Dradavex.Reporting.Data.Base
             return resultString;
         }
 
-        protected MigraDoc.DocumentObjectModel.Color ConvertColor(System.Drawing.Color c)
+        protected MigraDocCore.DocumentObjectModel.Color ConvertColor(System.Drawing.Color c)
         {
-            return new MigraDoc.DocumentObjectModel.Color(c.A, c.R, c.G, c.B);    
+            return new MigraDocCore.DocumentObjectModel.Color(c.A, c.R, c.G, c.B);    
         }        
 
         protected Table CreateTable(Section section)

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Xml;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using Dradavex.Model.Objects;
 using Dradavex.Reporting.Data.GroupByReferrerReport.Data;
+using Column = Dradavex.Reporting.Data.GroupByReferrerReport.Data.Column;
 namespace Dradavex.Reporting.Data.GroupByReferrerReport
     {
     public class GroupByReferrerReport : Base.Report

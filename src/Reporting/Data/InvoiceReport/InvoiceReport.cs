@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using Dradavex.Model.Objects;
 using Dradavex.Reporting.Data.Base;
 using Dradavex.Reporting.Data.InvoiceReport.Data;

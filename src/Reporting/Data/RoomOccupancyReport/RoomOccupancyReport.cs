@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using Dradavex.Common;
-using Dradavex.Model.Attributes.Presentation;
-using Dradavex.Model.Configuration;
 using Dradavex.Model.Metadata;
 using Dradavex.Model.Objects;
 using Dradavex.Reporting.Data.Base;
 using Dradavex.Reporting.Data.RoomOccupancyReport.Data;
-using Cell = MigraDoc.DocumentObjectModel.Tables.Cell;
+using Cell = MigraDocCore.DocumentObjectModel.Tables.Cell;
 using Column = Dradavex.Reporting.Data.RoomOccupancyReport.Data.Column;
 
 namespace Dradavex.Reporting.Data.RoomOccupancyReport
@@ -267,14 +265,14 @@ namespace Dradavex.Reporting.Data.RoomOccupancyReport
             // default alignment, sum columns are right-aligned.
             for (int i = 0; i < groupByColumns.Count; i++)
             {
-                MigraDoc.DocumentObjectModel.Tables.Column column = table.AddColumn(new Unit(groupByColumns[i].Width));
+                MigraDocCore.DocumentObjectModel.Tables.Column column = table.AddColumn(new Unit(groupByColumns[i].Width));
                 column.LeftPadding = 4;
                 column.RightPadding = 4;
             }
 
             for (int i = 0; i < sumColumns.Count; i++)
             {
-                MigraDoc.DocumentObjectModel.Tables.Column column = table.AddColumn(new Unit(sumColumns[i].Width));
+                MigraDocCore.DocumentObjectModel.Tables.Column column = table.AddColumn(new Unit(sumColumns[i].Width));
                 column.LeftPadding = 4;
                 column.RightPadding = 4;
                 column.Format.Alignment = ParagraphAlignment.Right;

@@ -1,17 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Dradavex.Configuration;
 using Dradavex.Model.Metadata;
 using Dradavex.Model.Objects;
 using Dradavex.Reporting.Data.Base;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using Dradavex.Common;
 using Dradavex.Reporting.Data.RoomStatusChangeReport.Data;
-using Dradavex.Collections;
 using Column = Dradavex.Reporting.Data.RoomStatusChangeReport.Data.Column;
+using Row = MigraDocCore.DocumentObjectModel.Tables.Row;
 
 namespace Dradavex.Reporting.Data.RoomStatusChangeReport
 {

@@ -118,7 +118,7 @@ namespace Dradavex.Hope.Controls
         {
             // Skipped while a mouse button is down so a drag is not overwritten, while a full load
             // is running (MaxValue), and within 5 seconds of the last refresh.
-            if (_calculationData.Mouse.Buttons != Planner.Calculations.Data.MouseButtonState.None ||
+            if (_calculationData.Mouse.Buttons != System.Windows.Forms.MouseButtons.None ||
                 _lastDataRefresh == DateTime.MaxValue || _lastDataRefresh.AddSeconds(5) >= DateTime.Now) return;
 
             UpdatePlannerData();

@@ -4,13 +4,7 @@ using System.Drawing.Drawing2D;
 using Dradavex.Hope.Controls.Planner.Calculations.Data;
 using Dradavex.Hope.Controls.Planner.Data;
 using Dradavex.Hope.Controls.Planner.Data.Objects;
-using Dradavex.Hope.Controls.Planner.Interactions.Base;
-using Dradavex.Hope.Controls.Planner.Interactions.Parts.Data;
-using Dradavex.Hope.Controls.Planner.Interactions.Parts.Data.EventArgs;
 using Dradavex.Hope.Controls.Planner.Render.Base;
-using Dradavex.Hope.Controls.Planner.RenderSettings.Painters;
-using CalendarState = Dradavex.Hope.Controls.Planner.Calculations.Util.CalendarState;
-using DataCache = Dradavex.Hope.Controls.Planner.Calculations.Data.DataCache;
 
 namespace Dradavex.Hope.Controls.Planner.Render
 {

@@ -9,6 +9,7 @@ using Dradavex.Hope.Controls.Planner.Render.Base;
 using Dradavex.Hope.Controls.Planner.Render.Painters;
 using Dradavex.Hope.Objects;
 using Dradavex.View;
+using ColumnHeader = Dradavex.Hope.Controls.Planner.Calculations.Data.ColumnHeader;
 
 namespace Dradavex.Hope.Controls.Planner.Render
 {

@@ -7,7 +7,6 @@ using Dradavex.Hope.Controls.Planner.Calculations.Data;
 using Dradavex.Hope.Controls.Planner.Data.Objects;
 using Dradavex.Hope.Controls.Planner.Render.Base;
 using Dradavex.Hope.Controls.Planner.Render.Painters;
-using Dradavex.Hope.DataObjects;
 
 namespace Dradavex.Hope.Controls.Planner.Render
 {

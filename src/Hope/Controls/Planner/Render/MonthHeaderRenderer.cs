@@ -1,12 +1,10 @@
 #region Using
 using System.Drawing;
 using Dradavex.Hope.Controls.Planner.Calculations;
-using Dradavex.Hope.Controls.Planner.Calculations.Cells;
 using Dradavex.Hope.Controls.Planner.Calculations.Data;
 using Dradavex.Hope.Controls.Planner.Data.Objects;
 using Dradavex.Hope.Controls.Planner.Render.Base;
 using Dradavex.Hope.Controls.Planner.Render.Painters;
-using Dradavex.Hope.Enumerations;
 #endregion
 
 namespace Dradavex.Hope.Controls.Planner.Render {

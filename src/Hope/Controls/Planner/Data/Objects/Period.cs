@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Dradavex.Hope.Common;
 
 namespace Dradavex.Hope.Controls.Planner.Data.Objects
 {

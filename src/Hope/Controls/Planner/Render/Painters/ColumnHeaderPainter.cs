@@ -7,6 +7,7 @@ using Dradavex.Hope.Controls.Planner.Data.Objects;
 using Dradavex.Hope.Controls.Planner.Render.Painters.Base;
 using Dradavex.Hope.Controls.Planner.Render.Settings;
 using Dradavex.Hope.Controls.Planner.Render.Settings.DataObjects;
+using Dradavex.View.Icons;
 
 namespace Dradavex.Hope.Controls.Planner.Render.Painters
 {
@@ -47,9 +48,9 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
         {
             // Each arrow shows its mouse-over image when the current mouse location is inside that
             // arrow's rectangle.
-            RenderHelper.RenderImage(g, Images.Images.ImageVault.ArrowRight, Images.Images.ImageVault.ArrowRight_MouseOver,
+            RenderHelper.RenderImage(g, PngVault.ArrowRight_16x14, PngVault.ArrowRight_16x14,
                 _planner.CalculationData.ColumnHeader.RightArrow, _planner.CalculationData.Mouse.Location);
-            RenderHelper.RenderImage(g, Images.Images.ImageVault.ArrowLeft, Images.Images.ImageVault.ArrowLeft_MouseOver,
+            RenderHelper.RenderImage(g, PngVault.ArrowLeft_16x14, PngVault.ArrowLeft_16x14,
                 _planner.CalculationData.ColumnHeader.LeftArrow, _planner.CalculationData.Mouse.Location);
         }
 

@@ -4,7 +4,6 @@ using System.Windows.Forms.VisualStyles;
 using Dradavex.Common;
 using Dradavex.Hope.Controls.Planner.Calculations.Data;
 using Dradavex.Hope.Controls.Planner.Data.Objects;
-using Dradavex.Hope.Controls.Planner.Data.Public;
 using Dradavex.Hope.Controls.Planner.Render.Painters.Base;
 using Dradavex.Hope.Controls.Planner.Render.Settings.DataObjects;
 using Dradavex.Internationalization;

@@ -142,6 +142,7 @@ namespace Dradavex.Hope.Controls
 			plannerControl.RenderType = Dradavex.Hope.Controls.Planner.Data.RenderType.Print;
 			plannerControl.RenderSettings.ShowGuestNames = showGuestNames;
 			plannerControl.Data.SetStartDay(startdate);
+			plannerControl.CalculationData.FirstVisibleRow = _indexOfFirstRow;
 			plannerControl.LoadData += ()	=> LoadPlannerData(plannerControl);
 			plannerControl.InitializeLanguage();
 			plannerControl.Initialize();

@@ -2,7 +2,6 @@ using Dradavex.Model.Objects;
 using System;
 using System.Data;
 using System.Reflection;
-using Dradavex.ORM.Enumerations;
 using Dradavex.ORM.Helpers;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.Objects.Conditions;
@@ -420,7 +419,7 @@ namespace Dradavex.ORM
                         }
 
                         if (notifyChanges)
-                            NotifyChanges(item.IsNew ? ChangeType.New : ChangeType.Save, item);
+                            NotifyChanges(item.IsNew ? ChangeType.Create : ChangeType.Update, item);
 
                         item.ResetState();
                     }

@@ -1,5 +1,4 @@
 using System.Linq;
-using Dradavex.Common.Logging;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.Objects.Conditions;
 using Dradavex.ORM.QueryBuilding;

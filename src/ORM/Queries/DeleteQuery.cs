@@ -1,8 +1,6 @@
-using Dradavex.Common.Logging;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.QueryBuilding;
 using Dradavex.ORM.Queries.Objects;
-using Dradavex.ORM.EntityStore;
 using Dradavex.Model.Objects;
 
 namespace Dradavex.ORM.Queries {

@@ -1,4 +1,3 @@
-using Dradavex.Common.Logging;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.Objects.Conditions;
 using Dradavex.ORM.Queries.Objects;

@@ -1,8 +1,6 @@
 using Dradavex.Model.Objects;
-using Dradavex.ORM.EntityStore;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.QueryBuilding;
-using Dradavex.ORM.Objects.Sorting;
 
 namespace Dradavex.ORM.Objects.Conditions {
 	/// <summary>

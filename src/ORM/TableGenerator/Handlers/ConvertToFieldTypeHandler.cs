@@ -68,6 +68,19 @@ namespace Dradavex.ORM.TableGenerator.Handlers
             return new ColumnDefinition(new DBFieldInfo(_fieldInfo).Columnname, FieldType.Varchar, 36);
         }
 
+        protected override ColumnDefinition HandleBaseObjectCollectionType(TypeAttribute typeAttribute)
+        {
+            // Collections are kept in a join table or in the children's rows; the generator asks
+            // for no column of their own, and one would hold ids, sized like a linked object's.
+            return new ColumnDefinition(new DBFieldInfo(_fieldInfo).Columnname, FieldType.Varchar, 36);
+        }
+
+        protected override ColumnDefinition HandleMultiSelectionType(TypeAttribute typeAttribute)
+        {
+            // A multiselection is a collection of linked objects, stored like one.
+            return HandleBaseObjectCollectionType(typeAttribute);
+        }
+
         protected override ColumnDefinition HandleTextType(TypeAttribute typeAttribute)
         {
             return new ColumnDefinition(new DBFieldInfo(_fieldInfo).Columnname, FieldType.Varchar, 255);

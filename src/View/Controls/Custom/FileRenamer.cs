@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using Dradavex.View.Forms;
 using Dradavex.Internationalization;
-using Dradavex.View.Util;
-using Dradavex.View.Dialogs;
-using Dradavex.View.Decorators;
 using Dradavex.View.Controls.Generic;
 
 namespace Dradavex.View.Controls.Custom

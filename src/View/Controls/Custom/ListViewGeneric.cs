@@ -6,7 +6,6 @@ using Dradavex.Config;
 using Dradavex.Model;
 using Dradavex.Model.Metadata;
 using Dradavex.Model.Objects;
-using Dradavex.View.Core.Interfaces;
 using Dradavex.View.Metadata;
 
 namespace Dradavex.View.Controls.Custom

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Dradavex.View.Styles.Helpers;
-using Dradavex.Common.ValueObjects;
 using Dradavex.View.Icons;
 using Dradavex.View.WinForms;
 using Dradavex.Model;

@@ -1,12 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Dradavex.Common.Contants;
-using Dradavex.Common.ValueObjects;
-using Dradavex.Model.Attributes.Value;
 using Dradavex.Model.Metadata;
-using Dradavex.View.Controls.Custom.Validators;
-using Dradavex.View.Styles;
 using System.Diagnostics;
 
 namespace Dradavex.View.Controls.Custom

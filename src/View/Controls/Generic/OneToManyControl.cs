@@ -2,10 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Dradavex.Common.Misc;
 using Dradavex.Common.Objects;
 using Dradavex.Internationalization;
-using Dradavex.Model.Constants;
 using Dradavex.Model.Metadata;
 using Dradavex.Model.Objects;
 

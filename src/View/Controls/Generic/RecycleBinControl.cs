@@ -1,6 +1,5 @@
 using Dradavex.Internationalization;
 using Dradavex.View.Controls.Generic.Base;
-using Dradavex.View.Decorators;
 
 namespace Dradavex.View.Controls.Generic
 {

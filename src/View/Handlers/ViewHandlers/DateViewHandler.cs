@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Dradavex.Common.ValueObjects;
 using Dradavex.Model.Attributes.Type;
 using Dradavex.View.Controls.WithLabel.Base;
-using Dradavex.View.Styles;
 using Dradavex.View.WinForms;
 using Dradavex.View.Controls.Custom;
 using Dradavex.Model.Metadata;

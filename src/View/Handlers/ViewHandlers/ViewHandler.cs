@@ -7,7 +7,6 @@ using Dradavex.Model.Metadata;
 using System.Drawing;
 using Dradavex.Model.Objects;
 using Dradavex.Model.Attributes.Type;
-using Dradavex.View.Controls.Factory;
 using Dradavex.Model;
 using Dradavex.View.Controls.Generic;
 using Dradavex.View.Controls.Custom;

@@ -1,13 +1,7 @@
 using System.Collections.Generic;
-using Dradavex.View.Core.Interfaces;
-using Dradavex.Model.Attributes.Value;
-using Dradavex.View.Handlers.ViewHandlers.Helper;
-using Dradavex.View.UIGenericWinforms;
 using Dradavex.Model.Metadata;
 using Dradavex.Model;
 using Dradavex.Model.Objects;
-using Dradavex.Common.Reflection;
-using Dradavex.Common.Exceptions;
 using Dradavex.Model.Attributes.Type;
 
 namespace Dradavex.View.Handlers.ViewHandlers
@@ -17,6 +11,24 @@ namespace Dradavex.View.Handlers.ViewHandlers
     /// </summary>
     public class ViewHandlerCollection : List<ViewHandler>
     {
+        public ViewHandlerCollection()
+        {
+        }
+
+        /// <summary>
+        /// One handler for each field of the type that has a view, in the order of the fields.
+        /// </summary>
+        public ViewHandlerCollection(System.Type type)
+        {
+            var factory = new ViewHandlerFactory();
+            foreach (FieldInfo fieldInfo in EntityInfo.GetInfo(type).FieldInfos)
+            {
+                if (new View.Metadata.UIFieldInfo(fieldInfo).HasNoView)
+                    continue;
+                Add(factory.Create(fieldInfo));
+            }
+        }
+
         public bool ClearView()
         {
             bool isOk = true;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using Dradavex.Common;
-using Dradavex.Data.Objects;
 using Dradavex.Internationalization;
 using Dradavex.Model;
 using Dradavex.Model.Enumerations;
@@ -206,7 +205,7 @@ namespace Dradavex.View.WinForms.Generic
         {
             btnSave.Text = Translator.Get(ButtonText.Save);
             btnCancel.Text = Translator.Get(ButtonText.Cancel);
-            this.Text = Translator.Get(_item != null && !_item.IsNew ? GenericFormText.Detail : GenericFormText.New, _type, CountType.Singular);
+            this.Text = Translator.Get(_item != null && !_item.IsNew ? GenericFormText.Edit : GenericFormText.Create, _type, CountType.Singular);
         }
 
         protected override void InitializeColors()

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Dradavex.Common;
 using Dradavex.Internationalization;
 using Dradavex.Model.Attributes;
-using Dradavex.Model.Attributes.Table;
 using Dradavex.Model.Enumerations;
 using Dradavex.Model.Objects;
 using Dradavex.View.Controls.Custom;

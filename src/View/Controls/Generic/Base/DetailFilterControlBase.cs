@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Dradavex.Internationalization;
 using Dradavex.Model;
 using Dradavex.Model.Objects;
-using Dradavex.Util.Attributes;
-using Dradavex.Util.Helpers;
 
 namespace Dradavex.View.Controls.Generic.Base
 {

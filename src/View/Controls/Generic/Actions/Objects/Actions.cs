@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Dradavex.Model;
 using System.Windows.Forms;
 using System.Drawing;
-using Dradavex.Common.Reflection;
 
 namespace Dradavex.View.Controls.Generic.Actions.Objects
 {

@@ -10,7 +10,6 @@ using Dradavex.Common;
 using Dradavex.Config;
 using Dradavex.Hope.Controls;
 using Dradavex.Hope.Database;
-using Dradavex.Hope.Exception;
 using Dradavex.Hope.Forms;
 using Dradavex.Hope.Launcher;
 using Dradavex.Hope.Objects;

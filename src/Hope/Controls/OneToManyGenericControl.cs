@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using log4net;
 using Dradavex.Common;
 using Dradavex.Model.Metadata;
 using Dradavex.Model.Objects;

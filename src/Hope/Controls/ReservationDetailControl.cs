@@ -461,7 +461,7 @@ namespace Dradavex.Hope.Controls
 
         private void InitializeTexts()
         {
-            Common.Func<string, string> translate = (s) => Translator.Get(typeof(Reservation), s);
+            Func<string, string> translate = (s) => Translator.Get(typeof(Reservation), s);
             this.ucStartdate.Text = translate("StartDate");
             this.ucEnddate.Text = translate("EndDate");
             this.ucRoom.Text = translate("Room");

@@ -5,15 +5,11 @@ using System.IO;
 using System.Windows.Forms;
 using Dradavex.Actions;
 using Dradavex.Common;
-using Dradavex.Common.Extensions;
-using Dradavex.Diagnostics;
-using Dradavex.Forms;
 using Dradavex.Hope.Controls;
 using Dradavex.Hope.Controls.Planner;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Forms;
 using Dradavex.Hope.Objects;
-using Dradavex.Translations;
 using Dradavex.View.WinForms;
 using PlannerData = Dradavex.Hope.Controls.Planner.Data;
 

@@ -109,7 +109,7 @@ namespace Dradavex.Hope.Forms
             // 
             this.picLogo.BackColor = System.Drawing.Color.Transparent;
             this.picLogo.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.picLogo.Image = global::Dradavex.Hope.Properties.Resources.Altavex_Logo___With_Text;
+            this.picLogo.Image = global::Dradavex.Hope.Launcher.Properties.Resources.Altavex_Logo___With_Text;
             this.picLogo.Location = new System.Drawing.Point(0, 2);
             this.picLogo.Name = "picLogo";
             this.picLogo.Size = new System.Drawing.Size(176, 206);

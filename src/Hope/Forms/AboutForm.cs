@@ -6,12 +6,9 @@ using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
 using Dradavex.Security;
 using Dradavex.View.Controls.Generic;
-using Dradavex.View.Enums;
 using Dradavex.View.Icons;
-using Dradavex.View.ToolStrip;
 using Dradavex.View.WinForms;
 using Dradavex.View.WinForms.Objects;
-using log4net;
 
 namespace Dradavex.Hope.Forms
 {

@@ -97,6 +97,22 @@ namespace Dradavex.Hope.Forms
 		}
 		#endregion
 
+		#region Load
+		/// <summary>
+		/// Lists the stored errors, newest first, each row holding its Error in Tag.
+		/// </summary>
+		private void LoadErrors()
+		{
+			var errors = DBService.Instance.GetAll<Errors>();
+			errors.Sort((e1, e2) => ((Error)e2).DateTime.CompareTo(((Error)e1).DateTime));
+			lvItems.BeginUpdate();
+			lvItems.Items.Clear();
+			foreach (Error error in errors)
+				lvItems.Items.Add(new ListViewItem(new[] {error.DateTime.ToString(), error.Message}) {Tag = error});
+			lvItems.EndUpdate();
+		}
+		#endregion
+
 		#region Get info
 		private string GetSelectedErrorsAsString()
 		{

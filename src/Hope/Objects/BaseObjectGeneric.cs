@@ -1,6 +1,5 @@
 using System;
 using Dradavex.Common;
-using Dradavex.Common.Extensions;
 using Dradavex.Hope.Controls;
 using Dradavex.Hope.Forms;
 using Dradavex.Model.Attributes;

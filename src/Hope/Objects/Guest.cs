@@ -36,15 +36,15 @@ namespace Dradavex.Hope.Objects
         /// Name is required and is the default sort and list column.
         /// </summary>
         [IsRequired]
-        [View.DefaultSort]
-        [View.DefaultListColumn]
+        [DefaultSort]
+        [DefaultListColumn]
         public string Name
         {
             get { return _name; }
             set { SetFieldValue(ref _name, value, "Name"); }
         }
 
-        [View.DefaultListColumn]
+        [DefaultListColumn]
         public string Firstname
         {
             get { return _firstname; }
@@ -54,7 +54,7 @@ namespace Dradavex.Hope.Objects
         /// <summary>
         /// Email must be unique among guests; a null or empty value still goes through this check.
         /// </summary>
-        [View.DefaultListColumn]
+        [DefaultListColumn]
         [IsUnique]
         public string Email
         {
@@ -62,7 +62,7 @@ namespace Dradavex.Hope.Objects
             set { SetFieldValue(ref _email, value, "Email"); }
         }
 
-        [View.DefaultListColumn]
+        [DefaultListColumn]
         public string Phonenumber
         {
             get { return _phonenumber; }
@@ -72,35 +72,35 @@ namespace Dradavex.Hope.Objects
         /// <summary>
         /// These five fields are grouped under an "Address" section in the view.
         /// </summary>
-        [View.Section("Address")]
+        [Section("Address")]
         public string Street
         {
             get { return _street; }
             set { SetFieldValue(ref _street, value, "Street"); }
         }
 
-        [View.Section("Address")]
+        [Section("Address")]
         public string Number
         {
             get { return _number; }
             set { SetFieldValue(ref _number, value, "Number"); }
         }
 
-        [View.Section("Address")]
+        [Section("Address")]
         public string PostalCode
         {
             get { return _postalCode; }
             set { SetFieldValue(ref _postalCode, value, "PostalCode"); }
         }
 
-        [View.Section("Address")]
+        [Section("Address")]
         public string City
         {
             get { return _city; }
             set { SetFieldValue(ref _city, value, "City"); }
         }
 
-        [View.Section("Address")]
+        [Section("Address")]
         public string Country
         {
             get { return _country; }

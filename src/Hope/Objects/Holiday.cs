@@ -4,8 +4,6 @@ using System.Reflection;
 using Dradavex.Model.Attributes;
 using Dradavex.Model.Objects;
 using Dradavex.Model.Attributes.View;
-using Dradavex.Common.Converters;
-using Dradavex.Model.Attributes.Rule;
 
 namespace Dradavex.Hope.Objects
 {
@@ -36,7 +34,7 @@ namespace Dradavex.Hope.Objects
         private string _name;
         private bool _isYearlyReoccuring;
 
-        [View.DefaultListColumn]
+        [DefaultListColumn]
         [IsRequired]
         public string Name
         {
@@ -49,15 +47,15 @@ namespace Dradavex.Hope.Objects
         /// </summary>
         [IsRequired]
         [IsUnique]
-        [View.DefaultListColumn]
-        [View.DefaultSort]
+        [DefaultListColumn]
+        [DefaultSort]
         public DateTime Date
         {
             get { return _date; }
             set { SetFieldValue(ref _date, value, "Date"); }
         }
 
-        [View.DefaultListColumn]
+        [DefaultListColumn]
         public bool IsYearlyReoccuring
         {
             get { return _isYearlyReoccuring; }

@@ -1,5 +1,4 @@
 using System.Reflection;
-using Dradavex.Common.Converters;
 using Dradavex.Model.Objects;
 
 namespace Dradavex.Hope.Objects

@@ -11,6 +11,7 @@ using Dradavex.Hope.Database;
 using Dradavex.Model.Metadata;
 using Dradavex.Common.Objects;
 using Dradavex.Model;
+using FieldInfo = Dradavex.Model.Metadata.FieldInfo;
 
 namespace Dradavex.Hope.Objects
 {

@@ -16,7 +16,6 @@ using Dradavex.View.WinForms;
 using Dradavex.Model;
 using Dradavex.Model.Objects;
 using Dradavex.Hope.Database;
-using Dradavex.View.WinForms.Common;
 using Dradavex.Common;
 
 namespace Dradavex.Hope.Controls.ActionLists

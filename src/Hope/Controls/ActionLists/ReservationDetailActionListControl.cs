@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dradavex.Common;
-using Dradavex.Diagnostics;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Forms;
 using Dradavex.Hope.Objects;
@@ -11,6 +10,7 @@ using Dradavex.Model.Objects;
 using Dradavex.View;
 using Dradavex.View.Controls.Custom;
 using Dradavex.View.Controls.Custom.Objects;
+using Icons = Dradavex.View.Icons;
 
 namespace Dradavex.Hope.Controls.ActionLists
 {
@@ -28,10 +28,10 @@ namespace Dradavex.Hope.Controls.ActionLists
             action.InfoText = Translator.Get(ControlText.ActionControl, "CreateInvoiceInfo");
             // The object is fetched on each click, not when the actions are built, so it follows
             // the current selection.
-            action.ClickAction += () => Actions.Actions.CreateInvoice(FindForm(), OnGetBaseObject());
+            action.ClickAction += () => Actions.CreateInvoice(FindForm(), OnGetBaseObject());
 
-            action.Icons.Add(new ImageAction { ClickAction = () => Actions.Actions.CreateInvoicePdf(FindForm(), new List<BaseObject> {OnGetBaseObject()}), Image = Icons.PngVault.Pdf_16x16, ToolTipText = Translator.Get(ControlText.ActionControl, "Pdf") });
-            action.Icons.Add(new ImageAction { ClickAction = () => Actions.Actions.CreateInvoicePrint(new List<BaseObject> { OnGetBaseObject() }), Image = Icons.PngVault.Print_16x16, ToolTipText = Translator.Get(ControlText.ActionControl, "Print") });
+            action.Icons.Add(new ImageAction { ClickAction = () => Actions.CreateInvoicePdf(FindForm(), new List<BaseObject> {OnGetBaseObject()}), Image = Icons.PngVault.Pdf_16x16, ToolTipText = Translator.Get(ControlText.ActionControl, "Pdf") });
+            action.Icons.Add(new ImageAction { ClickAction = () => Actions.CreateInvoicePrint(new List<BaseObject> { OnGetBaseObject() }), Image = Icons.PngVault.Print_16x16, ToolTipText = Translator.Get(ControlText.ActionControl, "Print") });
 
             this.AddAction(action);
 
@@ -41,7 +41,7 @@ namespace Dradavex.Hope.Controls.ActionLists
             action.InfoText = Translator.Get(ControlText.ActionControl, "SendEmailInfo");
             // The base object is cast with as, so anything other than a Reservation reaches
             // SendEmail as null.
-            action.ClickAction += () => Actions.Actions.SendEmail(OnGetBaseObject() as Reservation, this);
+            action.ClickAction += () => Actions.SendEmail(OnGetBaseObject() as Reservation, this);
             this.AddAction(action);
 
         }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Forms;
 using Dradavex.Hope.Objects;
-using Dradavex.Hope.ViewModel.SortOrders;
 using Dradavex.Internationalization;
 using Dradavex.Model;
 using Dradavex.Model.Objects;

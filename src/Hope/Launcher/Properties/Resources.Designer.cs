@@ -46,5 +46,15 @@ namespace Dradavex.Hope.Launcher.Properties {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Altavex_Logo___With_Text {
+            get {
+                object obj = ResourceManager.GetObject("Altavex_Logo___With_Text", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -71,6 +71,8 @@ namespace Dradavex.View.WinForms.Generic
                     column = 0;
                 }
             }
+            // An empty last row takes the height that is left, so the field rows keep theirs.
+            tlpFields.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             tlpFields.RowCount = tlpFields.RowStyles.Count;
             Controls.Add(tlpFields);
         }

@@ -9,6 +9,8 @@
 //   "ALTER column c type t" (SQLite has no ALTER COLUMN) rebuilds the table with the new type.
 // The other forms the program writes (nvarchar(n), ntext, bit, datetime, money, CREATE INDEX,
 // DROP TABLE, UPPER/LIKE, several statements in one text) SQLite takes as they are.
+// One difference stays: SQLite compares text case-sensitively, SQL Server Compact's default
+// collation does not (so "Eve" and "eve" count as different names here).
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text.RegularExpressions;
@@ -72,7 +74,8 @@ FROM pragma_table_info(@TABLE_NAME)";
 
             string table = alter.Groups[1].Value;
             int result = 0;
-            foreach (string clause in SplitTopLevel(alter.Groups[2].Value))
+            // The program writes the first change clause straight after the added columns, without a comma.
+            foreach (string clause in SplitTopLevel(Regex.Replace(alter.Groups[2].Value, @"\s+(?=ALTER\s+column\s)", ", ", RegexOptions.IgnoreCase)))
             {
                 Match change = AlterColumn.Match(clause);
                 if (change.Success)

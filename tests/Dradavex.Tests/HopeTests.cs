@@ -1,0 +1,141 @@
+using System;
+using Dradavex.Config;
+using Dradavex.Hope.Database;
+using Dradavex.Hope.Objects;
+using Dradavex.Hope.Objects.Enumerations;
+using Dradavex.Internationalization;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Dradavex.Tests
+{
+    /// <summary>
+    /// The reservation rules, through the program's entities and its DBService on the database in
+    /// the test HOME.
+    /// </summary>
+    public class HopeTests
+    {
+        private static bool _databaseCreated;
+
+        public HopeTests()
+        {
+            Assert.NotNull(TestHome.Folder);
+            if (!Security.Security.IsAllowedToSave())
+                Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Drivers", false);
+            Configurator.CreateActive(TestHome.NewFile("config.xml"));
+            Translator.CreateActive(null);
+            if (!_databaseCreated) DBService.Instance.UpdateDatabase();
+            _databaseCreated = true;
+        }
+
+        private static RoomRate Rate(decimal rate, PriorityType priority, MonthType startMonth, MonthType endMonth, bool weekendOnly = false)
+        {
+            var period = new RatePeriod { Name = "P" + Guid.NewGuid().ToString("N"), Priority = priority, StartMonth = startMonth, EndMonth = endMonth };
+            if (weekendOnly)
+                period.OnMonday = period.OnTuesday = period.OnWednesday = period.OnThursday = period.OnFriday = false;
+            return new RoomRate { RatePeriod = period, Rate = rate };
+        }
+
+        private static Reservation Save(Room room, Guest guest, DateTime start, DateTime end, string number = null)
+        {
+            var reservation = new Reservation { Room = room, Guest = guest, StartDate = start, EndDate = end, ReservationNumber = number };
+            Assert.False(DBService.Instance.Save(reservation).HasFailed);
+            return reservation;
+        }
+
+        private static Room NewRoom()
+        {
+            var room = new Room { Name = Guid.NewGuid().ToString("N") };
+            Assert.False(DBService.Instance.Save(room).HasFailed);
+            return room;
+        }
+
+        private static Guest NewGuest()
+        {
+            var guest = new Guest { Name = Guid.NewGuid().ToString("N") };
+            Assert.False(DBService.Instance.Save(guest).HasFailed);
+            return guest;
+        }
+
+        [Fact]
+        public void RateIsSummedPerNightFromTheHighestPriorityPeriodValidOnThatWeekday()
+        {
+            var rates = new RoomRates();
+            rates.Add(Rate(100, PriorityType.Medium, MonthType.January, MonthType.December));
+            rates.Add(Rate(150, PriorityType.High, MonthType.January, MonthType.December, true));
+            rates.Add(Rate(50, PriorityType.Low, MonthType.January, MonthType.December));
+            string error;
+
+            // Friday 1 January 2027 until Monday: Friday 100, Saturday and Sunday 150.
+            Assert.Equal(400m, Reservation.CalculateRate(rates, new DateTime(2027, 1, 1), new DateTime(2027, 1, 4), out error));
+            Assert.True(string.IsNullOrEmpty(error));
+
+            var summer = new RoomRates();
+            summer.Add(Rate(80, PriorityType.Medium, MonthType.June, MonthType.August));
+            Assert.Equal(0m, Reservation.CalculateRate(summer, new DateTime(2027, 5, 30), new DateTime(2027, 6, 2), out error));
+            Assert.Contains(new DateTime(2027, 5, 30).ToShortDateString(), error);
+        }
+
+        [Fact]
+        public void ReservationNumbersCountUpPerStartDate()
+        {
+            Room room = NewRoom();
+            var start = new DateTime(2031, 3, 14);
+            string first = Reservation.GenerateReservationNumber(start);
+            Assert.Equal("20310314-1", first);
+
+            Save(room, NewGuest(), start, start.AddDays(2), first);
+            Assert.Equal("20310314-2", Reservation.GenerateReservationNumber(start));
+        }
+
+        [Fact]
+        public void ARoomIsOccupiedOnlyBetweenArrivalAndDepartureAndNotByTheReservationItself()
+        {
+            Room room = NewRoom();
+            Reservation stay = Save(room, NewGuest(), new DateTime(2030, 3, 10), new DateTime(2030, 3, 13));
+
+            Assert.False(DBService.Instance.IsPeriodRoomCombinationOccupied(new DateTime(2030, 3, 13), new DateTime(2030, 3, 15), room, new Reservation()));
+            Assert.False(DBService.Instance.IsPeriodRoomCombinationOccupied(new DateTime(2030, 3, 8), new DateTime(2030, 3, 10), room, new Reservation()));
+            Assert.True(DBService.Instance.IsPeriodRoomCombinationOccupied(new DateTime(2030, 3, 12), new DateTime(2030, 3, 14), room, new Reservation()));
+            Assert.False(DBService.Instance.IsPeriodRoomCombinationOccupied(new DateTime(2030, 3, 11), new DateTime(2030, 3, 14), room, stay));
+
+            // Saving an overlapping stay is refused.
+            var overlapping = new Reservation { Room = room, Guest = stay.Guest, StartDate = new DateTime(2030, 3, 12), EndDate = new DateTime(2030, 3, 16) };
+            Assert.True(DBService.Instance.Save(overlapping).HasFailed);
+        }
+
+        [Fact]
+        public void GetReservationsFiltersOnPeriodRoomAndGuest()
+        {
+            Room room1 = NewRoom(), room2 = NewRoom();
+            Guest guest1 = NewGuest(), guest2 = NewGuest();
+            Reservation a = Save(room1, guest1, new DateTime(2029, 5, 1), new DateTime(2029, 5, 5));
+            Reservation b = Save(room2, guest2, new DateTime(2029, 5, 5), new DateTime(2029, 5, 7));
+            Reservation c = Save(room1, guest2, new DateTime(2029, 6, 1), new DateTime(2029, 6, 3));
+
+            // Inclusive bounds: a stay ending on the first day still counts.
+            Reservations may5 = DBService.Instance.GetReservations(new DateTime(2029, 5, 5), new DateTime(2029, 5, 5));
+            Assert.NotNull(may5.FindById(a.Id));
+            Assert.NotNull(may5.FindById(b.Id));
+            Assert.Null(may5.FindById(c.Id));
+
+            Reservations ofRoom1 = DBService.Instance.GetReservations(null, null, room1, null);
+            Assert.Equal(new[] { a.Id, c.Id }, ofRoom1.ConvertAll(r => r.Id));
+            Reservations ofGuest2InJune = DBService.Instance.GetReservations(new DateTime(2029, 6, 1), null, null, guest2);
+            Assert.Single(ofGuest2InJune);
+            Assert.Equal(c.Id, ofGuest2InJune[0].Id);
+        }
+
+        [Fact]
+        public void ARoomRefusesRatesWhosePeriodsOverlapAtTheSamePriority()
+        {
+            var room = new Room { Name = "101" };
+            room.RoomRates.Add(Rate(100, PriorityType.Medium, MonthType.January, MonthType.June));
+            room.RoomRates.Add(Rate(120, PriorityType.High, MonthType.March, MonthType.April));
+            Assert.False(room.ValidateSelf().HasFailed);
+
+            room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.June, MonthType.September));
+            Assert.True(room.ValidateSelf().HasFailed);
+        }
+    }
+}

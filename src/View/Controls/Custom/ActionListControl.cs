@@ -19,6 +19,7 @@ namespace Dradavex.View.Controls.Custom
         private readonly FlowLayoutPanel _panel;
         private readonly ToolTip _toolTip = new ToolTip();
         private readonly List<KeyValuePair<ActionData, Control>> _needSelection = new List<KeyValuePair<ActionData, Control>>();
+        private readonly List<KeyValuePair<LinkLabel, Label>> _texts = new List<KeyValuePair<LinkLabel, Label>>();
 
         public event ReturnTEventHandler<List<BaseObject>> GetBaseObjects;
         public event Func<string, object> GetValue;
@@ -48,12 +49,10 @@ namespace Dradavex.View.Controls.Custom
 
         public void AddAction(ActionData action)
         {
-            var width = Math.Max(Width - 10, 50);
             var header = new LinkLabel
             {
                 Text = action.HeaderText,
                 AutoSize = false,
-                Width = width,
                 Height = 18,
                 Font = new Font(Font, FontStyle.Bold),
                 LinkBehavior = LinkBehavior.HoverUnderline
@@ -83,7 +82,6 @@ namespace Dradavex.View.Controls.Custom
                     if (pb.Enabled && imageAction.ClickAction != null)
                         imageAction.ClickAction();
                 };
-                header.Width -= pb.Width + 4;
                 row.Controls.Add(pb);
             }
             _panel.Controls.Add(row);
@@ -92,17 +90,43 @@ namespace Dradavex.View.Controls.Custom
             {
                 Text = action.InfoText,
                 AutoSize = false,
-                Width = width,
                 ForeColor = SystemColors.GrayText,
                 BackColor = Color.Transparent
             };
-            info.Height = TextRenderer.MeasureText(action.InfoText ?? "", info.Font, new Size(width, 0), TextFormatFlags.WordBreak).Height + 6;
             _panel.Controls.Add(info);
+            _texts.Add(new KeyValuePair<LinkLabel, Label>(header, info));
+            LayoutTexts();
 
             if (action.SelectedItemNeeded)
             {
                 _needSelection.Add(new KeyValuePair<ActionData, Control>(action, row));
                 row.Enabled = OnGetBaseObjects().Count > 0;
+            }
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            // Also called while the base constructor sizes the control, before the panel exists.
+            if (_panel != null)
+                LayoutTexts();
+        }
+
+        /// <summary>
+        /// The texts take the control's width (the header less its icons) and wrap within it.
+        /// </summary>
+        private void LayoutTexts()
+        {
+            var width = Math.Max(_panel.ClientSize.Width - 10, 50);
+            foreach (var pair in _texts)
+            {
+                var header = pair.Key;
+                var icons = 0;
+                foreach (Control c in header.Parent.Controls)
+                    if (c != header) icons += c.Width + c.Margin.Horizontal;
+                header.Width = Math.Max(width - icons - header.Margin.Horizontal, 20);
+                pair.Value.Width = width;
+                pair.Value.Height = TextRenderer.MeasureText(pair.Value.Text ?? "", pair.Value.Font, new Size(width, 0), TextFormatFlags.WordBreak).Height + 6;
             }
         }
 

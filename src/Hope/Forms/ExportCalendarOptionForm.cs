@@ -164,8 +164,9 @@ namespace Dradavex.Hope.Forms
                 startYear += 1;
             }
 
-            // If no item was chosen, startLocation is still null here.
-            this.lvMonths.TopItem = startLocation;
+            // If no item was chosen, startLocation is still null here. Scrolled once shown: Mono
+            // takes TopItem in the List view as a vertical offset and hides the columns.
+            this.Shown += delegate { if (startLocation != null) startLocation.EnsureVisible(); };
         }
         private string GetTranslatedMonthText(int monthIndex)
         {

@@ -137,5 +137,25 @@ namespace Dradavex.Tests
             room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.June, MonthType.September));
             Assert.True(room.ValidateSelf().HasFailed);
         }
+
+        [Fact]
+        public void TheDetailControlLeavesAnUntouchedReservationUnchanged()
+        {
+            Room room = NewRoom();
+            room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.January, MonthType.December));
+            room.RoomRates[0].Room = room;
+            Assert.False(DBService.Instance.Save(room.RoomRates[0].RatePeriod).HasFailed);
+            Assert.False(DBService.Instance.Save(room).HasFailed);
+            var stay = new Reservation { Room = room, Guest = NewGuest(), StartDate = new DateTime(2032, 2, 2), EndDate = new DateTime(2032, 2, 4) };
+            stay.CalculateAndSetRate();
+            Assert.Equal(180m, stay.Rate);
+            Assert.False(DBService.Instance.Save(stay).HasFailed);
+
+            Reservation loaded = DBService.Instance.Get<Reservation>(stay.Id);
+            var control = new Dradavex.Hope.Controls.ReservationDetailControl();
+            control.RefreshView(loaded);
+            control.SaveView(loaded);
+            Assert.False(loaded.IsDirty);
+        }
     }
 }

@@ -564,7 +564,7 @@ namespace Dradavex.Hope.Controls
             {
                 // _isCalculatedRateDiffers is only ever set to true, in RefreshView. It stays set
                 // for the life of this control.
-                item.IsCustomRate = _isCustomRate || !_isCalculatedRateDiffers;
+                item.IsCustomRate = _isCustomRate;
             }
 
             // This method always returns true.

@@ -54,13 +54,19 @@ namespace Dradavex.Tests
         {
             Assert.Equal(30, Trial.GetNumberOfTrialDaysRemaining());
 
+            var original = new System.Collections.Generic.Dictionary<string, object>();
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Drivers", true))
             {
                 foreach (string name in key.GetValueNames())
-                    if (name.StartsWith("soundFX")) key.SetValue(name, "300");
+                    if (name.StartsWith("soundFX")) { original[name] = key.GetValue(name); key.SetValue(name, "300"); }
             }
             Assert.Null(Trial.GetNumberOfTrialDaysRemaining());
             Assert.False(Security.Security.IsAllowedToSave());
+
+            // The other tests save, which needs the trial running.
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Drivers", true))
+                foreach (var value in original) key.SetValue(value.Key, value.Value);
+            Assert.True(Security.Security.IsAllowedToSave());
         }
     }
 }

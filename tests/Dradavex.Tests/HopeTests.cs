@@ -4,7 +4,6 @@ using Dradavex.Hope.Database;
 using Dradavex.Hope.Objects;
 using Dradavex.Hope.Objects.Enumerations;
 using Dradavex.Internationalization;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Dradavex.Tests
@@ -20,8 +19,6 @@ namespace Dradavex.Tests
         public HopeTests()
         {
             Assert.NotNull(TestHome.Folder);
-            if (!Security.Security.IsAllowedToSave())
-                Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Drivers", false);
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
             Translator.CreateActive(null);
             if (!_databaseCreated) DBService.Instance.UpdateDatabase();

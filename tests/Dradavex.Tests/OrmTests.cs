@@ -10,7 +10,6 @@ using Dradavex.Model.Objects;
 using Dradavex.ORM;
 using Dradavex.ORM.Metadata;
 using Dradavex.ORM.Objects.Conditions;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Dradavex.Tests
@@ -62,9 +61,6 @@ namespace Dradavex.Tests
         public OrmTests()
         {
             Assert.NotNull(TestHome.Folder);
-            // A test that ends the trial may have run before; saving needs a running trial.
-            if (!Security.Security.IsAllowedToSave())
-                Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Drivers", false);
         }
 
         private static OrmGuest NewGuest(string name)

@@ -9,7 +9,6 @@ using Dradavex.Hope.Controls.Planner.Data.Objects;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
-using Microsoft.Win32;
 using Xunit;
 using ColumnHeader = Dradavex.Hope.Controls.Planner.Calculations.Data.ColumnHeader;
 
@@ -26,8 +25,6 @@ namespace Dradavex.Tests
         public PlannerTests()
         {
             Assert.NotNull(TestHome.Folder);
-            if (!Security.Security.IsAllowedToSave())
-                Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Drivers", false);
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
             Translator.CreateActive(null);
             DBService.Instance.UpdateDatabase();

@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Text;
-using System.Web;
 
 namespace Dradavex.Common
 {
@@ -64,7 +63,9 @@ namespace Dradavex.Common
                 {
                     builder.Append("&");
                 }
-                builder.AppendFormat("{0}={1}", HttpUtility.UrlEncode(package.Key), HttpUtility.UrlEncode(package.Value));
+                // WebUtility encodes as HttpUtility does; Mono's HttpUtility swaps the process's
+                // configuration for a web one, after which the program's appSettings read empty.
+                builder.AppendFormat("{0}={1}", WebUtility.UrlEncode(package.Key), WebUtility.UrlEncode(package.Value));
             }
 
             var httpRequest = WebRequest.Create(url);
@@ -130,8 +131,8 @@ namespace Dradavex.Common
         {
             string subject = string.Empty;
             string body = string.Empty;
-            subject = System.Web.HttpUtility.UrlEncode(subject);
-            body = System.Web.HttpUtility.UrlEncode(body);
+            subject = WebUtility.UrlEncode(subject);
+            body = WebUtility.UrlEncode(body);
             System.Diagnostics.Process.Start(string.Format("mailto:{0}?subject={1}&body={2}", emailAddress, subject, body));
         }
     }

@@ -4,9 +4,19 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Reflection;
+using System.Drawing;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
 using Dradavex.Common;
+using Dradavex.Config;
+using Dradavex.Hope.Controls;
+using Dradavex.Hope.Database;
+using Dradavex.Hope.Forms;
+using Dradavex.Hope.Objects;
+using Dradavex.Internationalization;
 using Xunit;
+using HopeConfig = Dradavex.Hope.Config;
 
 namespace Dradavex.Tests
 {
@@ -79,6 +89,76 @@ namespace Dradavex.Tests
                 File.WriteAllLines(site.Tweets, new[] { "Version 2 is out", "Spring <offer> & more" });
                 TwitterHelper._latestRefresh = DateTime.MinValue;
                 Assert.Equal("Spring <offer> & more", TwitterHelper.GetLatestTweet());
+            }
+        }
+
+        private static void UseFreshSettingsAndDatabase()
+        {
+            Assert.NotNull(TestHome.Folder);
+            Configurator.CreateActive(TestHome.NewFile("config.xml"));
+            Translator.CreateActive(null);
+            DBService.Instance.UpdateDatabase();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void SendingFromTheErrorListPostsEachErrorWithTheAddressAndDeletesIt()
+        {
+            UseFreshSettingsAndDatabase();
+            var error = new Error { DateTime = DateTime.Now, Message = "Disk full " + Guid.NewGuid().ToString("N"), Source = "Test" };
+            Assert.False(DBService.Instance.Save(error).HasFailed);
+            HopeConfig.UserEmailAddress = "desk@hotel.example";
+            using (var site = new StandIn("1.0"))
+            using (var form = new ExceptionForm())
+            {
+                form.Show();
+                var list = All(form).OfType<ListView>().Single();
+                Assert.Contains(list.Items.Cast<ListViewItem>(), item => item.Tag is Error e && e.Message == error.Message);
+
+                var send = All(form).OfType<LinkLabel>().Single(l => l.Text == Translator.Get(ControlText.ActionControl, "SendErrorsToDradavex"));
+                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(send, new object[] { new LinkLabelLinkClickedEventArgs(send.Links[0]) });
+
+                Assert.True(TestHome.PumpUntil(() => list.Items.Count == 0, 15000));
+                string posted = File.ReadAllText(Path.Combine(site.Errors, "errors.txt"));
+                Assert.Contains("Email: desk@hotel.example\nName: ", posted);
+                Assert.Contains(error.Message, posted);
+                Assert.DoesNotContain(DBService.Instance.GetAll<Errors>().Cast<Error>(), e => e.Message == error.Message);
+            }
+        }
+
+        [Fact]
+        public void ClosedTweetStaysHiddenUntilANewerOneComes()
+        {
+            UseFreshSettingsAndDatabase();
+            using (var site = new StandIn("1.0"))
+            {
+                File.WriteAllLines(site.Tweets, new[] { "Spring offer" });
+                TwitterHelper._latestRefresh = DateTime.MinValue;
+                var planner = new VisualCalendarRenderer { Size = new Size(1000, 400) };
+                planner.InitializeLanguage();
+                planner.Initialize();
+                Action paint = () => { using (var bitmap = new Bitmap(planner.Width, planner.Height)) using (var g = Graphics.FromImage(bitmap)) planner.Draw(g); };
+                paint();
+                Rectangle close = planner.CalculationData.TwitterCloseRectangle;
+                Assert.False(close.IsEmpty);
+
+                planner.CalculationData.Mouse.Location = new Point(close.X + close.Width / 2, close.Y + close.Height / 2);
+                planner.CalculationData.Mouse.Buttons = MouseButtons.Left;
+                paint();
+                planner.CalculationData.Mouse.Buttons = MouseButtons.None;
+                paint();
+                Assert.Equal("Spring offer", HopeConfig.HideTwitterMessage);
+                Assert.True(planner.CalculationData.TwitterRectangle.IsEmpty);
+
+                File.AppendAllText(site.Tweets, "Summer rooms\n");
+                TwitterHelper._latestRefresh = DateTime.MinValue;
+                paint();
+                Assert.False(planner.CalculationData.TwitterRectangle.IsEmpty);
             }
         }
     }

@@ -139,8 +139,8 @@ namespace Dradavex.Hope.Forms
 		{
 			var sb = new StringBuilder();
 			var license = new AltavexLicense();
-			// No line break follows the e-mail, so both fields end up on one line.
 			sb.AppendFormat("Email: {0}",Config.UserEmailAddress);
+			sb.AppendLine();
 			sb.AppendFormat("Name: {0}", license.Name);
 			sb.AppendLine();
 			sb.AppendLine(item.ToString() );

@@ -90,6 +90,8 @@ namespace Dradavex.Hope.Controls.Planner.Render
 
 		private void RenderTwitter(Graphics g, int x, int y)
 		{
+			// Set again below only when the banner is drawn, so a hidden tweet leaves no click area.
+			_calendar.CalculationData.TwitterRectangle = Rectangle.Empty;
 			String twitter = TwitterHelper.GetLatestTweet();
 
 			if (String.IsNullOrEmpty(twitter))

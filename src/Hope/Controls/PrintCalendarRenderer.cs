@@ -20,6 +20,10 @@ namespace Dradavex.Hope.Controls
 		private delegate Size CalendarEventHandler(CalendarControl calendar);
 		private int _numberOfRowsAvailable = int.MaxValue;
 		private int _indexOfFirstRow;
+		/// <summary>
+		/// Runs the printing; a standard controller prints without showing a progress dialog.
+		/// </summary>
+		public PrintController PrintController { get; set; } = new StandardPrintController();
 		public void Print(Form parentForm, DateTime startdate, DateTime enddate)
 		{
 			PrintCalendarOptionForm optionForm = new PrintCalendarOptionForm
@@ -50,16 +54,15 @@ namespace Dradavex.Hope.Controls
 				printDocument.PrinterSettings.PrinterName = printerName;
 				printDocument.PrinterSettings.DefaultPageSettings.Margins = new Margins(40, 40, 40, 40);
 				printDocument.PrinterSettings.DefaultPageSettings.Landscape = landscape;
-				// The settings are assigned back so the document takes up the margins and
-				// orientation set above.
-				printDocument.PrinterSettings = printDocument.PrinterSettings;
+				// The document takes up the margins and orientation set above (Mono's PrinterSettings
+				// setter does not copy them, as .NET's does).
+				printDocument.DefaultPageSettings = printDocument.PrinterSettings.DefaultPageSettings;
 				printDocument.QueryPageSettings += delegate(object sender, QueryPageSettingsEventArgs e)
 				{
 					// Each page is forced to the orientation chosen in the options form.
 					e.PageSettings.Landscape = printDocument.DefaultPageSettings.Landscape;
 				};
-				// A standard controller prints without showing a progress dialog.
-				printDocument.PrintController = new StandardPrintController();
+				printDocument.PrintController = PrintController;
 				int roomCount = DBService.Instance.GetCount<Room>();
 				printDocument.PrintPage += delegate(object sender, PrintPageEventArgs e)
 				{
@@ -121,7 +124,7 @@ namespace Dradavex.Hope.Controls
 		}
 		private Bitmap Render(DateTime startdate, DateTime enddate, bool showGuestNames)
 		{
-			return RenderCalenderControl(startdate, showGuestNames, (CalendarControl calendar) => calendar.GetSizeForEnddate(enddate));
+			return RenderCalenderControl(startdate, showGuestNames, (CalendarControl calendar) => calendar.GetSizeForEnddate(enddate, _numberOfRowsAvailable));
 		}
 		private Bitmap Render(DateTime startdate, SizeF calendarSize, bool showGuestNames, out DateTime enddate)
 		{

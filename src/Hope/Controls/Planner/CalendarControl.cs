@@ -211,16 +211,17 @@ namespace Dradavex.Hope.Controls.Planner
         }
 
         /// <summary>
-        /// The size that shows the days from the start day up to and including enddate, with all
-        /// rows.
+        /// The size that shows the days from the start day up to and including enddate, with the
+        /// rows from the first visible one on, at most maximumRows of them.
         /// </summary>
-        public Size GetSizeForEnddate(DateTime enddate)
+        public Size GetSizeForEnddate(DateTime enddate, int maximumRows = int.MaxValue)
         {
+            int rows = Math.Min(_data.RowItems.Count - _calculationData.FirstVisibleRow, maximumRows);
             int columns = (int)(enddate.Date - _data.StartDate.GetAsDateTime()).TotalDays + 1;
             int width = _calculationEngine.GetWidthRowHeader() + columns * _renderSettings.ColumnWidth +
                         _renderSettings.VScrollbarWidth;
             int height = _renderSettings.MonthHeaderPainter.Height + _renderSettings.ColumnHeaderPainter.Height +
-                         _data.RowItems.Count * _renderSettings.RowHeight;
+                         rows * _renderSettings.RowHeight;
             return new Size(width, height);
         }
 

@@ -50,9 +50,9 @@ namespace Dradavex.Reporting
             catch (Win32Exception ex)
             {
                 Log.Error<ReportCreator>("ShowAsPdf failed: " + ex.ToString());
-                // Error 1155 means no program is associated with the file extension; Mono, with no
-                // opener (xdg-open) to hand the file to, runs the file itself and gets 5, access
-                // denied. Both are reported as a missing PDF viewer.
+                // Error 1155 means no program is associated with the file extension; Mono runs the
+                // file itself and then tries xdg-open, and with no opener or no viewer behind it
+                // reports 5, access denied. Both are reported as a missing PDF viewer.
                 if (ex.NativeErrorCode == 1155 || ex.NativeErrorCode == 5)
                 {
                     return ShowPdfResult.NoPdfViewerInstalled;

@@ -1,5 +1,6 @@
 // Stand-in for MigraDoc's preview control (MigraDoc.Rendering.Forms), which the port MigraDocCore lacks:
 // only what the report printing uses, a document given as DDL and the renderer prepared for it.
+using System.Text.RegularExpressions;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.IO;
 using MigraDocCore.Rendering;
@@ -20,7 +21,10 @@ namespace MigraDoc.Rendering.Forms
             set
             {
                 _ddl = value;
-                Document document = DdlReader.DocumentFromString(value);
+                // MigraDocCore's DDL parser fails on a row's KeepWith (a NullReferenceException inside
+                // it), so that setting is left out of what it reads: a printed table may then break
+                // between rows that were to be kept together.
+                Document document = DdlReader.DocumentFromString(Regex.Replace(value, @"^\s*KeepWith = \d+\s*$", "", RegexOptions.Multiline));
                 _renderer = new DocumentRenderer(document);
                 _renderer.PrepareDocument();
             }

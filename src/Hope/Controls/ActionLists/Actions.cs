@@ -135,10 +135,12 @@ namespace Dradavex.Hope.Controls.ActionLists
                 // Measured before clipping because the rate is prorated against the full stay
                 // length.
                 int originalDays = (int)(copy.EndDate - copy.StartDate).TotalDays;
-                if (copy.StartDate < startdate)
-                    copy.StartDate = startdate;
-                if (copy.EndDate > enddate)
-                    copy.EndDate = enddate;
+                // Clipped to whole days: the menu's period carries the time of now, and a part
+                // night would be counted as a night below but dropped from the prorated rate.
+                if (copy.StartDate < startdate.Date)
+                    copy.StartDate = startdate.Date;
+                if (copy.EndDate > enddate.Date)
+                    copy.EndDate = enddate.Date;
                 // A reservation that only touches the period, or ends up with no nights inside it
                 // once clipped, is left out.
                 if (copy.StartDate < copy.EndDate)

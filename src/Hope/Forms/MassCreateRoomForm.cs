@@ -154,10 +154,12 @@ namespace Dradavex.Hope.Forms
             StringBuilder exceptions = new StringBuilder();
             StringBuilder newInput = new StringBuilder();
 
-            // Every line is saved as typed, including blank lines and duplicates; only the save
-            // result decides whether it counts as a failure.
+            // Every line but a blank one is saved as typed, duplicates too; only the save result
+            // decides whether it counts as a failure.
             foreach (string room in txtRooms.Lines)
             {
+                if (room.Trim().Length == 0)
+                    continue;
                 Room item = new Room();
                 item.Name = room;
                 var result = DBService.Instance.Save(item);

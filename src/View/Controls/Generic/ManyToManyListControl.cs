@@ -81,6 +81,12 @@ namespace Dradavex.View.Controls.Generic
                     // Hiding the link while disabled stops new records from being offered.
                     if (_addLink != null)
                         _addLink.Visible = Enabled;
+                    // Mono shows a link made visible again under the list's items: add it anew on top.
+                    if (_addLink != null && Enabled)
+                    {
+                        lvItems.Controls.Remove(_addLink);
+                        lvItems.Controls.Add(_addLink);
+                    }
                 };
 
             SizeChanged +=

@@ -127,7 +127,12 @@ namespace Dradavex.View.Controls.Generic
             // The Edit/Delete menu is attached only while a row is selected, so right-clicking
             // with nothing selected shows no menu.
             this.lvItems.SelectedIndexChanged += (sender, e) => { this.lvItems.ContextMenuStrip = this.lvItems.SelectedItems.Count == 0 ? null : this.contextMenuStrip; };
-            this.EnabledChanged += (sender, e) => { if (_addLink != null) _addLink.Visible = this.Enabled; };
+            this.EnabledChanged += (sender, e) =>
+            {
+                if (_addLink != null) _addLink.Visible = this.Enabled;
+                // Mono shows a link made visible again under the list's items: add it anew on top.
+                if (_addLink != null && this.Enabled) { lvItems.Controls.Remove(_addLink); lvItems.Controls.Add(_addLink); }
+            };
             this.SizeChanged += (sender, e) => { UpdateLocationAddLink(); };
             this.lvItems.KeyDown += (sender, e) =>
             {

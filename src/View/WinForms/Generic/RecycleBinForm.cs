@@ -149,6 +149,9 @@ namespace Dradavex.View.WinForms.Generic
         case Keys.Enter:
           ShowItem();
           break;
+        default:
+          ucItems.ActionControl.ProcessKey(e);
+          break;
       }
     }
 

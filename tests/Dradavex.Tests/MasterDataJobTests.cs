@@ -153,6 +153,7 @@ namespace Dradavex.Tests
             Select(list, guest);
             Key(list, Keys.Delete);
             Assert.Null(Row(list, guest));
+            Assert.False(All(list).OfType<Button>().Single(b => b.Text == Translator.Get(ButtonText.Edit)).Enabled);
             Assert.Null(DBService.Instance.GetAll<Guests>().FindById(guest.Id));
             list.Close();
         }

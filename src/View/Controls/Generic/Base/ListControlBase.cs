@@ -46,12 +46,9 @@ namespace Dradavex.View.Controls.Generic.Base
                     e.Handled = true;
                 }
             };
-            lvItems.ItemSelectedChanged += () =>
-            {
-                SelectionChanged();
-                var handler = ItemSelectedChanged;
-                if (handler != null) handler();
-            };
+            lvItems.ItemSelectedChanged += OnItemSelectedChanged;
+            // Mono empties a reloaded list without a selection event: the actions follow each reload too.
+            lvItems.ViewRefreshed += OnItemSelectedChanged;
             lvItems.MouseUp += (sender, e) =>
             {
                 if (e.Button != MouseButtons.Right)
@@ -126,6 +123,13 @@ namespace Dradavex.View.Controls.Generic.Base
         protected string GetStringValue(FieldInfo fieldInfo, BaseObject item)
         {
             return new ValueHandler().ConvertValueToString(fieldInfo.GetValue<object>(item), fieldInfo);
+        }
+
+        private void OnItemSelectedChanged()
+        {
+            SelectionChanged();
+            var handler = ItemSelectedChanged;
+            if (handler != null) handler();
         }
 
         private void OnItemSelected()

@@ -932,6 +932,9 @@ namespace Dradavex.Hope
                                             _delayedActions.Stop();
                                             if (!Security.Security.IsValidLicense())
                                                 FormLoader.ShowTrial(this);
+                                            // The welcome screen reads the database, so it needs it in reach.
+                                            if (_isDatabaseReachable && Config.WelcomeFormShowOnNextStart)
+                                                new WelcomeForm().ShowDialog(this);
 		                                };
 
 			// The checkmark goes by reference equality between the item's Tag and the language

@@ -90,6 +90,8 @@ namespace Dradavex.Hope.Forms
 			ucShowTwitterMessage.Value = Config.ShowTwitterMessage;
 			ucCalendarFontName.Value = Config.CalendarFontName;
 			ucCalendarFontSize.Value = Config.CalendarFontSize;
+			// Each value raised ValueChanged before it was accepted, so the button is set again now.
+			UpdateSaveButtonVisibility();
 			return true;
 		}
 
@@ -222,6 +224,8 @@ namespace Dradavex.Hope.Forms
             {
                 OnCalendarFontChanged();
             }
+
+            UpdateSaveButtonVisibility();
         }
 
         /// <summary>

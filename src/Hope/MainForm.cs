@@ -706,6 +706,11 @@ namespace Dradavex.Hope
 			_isDatabaseReachable = DBService.IsDatabaseLocationReachable;
 
 			InitializeComponent();
+			// Under Mono the auto-sized top panel measures itself as a flow, which on a wide window
+			// leaves one row and hides the toolbar under the calendar, and the toolbar keeps the
+			// width of its first items, so a button shown later (error, new version) has no room.
+			toolStripContainer1.TopToolStripPanel.AutoSize = false;
+			toolStrip.Layout += (sender, e) => toolStrip.Width = toolStrip.GetPreferredSize(Size.Empty).Width;
 			InitializeTexts();
 			InitializeForm();
 			InitializeDefaults();
@@ -725,6 +730,10 @@ namespace Dradavex.Hope
 																ForeColor = Color.Red,
 				                                              	Text = Translator.Get(CustomFormText.MainForm, "DatabaseLocationUnavailable", Config.DatabaseLocation)
 				                                              });
+				// Hidden now, not only on activation, so neither view paints (and reads the
+				// database) before the window is first activated.
+				ucPlannerControl.Visible = false;
+				ucArrivingLeavingToday.Visible = false;
 			}
 			else
 			{
@@ -858,7 +867,9 @@ namespace Dradavex.Hope
 			// The language items are added only once. Re-translation does not rebuild this menu.
 			mnuToolsLanguage.DropDownItems.AddRange(Languages.Instance.CreateMenu());
 			RefreshCalendarFont();
-			ucPlannerControl.Initialize();
+			// Initialize loads the visible reservations, which needs the database.
+			if (_isDatabaseReachable)
+				ucPlannerControl.Initialize();
             // Set here, before OnLoad starts the timer.
             _delayedActions.Interval = 150;
 		}

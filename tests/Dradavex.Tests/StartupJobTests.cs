@@ -107,6 +107,8 @@ namespace Dradavex.Tests
             Assert.Equal(errors + 1, DBService.Instance.GetCount<Error>());
             var button = All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "Error: 'Disk is full'. Click me");
             Assert.True(button.Available);
+            // The toolbar is below the menu within its panel and wide enough for the button.
+            Assert.True(button.Owner.Bottom <= button.Owner.Parent.Height && button.Bounds.Right <= button.Owner.Width);
             button.PerformClick();
             Assert.True(TestHome.PumpUntil(() => seen.Count == 3));
             Assert.StartsWith("ExceptionForm", seen[2]);

@@ -94,7 +94,7 @@ namespace Dradavex.Hope.Forms
             this.ucCalendarFontSize.LabelWidth = 160;
             this.ucCalendarFontSize.Location = new System.Drawing.Point(12, 126);
             this.ucCalendarFontSize.MaximumValue = 100;
-            this.ucCalendarFontSize.MinimumValue = 0;
+            this.ucCalendarFontSize.MinimumValue = 1;
             this.ucCalendarFontSize.Name = "ucCalendarFontSize";
             this.ucCalendarFontSize.OnChangeSetForeColorRed = true;
             this.ucCalendarFontSize.PopupText = null;

@@ -970,9 +970,6 @@ namespace Dradavex.Hope
 			// Keeps the separator's visibility in step with the label whenever the label is shown
 			// or hidden.
 			toolNewVersion.VisibleChanged += (sender, e) => toolSeperatorGuestsAndNewVersion.Visible = toolNewVersion.Visible;
-			// Mono does not widen the tool strip for an item shown later, which then goes into the overflow menu.
-			toolNewVersion.VisibleChanged += (sender, e) => toolStrip.Size = toolStrip.GetPreferredSize(Size.Empty);
-			toolError.VisibleChanged += (sender, e) => toolStrip.Size = toolStrip.GetPreferredSize(Size.Empty);
 			toolError.Click += (sender, e) =>
 			                   	{
 			                   		// The button is hidden before the error form opens, and

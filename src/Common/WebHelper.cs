@@ -133,7 +133,19 @@ namespace Dradavex.Common
             string body = string.Empty;
             subject = WebUtility.UrlEncode(subject);
             body = WebUtility.UrlEncode(body);
-            System.Diagnostics.Process.Start(string.Format("mailto:{0}?subject={1}&body={2}", emailAddress, subject, body));
+            Open(string.Format("mailto:{0}?subject={1}&body={2}", emailAddress, subject, body));
+        }
+
+        /// <summary>
+        /// Hands a link to the program the desktop opens it with. Mono's shell execute on Linux
+        /// finds xdg-open but never starts it, so there xdg-open is started by name.
+        /// </summary>
+        private static void Open(string url)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + url + "\"");
+            else
+                System.Diagnostics.Process.Start(url);
         }
     }
 }

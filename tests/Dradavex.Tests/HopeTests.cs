@@ -1,9 +1,20 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Dradavex.Config;
+using Dradavex.Hope.Controls;
+using Dradavex.Hope.Controls.Filters;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Objects;
 using Dradavex.Hope.Objects.Enumerations;
 using Dradavex.Internationalization;
+using Dradavex.Model;
+using Dradavex.View;
+using Dradavex.View.Controls.Generic;
+using Dradavex.View.Controls.WithLabel;
+using Dradavex.View.WinForms.Generic;
 using Xunit;
 
 namespace Dradavex.Tests
@@ -153,6 +164,135 @@ namespace Dradavex.Tests
             control.RefreshView(loaded);
             control.SaveView(loaded);
             Assert.False(loaded.IsDirty);
+        }
+            private static T Find<T>(Control control, string name = null) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T && (name == null || child.Name == name)) return (T)child;
+                T found = Find<T>(child, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void TheReservationFormDerivesNightsRateAndNumberAndKeepsACustomRateUntilReset()
+        {
+            Room room = NewRoom();
+            room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.January, MonthType.December));
+            room.RoomRates[0].Room = room;
+            Assert.False(DBService.Instance.Save(room.RoomRates[0].RatePeriod).HasFailed);
+            Assert.False(DBService.Instance.Save(room).HasFailed);
+            var start = new DateTime(2033, 4, 4);
+            // As the calendar hands it over after a drag over two days of the room.
+            var item = new Reservation { Room = room, StartDate = start, EndDate = start.AddDays(2) };
+            item.CalculateAndSetRate();
+            var control = new ReservationDetailControl();
+            control.RefreshView(item);
+
+            // Three nights move the departure and the rate follows.
+            Find<IntegerUpDownWithLabel>(control, "ucNumberOfDays").Value = 3;
+            control.SaveView(item);
+            Assert.Equal(start.AddDays(3), item.EndDate);
+            Assert.Equal(270m, item.Rate);
+            Assert.False(item.IsCustomRate);
+            Assert.Equal(Reservation.GenerateReservationNumber(start), item.ReservationNumber);
+
+            // A rate typed in is kept as a custom rate; reset gives the computed one back.
+            Find<CurrencyUpDownWithLabel>(control, "ucRate").Value = 100m;
+            control.SaveView(item);
+            Assert.Equal(100m, item.Rate);
+            Assert.True(item.IsCustomRate);
+            typeof(ReservationDetailControl).GetMethod("ResetUserRate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, null);
+            control.SaveView(item);
+            Assert.Equal(270m, item.Rate);
+            Assert.False(item.IsCustomRate);
+
+            // A reservation without dates yet is numbered after the arrival the form shows: today.
+            var blank = new ReservationDetailControl();
+            blank.RefreshView(new Reservation());
+            Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd") + "-", Find<TextBoxWithLabel>(blank, "ucReservationNumber").Value);
+        }
+
+        [Fact]
+        public void AReservationWithoutGuestIsRefusedAndNotSaved()
+        {
+            Room room = NewRoom();
+            var item = new Reservation();
+            var control = new ReservationDetailControl();
+            control.RefreshView(new Reservation { Room = room, StartDate = new DateTime(2033, 6, 1), EndDate = new DateTime(2033, 6, 3) });
+            control.SaveView(item);
+
+            ResultStatus result = DBService.Instance.Save(item);
+            Assert.True(result.HasFailed);
+            Assert.Contains("Guest", result.GetMessage());
+            Assert.Empty(DBService.Instance.GetReservations(null, null, room, null));
+        }
+
+        [Fact]
+        public void TheReservationListShowsThisMonthsReservationsOnceFindIsClicked()
+        {
+            DateTime first = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+            Reservation thisMonth = Save(NewRoom(), NewGuest(), first, first.AddDays(1));
+            Reservation nextMonth = Save(NewRoom(), NewGuest(), first.AddMonths(1).AddDays(1), first.AddMonths(1).AddDays(3));
+            var form = new FilterForm<ReservationFilterDetailControl>();
+            form.Show();
+            try
+            {
+                var filter = Find<ReservationFilterDetailControl>(form);
+                Assert.Equal(first, (DateTime)filter.GetValue("startdate"));
+                Assert.Equal(first.AddMonths(1).AddDays(-1), (DateTime)filter.GetValue("enddate"));
+                var list = Find<Dradavex.View.Controls.Generic.ListControl>(form);
+                Assert.Empty(list.ShownObjects);
+
+                var find = Find<LinkLabel>(filter);
+                Assert.True(find.Visible && find.Right <= filter.Width && find.Width < filter.Width / 2);
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(find, new object[] { EventArgs.Empty });
+                Assert.Contains(list.ShownObjects, o => o.Id == thisMonth.Id);
+                Assert.DoesNotContain(list.ShownObjects, o => o.Id == nextMonth.Id);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        private class Warnings : IShowMessageBox
+        {
+            public string Last;
+            public void ShowWarning(string message, string title) { Last = message; }
+        }
+
+        [Fact]
+        public void SendEmailWarnsWithoutAnAddressAndOtherwiseHandsTheGuestToTheMailClient()
+        {
+            // The detail panel's "Send e-mail" runs Actions.SendEmail (internal to the program).
+            MethodInfo sendEmail = typeof(ReservationDetailControl).Assembly.GetType("Dradavex.Hope.Controls.ActionLists.Actions").GetMethod("SendEmail");
+            var warnings = new Warnings();
+            var stay = new Reservation { Guest = NewGuest() };
+            sendEmail.Invoke(null, new object[] { stay, warnings });
+            Assert.Equal(Translator.Get(CustomFormText.ReservationDetailForm, "NoEmailAddress"), warnings.Last);
+
+            // The desktop's opener stands in for the mail client here: it notes what it was given.
+            string bin = Path.GetDirectoryName(TestHome.NewFile("xdg-open")), opened = Path.Combine(bin, "opened.txt");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                warnings.Last = null;
+                stay.Guest.Email = "jan@example.com";
+                sendEmail.Invoke(null, new object[] { stay, warnings });
+                Assert.True(TestHome.PumpUntil(() => File.Exists(opened)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Null(warnings.Last);
+            Assert.Equal("mailto:jan@example.com?subject=&body=", File.ReadAllText(opened).Trim());
         }
     }
 }

@@ -527,11 +527,11 @@ namespace Dradavex.Hope.Controls
             this.ucCardExpiration.Value = item.CardExpirationDate;
             this.ucExtraInformation.Value = item.ExtraInformation;
 
-            // Only a new reservation without a number gets one generated. It is generated from
-            // item.StartDate, not from the date shown in the picker.
+            // Only a new reservation without a number gets one generated, from the arrival shown
+            // (today for a reservation that has no dates yet).
             if (item.IsNew && string.IsNullOrEmpty(item.ReservationNumber))
             {
-                this.ucReservationNumber.Value = Reservation.GenerateReservationNumber(item.StartDate);
+                this.ucReservationNumber.Value = Reservation.GenerateReservationNumber(this.ucStartdate.Value.Value);
             }
             else
             {

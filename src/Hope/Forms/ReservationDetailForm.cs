@@ -32,14 +32,14 @@ namespace Dradavex.Hope.Forms
 			Controls.Add(ucReservationDetail);
 
 			// The panel sits right of the detail control and asks for this reservation at click
-			// time.
+			// time, with what the form shows (a guest just picked, say) written into it.
 			var actionList = _item.GetActionListControl(ScreenType.Detail) as ActionListControl;
 			int width = ucReservationDetail.Right + 6;
 			if (actionList != null)
 			{
 				actionList.Location = new Point(ucReservationDetail.Right + 6, 12);
 				actionList.Size = new Size(200, ucReservationDetail.Height);
-				actionList.GetBaseObjects += () => new List<BaseObject> { _item };
+				actionList.GetBaseObjects += () => { SaveControl(_item); return new List<BaseObject> { _item }; };
 				Controls.Add(actionList);
 				width = actionList.Right + 6;
 			}

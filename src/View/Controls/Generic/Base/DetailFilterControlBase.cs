@@ -112,6 +112,10 @@ namespace Dradavex.View.Controls.Generic.Base
         {
             SelectedItems = new List<BaseObject>();
             InitializeComponent();
+            // Mono draws a link label's right-aligned text past the right of its box, so the Find
+            // link was invisible; a box sized to the text and docked right shows it at the right.
+            llblFilter.AutoSize = true;
+            llblFilter.TextAlign = System.Drawing.ContentAlignment.TopLeft;
         }
         #endregion
         #region Methods

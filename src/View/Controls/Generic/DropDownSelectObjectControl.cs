@@ -59,7 +59,12 @@ namespace Dradavex.View.Controls.Generic
 			};
 			dd.DropDown += delegate
 			{
+				bool wasEmpty = dd.Items.Count == 0;
 				LoadDropDown();
+				// Mono decides whether to open before this handler fills the list, so an empty list
+				// opened by its arrow stayed shut; it is opened again once filled.
+				if (wasEmpty && dd.Items.Count > 0)
+					dd.BeginInvoke((MethodInvoker)delegate { dd.DroppedDown = true; });
 			};
 			dd.KeyPress += delegate(Object sender, KeyPressEventArgs e)
 			{

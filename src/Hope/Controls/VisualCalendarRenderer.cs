@@ -92,7 +92,8 @@ namespace Dradavex.Hope.Controls
                                                 }
 
                                                 item.Room = DBService.Instance.Get<Room>(rowHeader.Identifier);
-                                                // Priced from the room's rates; the form takes a rate that differs from them as set by hand.
+                                                // Priced from the room's rates: the form takes a
+                                                // rate that differs from them as one set by hand.
                                                 item.CalculateAndSetRate();
                                                 
                                                 FormLoader.ShowEditReservation(FindForm(), item);

@@ -101,7 +101,7 @@ namespace Dradavex.Common
 
         public static void LaunchBrowser(string url)
         {
-            System.Diagnostics.Process.Start(url);
+            Open(url);
         }
 
         public static bool IsNewVersionAvailable(string versionUrl)

@@ -8,6 +8,11 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
         private const int TimerInitialInterval = 500;
         private const int TimerInterval = 50;
         private readonly Timer _timer;
+
+        /// <summary>
+        /// The days one step moves the calendar; the left arrow steps back.
+        /// </summary>
+        protected virtual int DaysPerStep { get { return 1; } }
         
         public MonthHeaderArrowRight_MouseClickAction(CalendarControl planner)
             : base(planner)
@@ -31,7 +36,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
 
         public override void StartAction()
         {
-            _planner.Data.StartDate.AddDays(1);
+            _planner.Data.StartDate.AddDays(DaysPerStep);
             if (!_timer.Enabled)
             {
                 _timer.Interval = TimerInitialInterval;

@@ -122,7 +122,7 @@ namespace Dradavex.View.Controls.Generic.Base
 
         protected string GetStringValue(FieldInfo fieldInfo, BaseObject item)
         {
-            return new ValueHandler().ConvertValueToString(fieldInfo.GetValue<object>(item), fieldInfo);
+            return StringHelper.ConvertToString(fieldInfo.GetValue<object>(item), fieldInfo);
         }
 
         private void OnItemSelectedChanged()

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dradavex.Config;
@@ -11,6 +12,7 @@ using Dradavex.Hope.Objects;
 using Dradavex.Hope.Objects.Enumerations;
 using Dradavex.Internationalization;
 using Dradavex.Model;
+using Dradavex.Model.Objects;
 using Dradavex.View;
 using Dradavex.View.Controls.Generic;
 using Dradavex.View.Controls.WithLabel;
@@ -51,9 +53,15 @@ namespace Dradavex.Tests
             return reservation;
         }
 
-        private static Room NewRoom()
+        private static Room NewRoom(decimal rate = 0)
         {
             var room = new Room { Name = Guid.NewGuid().ToString("N") };
+            if (rate > 0)
+            {
+                room.RoomRates.Add(Rate(rate, PriorityType.Medium, MonthType.January, MonthType.December));
+                room.RoomRates[0].Room = room;
+                Assert.False(DBService.Instance.Save(room.RoomRates[0].RatePeriod).HasFailed);
+            }
             Assert.False(DBService.Instance.Save(room).HasFailed);
             return room;
         }
@@ -149,11 +157,7 @@ namespace Dradavex.Tests
         [Fact]
         public void TheDetailControlLeavesAnUntouchedReservationUnchanged()
         {
-            Room room = NewRoom();
-            room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.January, MonthType.December));
-            room.RoomRates[0].Room = room;
-            Assert.False(DBService.Instance.Save(room.RoomRates[0].RatePeriod).HasFailed);
-            Assert.False(DBService.Instance.Save(room).HasFailed);
+            Room room = NewRoom(90);
             var stay = new Reservation { Room = room, Guest = NewGuest(), StartDate = new DateTime(2032, 2, 2), EndDate = new DateTime(2032, 2, 4) };
             stay.CalculateAndSetRate();
             Assert.Equal(180m, stay.Rate);
@@ -164,6 +168,13 @@ namespace Dradavex.Tests
             control.RefreshView(loaded);
             control.SaveView(loaded);
             Assert.False(loaded.IsDirty);
+
+            // Moved into a room whose rates cannot price it: the stored rate is shown and kept.
+            loaded.Room = NewRoom();
+            loaded.Rate = 240m;
+            control.RefreshView(loaded);
+            control.SaveView(loaded);
+            Assert.Equal(240m, loaded.Rate);
         }
             private static T Find<T>(Control control, string name = null) where T : Control
         {
@@ -179,11 +190,7 @@ namespace Dradavex.Tests
         [Fact]
         public void TheReservationFormDerivesNightsRateAndNumberAndKeepsACustomRateUntilReset()
         {
-            Room room = NewRoom();
-            room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.January, MonthType.December));
-            room.RoomRates[0].Room = room;
-            Assert.False(DBService.Instance.Save(room.RoomRates[0].RatePeriod).HasFailed);
-            Assert.False(DBService.Instance.Save(room).HasFailed);
+            Room room = NewRoom(90);
             var start = new DateTime(2033, 4, 4);
             // As the calendar hands it over after a drag over two days of the room.
             var item = new Reservation { Room = room, StartDate = start, EndDate = start.AddDays(2) };
@@ -209,10 +216,22 @@ namespace Dradavex.Tests
             Assert.Equal(270m, item.Rate);
             Assert.False(item.IsCustomRate);
 
+            // A room picked in the list prices the stay from its own rates.
+            Room other = NewRoom(100);
+            DropDownSelectObjectControl rooms = Find<DropDownSelectObjectWithLabel>(control, "ucRoom").InnerControl;
+            rooms.GetType().GetMethod("LoadDropDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rooms, null);
+            rooms.Control.SelectedItem = rooms.Control.Items.Cast<BaseObject>().First(r => r.Id == other.Id);
+            control.SaveView(item);
+            Assert.Equal(300m, item.Rate);
+
             // A reservation without dates yet is numbered after the arrival the form shows: today.
             var blank = new ReservationDetailControl();
             blank.RefreshView(new Reservation());
             Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd") + "-", Find<TextBoxWithLabel>(blank, "ucReservationNumber").Value);
+            var untouched = new Reservation();
+            blank.SaveView(untouched);
+            Assert.Equal(DateTime.Today, untouched.StartDate);
+            Assert.Equal(DateTime.Today.AddDays(1), untouched.EndDate);
         }
 
         [Fact]

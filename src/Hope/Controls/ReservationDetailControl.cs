@@ -484,10 +484,10 @@ namespace Dradavex.Hope.Controls
             // run UpdateCustomRateFlag(true) and mark every loaded reservation as custom.
             this.ucRate.DisableValueChangedEvent();
 
-            // DateTime.MinValue stands for "no date". It defaults to now and now + 1 day, which
+            // DateTime.MinValue stands for "no date". It defaults to today and tomorrow, which
             // counts as exactly 1 night.
-            this.ucStartdate.Value = item.StartDate != DateTime.MinValue ? item.StartDate : DateTime.Now;
-            this.ucEnddate.Value = item.EndDate != DateTime.MinValue ? item.EndDate : DateTime.Now.AddDays(1);
+            this.ucStartdate.Value = item.StartDate != DateTime.MinValue ? item.StartDate : DateTime.Today;
+            this.ucEnddate.Value = item.EndDate != DateTime.MinValue ? item.EndDate : DateTime.Today.AddDays(1);
             this.ucRoom.Value = item.Room;
             this.ucGuest.Value = item.Guest;
             this.ucStatus.Value = item.Status;
@@ -504,7 +504,7 @@ namespace Dradavex.Hope.Controls
             {
                 string errorMessage;
                 // Uses the item's own dates, not the today/tomorrow defaults shown in the pickers.
-                // If the calculation reports an error, the rate box is left unchanged.
+                // If the calculation reports an error, the stored rate is shown as it is.
                 decimal calculatedRate = Reservation.CalculateRate(item.Room.RoomRates, item.StartDate, item.EndDate, out errorMessage);
                 if (string.IsNullOrEmpty(errorMessage))
                 {
@@ -516,9 +516,9 @@ namespace Dradavex.Hope.Controls
                         _isCalculatedRateDiffers = true;
                         UpdateCustomRateFlag(true);
                     }
-
-                    this.ucRate.Value = item.Rate;
                 }
+
+                this.ucRate.Value = item.Rate;
             }
             this.ucRate.EnableValueChangedEvent();
 

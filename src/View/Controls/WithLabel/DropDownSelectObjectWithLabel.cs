@@ -24,5 +24,11 @@ namespace Dradavex.View.Controls.WithLabel
         {
             InnerControl.RefreshView(value);
         }
+
+        protected override void RegisterValueChangedEvent(System.EventHandler handler)
+        {
+            // A pick in the list; the inner control's own handler has already taken it as its selection.
+            InnerControl.Control.SelectedIndexChanged += handler;
+        }
     }
 }

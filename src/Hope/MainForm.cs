@@ -945,7 +945,7 @@ namespace Dradavex.Hope
                                                 FormLoader.ShowTrial(this);
                                             // The welcome screen reads the database, so it needs it in reach.
                                             if (_isDatabaseReachable && Config.WelcomeFormShowOnNextStart)
-                                                new WelcomeForm().ShowDialog(this);
+                                                FormLoader.ShowWelcome(this);
 		                                };
 
 			// The checkmark goes by reference equality between the item's Tag and the language

@@ -9,7 +9,6 @@ namespace MigraDoc.Rendering.Forms
 {
     public class DocumentPreview
     {
-        private string _ddl;
         private DocumentRenderer _renderer;
 
         /// <summary>
@@ -17,10 +16,8 @@ namespace MigraDoc.Rendering.Forms
         /// </summary>
         public string Ddl
         {
-            get { return _ddl; }
             set
             {
-                _ddl = value;
                 // MigraDocCore's DDL parser fails on a row's KeepWith (a NullReferenceException inside
                 // it), so that setting is left out of what it reads: a printed table may then break
                 // between rows that were to be kept together.

@@ -69,17 +69,16 @@ def timeline(tweets_file):
     if tweets_file and os.path.exists(tweets_file):
         with open(tweets_file, encoding="utf-8") as f:
             tweets = [line.rstrip("\n") for line in f if line.strip()]
-    statuses = "".join("<status><id>%d</id><text>%s</text></status>" % (i + 1, escape(text))
-                       for i, text in reversed(list(enumerate(tweets))))
+    statuses = "".join("<status><text>%s</text></status>" % escape(text) for text in reversed(tweets))
     return '<?xml version="1.0" encoding="UTF-8"?><statuses type="array">%s</statuses>' % statuses
 
 
 def main():
     parser = argparse.ArgumentParser(description=__doc__.splitlines()[0])
-    parser.add_argument("--port", type=int, default=int(os.environ.get("WEB_STUB_PORT", "8099")))
-    parser.add_argument("--version", default=os.environ.get("WEB_STUB_VERSION", "1.0.0.0"))
-    parser.add_argument("--errors", default=os.environ.get("WEB_STUB_ERRORS", "web-errors"))
-    parser.add_argument("--tweets", default=os.environ.get("WEB_STUB_TWEETS", "tweets.txt"))
+    parser.add_argument("--port", type=int, default=8099)
+    parser.add_argument("--version", default="1.0.0.0")
+    parser.add_argument("--errors", default="web-errors")
+    parser.add_argument("--tweets", default="tweets.txt")
     options = parser.parse_args()
     server = ThreadingHTTPServer(("127.0.0.1", options.port), Handler)
     server.options = options

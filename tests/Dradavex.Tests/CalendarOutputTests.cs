@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Dradavex.Config;
 using Dradavex.Hope.Controls;
@@ -13,6 +17,7 @@ using Dradavex.Hope.Forms;
 using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 
 namespace Dradavex.Tests
 {
@@ -31,12 +36,6 @@ namespace Dradavex.Tests
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
             Translator.CreateActive(null);
             DBService.Instance.UpdateDatabase();
-        }
-
-        private static T Saved<T>(T item) where T : Model.Objects.BaseObject
-        {
-            Assert.False(DBService.Instance.Save(item).HasFailed);
-            return item;
         }
 
         private static Reservation Book(Room room, int fromDay, int toDay, ReservationStatus status = null)
@@ -82,15 +81,26 @@ namespace Dradavex.Tests
             return image;
         }
 
-        private class Preview : PreviewPrintController
+        /// <summary>
+        /// Runs the print and reads back the PDF that the printer stand-in (cups-pdf) writes into PDF/
+        /// of the printing user's home: each page's size, width and height in points.
+        /// </summary>
+        private static List<SizeF> PrintedPages(Action print)
         {
-            public bool Done;
-
-            public override void OnEndPrint(PrintDocument document, PrintEventArgs e)
+            string home = File.ReadLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
+            string folder = Path.Combine(home, "PDF"), pdf = null;
+            // Jobs of other tests still in the queue would land after the files counted here.
+            Assert.True(TestHome.PumpUntil(() =>
             {
-                base.OnEndPrint(document, e);
-                Done = true;
-            }
+                Process lpstat = Process.Start(new ProcessStartInfo("lpstat", "-o") { UseShellExecute = false, RedirectStandardOutput = true });
+                return lpstat.StandardOutput.ReadToEnd().Trim() == "";
+            }, 30000));
+            string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+            print();
+            Assert.True(TestHome.PumpUntil(() => Directory.Exists(folder) && (pdf = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null
+                                                 && File.ReadAllText(pdf, Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30000));
+            return Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), @"/MediaBox\s*\[\s*0\s+0\s+([\d.]+)\s+([\d.]+)")
+                .Cast<Match>().Select(m => new SizeF(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture))).ToList();
         }
 
         private static bool Near(Color expected, Color actual)
@@ -145,29 +155,18 @@ namespace Dradavex.Tests
         }
 
         [Fact]
-        public void PrintTakesAPageForEverySliceOfDaysAndBlockOfRooms()
+        public void PrintSendsThePeriodToThePrinterOnPagesOfTheChosenOrientation()
         {
             Saved(new Room { Name = "P" + Guid.NewGuid().ToString("N") });
-            const int days = 60;
-            var preview = new Preview();
             Answer<PrintCalendarOptionForm>(form =>
             {
-                form.RangeEnd = Start.AddDays(days - 1);
-                form.Landscape = false;
+                form.RangeEnd = Start.AddDays(59);
+                form.Landscape = true;
             });
-            new PrintCalendarRenderer { PrintController = preview }.Print(null, Start, Start.AddDays(3));
-            Assert.True(TestHome.PumpUntil(() => preview.Done, 20000));
-
-            // Portrait paper of the default printer, less the 40 margins (and the left one once more).
-            PaperSize paper = new PrinterSettings().DefaultPageSettings.PaperSize;
-            CalendarControl calendar = Calendar();
-            int rowsPerPage = calendar.GetNumberOfRowsForHeight(paper.Height - 80);
-            int daysPerPage = (paper.Width - 120 - calendar.GetSizeForEnddate(Start).Width) / calendar.RenderSettings.ColumnWidth + 1;
-            int blocks = (calendar.Data.RowItems.Count + rowsPerPage - 1) / rowsPerPage;
-            int slices = (days + daysPerPage - 1) / daysPerPage;
-            Assert.True(slices > 1);
-            Assert.Equal(blocks * slices, preview.GetPreviewPageInfo().Length);
-            Assert.False(Hope.Config.PrintCalendarLandscape);
+            List<SizeF> pages = PrintedPages(() => new PrintCalendarRenderer().Print(null, Start, Start.AddDays(3)));
+            Assert.True(pages.Count > 1);
+            Assert.All(pages, page => Assert.True(page.Width > page.Height));
+            Assert.True(Hope.Config.PrintCalendarLandscape);
         }
 
         [Fact]

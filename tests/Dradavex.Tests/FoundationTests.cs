@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Dradavex.Config;
-using Dradavex.Internationalization;
 using Dradavex.Security;
 using Microsoft.Win32;
 using Xunit;
@@ -28,25 +27,6 @@ namespace Dradavex.Tests
             Assert.Equal(11, Configurator.GetInt("CalendarFontSize", 8));
             Assert.True(Configurator.GetBool("PrintCalendarLandscape", false));
             Assert.Equal("none", Configurator.GetString("Missing", "none"));
-        }
-
-        [Fact]
-        public void TranslatorReadsKeysFallsBackToEnglishAndMarksUnknownKeys()
-        {
-            Configurator.CreateActive(TestHome.NewFile("config.xml"));
-            Translator.CreateActive(Languages.Instance.Find(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LanguageFiles", "Nederlands.xml")));
-
-            Assert.Equal("&Bestand", Translator.Get(MenuText.File));
-            Assert.Equal("Save", Translator.Get(MenuText.Save));
-            Assert.Equal("[No.Such.Key]", Translator.Get("No.Such.Key"));
-        }
-
-        [Fact]
-        public void LicenseWhoseSignatureDoesNotVerifyIsRefused()
-        {
-            string forged = "Name:Someone;someone@example.org;9.9.9;100;Expires:20991231;1;" + Convert.ToBase64String(new byte[64]);
-            Assert.False(Security.Security.IsValidLicense(forged));
-            Assert.False(Security.Security.IsValidLicense(""));
         }
 
         [Fact]

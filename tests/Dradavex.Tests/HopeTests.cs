@@ -18,6 +18,7 @@ using Dradavex.View.Controls.Generic;
 using Dradavex.View.Controls.WithLabel;
 using Dradavex.View.WinForms.Generic;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 
 namespace Dradavex.Tests
 {
@@ -48,9 +49,7 @@ namespace Dradavex.Tests
 
         private static Reservation Save(Room room, Guest guest, DateTime start, DateTime end, string number = null)
         {
-            var reservation = new Reservation { Room = room, Guest = guest, StartDate = start, EndDate = end, ReservationNumber = number };
-            Assert.False(DBService.Instance.Save(reservation).HasFailed);
-            return reservation;
+            return Saved(new Reservation { Room = room, Guest = guest, StartDate = start, EndDate = end, ReservationNumber = number });
         }
 
         private static Room NewRoom(decimal rate = 0)
@@ -68,9 +67,7 @@ namespace Dradavex.Tests
 
         private static Guest NewGuest()
         {
-            var guest = new Guest { Name = Guid.NewGuid().ToString("N") };
-            Assert.False(DBService.Instance.Save(guest).HasFailed);
-            return guest;
+            return Saved(new Guest { Name = Guid.NewGuid().ToString("N") });
         }
 
         [Fact]
@@ -176,17 +173,6 @@ namespace Dradavex.Tests
             control.SaveView(loaded);
             Assert.Equal(240m, loaded.Rate);
         }
-            private static T Find<T>(Control control, string name = null) where T : Control
-        {
-            foreach (Control child in control.Controls)
-            {
-                if (child is T && (name == null || child.Name == name)) return (T)child;
-                T found = Find<T>(child, name);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void TheReservationFormDerivesNightsRateAndNumberAndKeepsACustomRateUntilReset()
         {
@@ -199,7 +185,7 @@ namespace Dradavex.Tests
             control.RefreshView(item);
 
             // Three nights move the departure and the rate follows.
-            Find<IntegerUpDownWithLabel>(control, "ucNumberOfDays").Value = 3;
+            All(control).OfType<IntegerUpDownWithLabel>().Single(c => c.Name == "ucNumberOfDays").Value = 3;
             control.SaveView(item);
             Assert.Equal(start.AddDays(3), item.EndDate);
             Assert.Equal(270m, item.Rate);
@@ -207,7 +193,7 @@ namespace Dradavex.Tests
             Assert.Equal(Reservation.GenerateReservationNumber(start), item.ReservationNumber);
 
             // A rate typed in is kept as a custom rate; reset gives the computed one back.
-            Find<CurrencyUpDownWithLabel>(control, "ucRate").Value = 100m;
+            All(control).OfType<CurrencyUpDownWithLabel>().Single(c => c.Name == "ucRate").Value = 100m;
             control.SaveView(item);
             Assert.Equal(100m, item.Rate);
             Assert.True(item.IsCustomRate);
@@ -218,7 +204,7 @@ namespace Dradavex.Tests
 
             // A room picked in the list prices the stay from its own rates.
             Room other = NewRoom(100);
-            DropDownSelectObjectControl rooms = Find<DropDownSelectObjectWithLabel>(control, "ucRoom").InnerControl;
+            DropDownSelectObjectControl rooms = All(control).OfType<DropDownSelectObjectWithLabel>().Single(c => c.Name == "ucRoom").InnerControl;
             rooms.GetType().GetMethod("LoadDropDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rooms, null);
             rooms.Control.SelectedItem = rooms.Control.Items.Cast<BaseObject>().First(r => r.Id == other.Id);
             control.SaveView(item);
@@ -227,7 +213,7 @@ namespace Dradavex.Tests
             // A reservation without dates yet is numbered after the arrival the form shows: today.
             var blank = new ReservationDetailControl();
             blank.RefreshView(new Reservation());
-            Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd") + "-", Find<TextBoxWithLabel>(blank, "ucReservationNumber").Value);
+            Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd") + "-", All(blank).OfType<TextBoxWithLabel>().Single(c => c.Name == "ucReservationNumber").Value);
             var untouched = new Reservation();
             blank.SaveView(untouched);
             Assert.Equal(DateTime.Today, untouched.StartDate);
@@ -259,13 +245,13 @@ namespace Dradavex.Tests
             form.Show();
             try
             {
-                var filter = Find<ReservationFilterDetailControl>(form);
+                var filter = All(form).OfType<ReservationFilterDetailControl>().First();
                 Assert.Equal(first, (DateTime)filter.GetValue("startdate"));
                 Assert.Equal(first.AddMonths(1).AddDays(-1), (DateTime)filter.GetValue("enddate"));
-                var list = Find<Dradavex.View.Controls.Generic.ListControl>(form);
+                var list = All(form).OfType<Dradavex.View.Controls.Generic.ListControl>().First();
                 Assert.Empty(list.ShownObjects);
 
-                var find = Find<LinkLabel>(filter);
+                var find = All(filter).OfType<LinkLabel>().First();
                 Assert.True(find.Visible && find.Right <= filter.Width && find.Width < filter.Width / 2);
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(find, new object[] { EventArgs.Empty });
                 Assert.Contains(list.ShownObjects, o => o.Id == thisMonth.Id);

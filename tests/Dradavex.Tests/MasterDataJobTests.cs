@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +12,7 @@ using Dradavex.Hope.Objects.Enumerations;
 using Dradavex.Internationalization;
 using Dradavex.Model.Objects;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 
 namespace Dradavex.Tests
 {
@@ -34,21 +34,6 @@ namespace Dradavex.Tests
         private static string NewName()
         {
             return Guid.NewGuid().ToString("N");
-        }
-
-        private static T Saved<T>(T item) where T : BaseObject
-        {
-            Assert.False(DBService.Instance.Save(item).HasFailed);
-            return item;
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (var d in All(c)) yield return d;
-            }
         }
 
         private static T Shown<T>(T form) where T : Form

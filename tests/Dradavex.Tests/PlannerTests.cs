@@ -11,6 +11,7 @@ using Dradavex.Hope.Database;
 using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 using ColumnHeader = Dradavex.Hope.Controls.Planner.Calculations.Data.ColumnHeader;
 
 namespace Dradavex.Tests
@@ -29,12 +30,8 @@ namespace Dradavex.Tests
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
             Translator.CreateActive(null);
             DBService.Instance.UpdateDatabase();
-        }
-
-        private static T Saved<T>(T item) where T : Model.Objects.BaseObject
-        {
-            Assert.False(DBService.Instance.Save(item).HasFailed);
-            return item;
+            // Only the web tests reach the web, through the web stand-in.
+            Hope.Config.ShowTwitterMessage = false;
         }
 
         private static Reservation Book(Room room, int fromDay, int toDay)
@@ -105,11 +102,6 @@ namespace Dradavex.Tests
             planner.Initialize();
             Paint(planner);
             return planner;
-        }
-
-        private static Point Middle(Rectangle r)
-        {
-            return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
         }
 
         private static Period PeriodOf(CalendarControl planner, Room room, Reservation reservation)
@@ -221,23 +213,21 @@ namespace Dradavex.Tests
         public void TheArrowsMonthTextAndTodayMoveTheFirstDay()
         {
             CalendarControl planner = Planner();
-            Func<Rectangle, Point> middle = r => new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
-
-            Drag(planner, middle(planner.CalculationData.ColumnHeader.RightArrow), middle(planner.CalculationData.ColumnHeader.RightArrow));
+            Drag(planner, Middle(planner.CalculationData.ColumnHeader.RightArrow), Middle(planner.CalculationData.ColumnHeader.RightArrow));
             Assert.Equal(new Date(Start.AddDays(1)), planner.Data.StartDate);
-            Drag(planner, middle(planner.CalculationData.ColumnHeader.LeftArrow), middle(planner.CalculationData.ColumnHeader.LeftArrow));
+            Drag(planner, Middle(planner.CalculationData.ColumnHeader.LeftArrow), Middle(planner.CalculationData.ColumnHeader.LeftArrow));
             Assert.Equal(new Date(Start), planner.Data.StartDate);
 
             // The second month shown is April 2031.
-            Point april = middle(planner.CalculationData.MonthHeader.Headers[1].Position);
+            Point april = Middle(planner.CalculationData.MonthHeader.Headers[1].Position);
             Drag(planner, april, april);
             Assert.Equal(new Date(2031, 4, 1), planner.Data.StartDate);
 
-            Point today = middle(planner.CalculationData.MonthHeader.ShowTodayArea);
+            Point today = Middle(planner.CalculationData.MonthHeader.ShowTodayArea);
             Drag(planner, today, today);
             Assert.Equal(new Date(), planner.Data.StartDate);
         }
-            [Fact]
+        [Fact]
         public void DraggingOverTheDayHeaderOffersTheRoomsFreeForThoseDays()
         {
             Room first = Saved(new Room { Name = "P1" + Guid.NewGuid().ToString("N") });
@@ -406,27 +396,17 @@ namespace Dradavex.Tests
             panel.InitializeText();
             panel.RefreshView();
 
-            var names = Descendants(panel).OfType<LinkLabel>().ToList();
+            var names = All(panel).OfType<LinkLabel>().ToList();
             Assert.Contains(names, l => l.Text.StartsWith(arriving.Guest.ToShortString()));
             Assert.Contains(names, l => l.Text.StartsWith(leaving.Guest.ToShortString()));
             Assert.DoesNotContain(names, l => l.Text.StartsWith(notInGroup.Guest.ToShortString()));
-            Assert.Contains(Descendants(panel).OfType<GroupBox>(), g => g.Text == DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.ArrivingObjectId).Name);
+            Assert.Contains(All(panel).OfType<GroupBox>(), g => g.Text == DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.ArrivingObjectId).Name);
 
             // A name opens that reservation.
             var link = names.First(l => l.Text.StartsWith(arriving.Guest.ToShortString()));
             typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
             Assert.Equal(arriving.Id, clicked.Id);
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
         }
     }
 }

@@ -19,6 +19,7 @@ using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 
 namespace Dradavex.Tests
 {
@@ -48,12 +49,6 @@ namespace Dradavex.Tests
             _q1 = Book(a, ann, one, new DateTime(2041, 2, 25), new DateTime(2041, 3, 5), 800m, "Q-1");
             _q2 = Book(b, bob, two, new DateTime(2041, 3, 7), new DateTime(2041, 3, 10), 300m, "Q-2");
             _q3 = Book(a, bob, one, new DateTime(2041, 3, 20), new DateTime(2041, 3, 22), 200m, "Q-3");
-        }
-
-        private static T Saved<T>(T item) where T : BaseObject
-        {
-            Assert.False(DBService.Instance.Save(item).HasFailed);
-            return item;
         }
 
         private static Reservation Book(Room room, Guest guest, Referrer referrer, DateTime start, DateTime end, decimal rate, string number)
@@ -146,7 +141,8 @@ namespace Dradavex.Tests
             Func<int, string> day = d => new DateTime(2041, 3, d).ToShortDateString();
             Assert.Equal(new[] { "||Arrivals|Departures", "|" + day(5) + "||RptA: Ann Smith", "|" + day(7) + "|RptB: Bob Jones|",
                                  "|" + day(10) + "||RptB: Bob Jones", "|" + day(20) + "|RptA: Bob Jones|", "|" + day(22) + "||RptA: Bob Jones" }, rows);
-            // Its rows keep a day together (KeepWith), which the print path reads back from DDL.
+            // Its rows keep a day together (KeepWith), which the print path's DDL reader fails on:
+            // DocumentPreview leaves it out, so the report prints.
             Assert.True(ReportCreator.Print(report));
         }
 

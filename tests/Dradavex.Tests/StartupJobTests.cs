@@ -14,6 +14,7 @@ using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
 using Dradavex.View.Controls.WithLabel;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 using HopeConfig = Dradavex.Hope.Config;
 
 namespace Dradavex.Tests
@@ -28,15 +29,6 @@ namespace Dradavex.Tests
         public StartupJobTests()
         {
             Assert.NotNull(TestHome.Folder);
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (var d in All(c)) yield return d;
-            }
         }
 
         private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
@@ -63,6 +55,9 @@ namespace Dradavex.Tests
             Configurator.CreateActive(settings);
             HopeConfig.MainFormLocation = new Point(30, 40);
             HopeConfig.MainFormSize = new Size(900, 700);
+            // Only the web tests reach the web, through the web stand-in.
+            HopeConfig.ShowTwitterMessage = false;
+            Configurator.Set("CheckForNewVersionOnStartup", false);
             Assert.True(TestHome.PumpUntil(() => File.Exists(settings) && File.ReadAllText(settings).Contains("<MainForm.Size.Height>700")));
 
             // Trial and welcome are modal; this closes each once it has been seen.
@@ -98,6 +93,7 @@ namespace Dradavex.Tests
             items.Single(i => i.Tag is Language && ((Language)i.Tag).Name == "Nederlands").PerformClick();
             Assert.Equal("&Bestand", form.MainMenuStrip.Items[0].Text);
             Assert.Equal("Save", ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems[0].Text);
+            Assert.Equal("[No.Such.Key]", Translator.Get("No.Such.Key"));
             Assert.EndsWith("Nederlands.xml", Configurator.GetString("ActiveLanguage", ""));
             items.Single(i => i.Tag is Language && ((Language)i.Tag).Name == "English").PerformClick();
             Assert.Equal("&File", form.MainMenuStrip.Items[0].Text);
@@ -205,7 +201,9 @@ namespace Dradavex.Tests
             Security.Security.LicenseFileLocation = TestHome.NewFile("altavex.sdg");
             var form = new AboutForm();
             form.Show();
-            All(form).OfType<TextBox>().Single().Text = "Name:Someone;someone@example.org;9.9.9;100;Expires:20991231;1;AAAA";
+            // Every entry is there, so only the signature check refuses it.
+            All(form).OfType<TextBox>().Single().Text = "Name:Someone;EmailAddress:someone@example.org;LicenseId:1;Version:99.99.99;MaxRooms:100;Expires:20991231;LicenseKey:"
+                                                         + Convert.ToBase64String(new byte[64]) + ";";
             Assert.False(File.Exists(Security.Security.LicenseFileLocation));
             Assert.Contains(All(form), c => c.Text.Contains(ReflectionHelper.GetVersionAsString()));
             Assert.Contains(All(form), c => c.ForeColor == Color.Red && c.Text.Contains("30"));

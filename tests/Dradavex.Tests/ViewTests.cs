@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,6 +11,7 @@ using Dradavex.View.Controls.WithLabel;
 using Dradavex.View.Handlers.ViewHandlers;
 using Dradavex.View.WinForms.Generic;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 using ListControl = Dradavex.View.Controls.Generic.ListControl;
 
 namespace Dradavex.Tests
@@ -61,15 +61,6 @@ namespace Dradavex.Tests
         private class PlacedForm : Dradavex.View.WinForms.FormBase
         {
             protected override void InitializeEvents() { HookConfig(typeof(ViewTestRoom)); }
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (var d in All(c)) yield return d;
-            }
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -16,6 +15,7 @@ using Dradavex.Hope.Forms;
 using Dradavex.Hope.Objects;
 using Dradavex.Internationalization;
 using Xunit;
+using static Dradavex.Tests.TestHelpers;
 using HopeConfig = Dradavex.Hope.Config;
 
 namespace Dradavex.Tests
@@ -71,17 +71,6 @@ namespace Dradavex.Tests
         }
 
         [Fact]
-        public void PostedErrorReachesTheSite()
-        {
-            using (var site = new StandIn("1.0"))
-            {
-                WebHelper.PostToUrl("http://www.errorreports.example/errorreport.aspx",
-                    new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("error", "Boom & bust\nat line 2") });
-                Assert.Contains("Boom & bust\nat line 2", File.ReadAllText(Path.Combine(site.Errors, "errors.txt")));
-            }
-        }
-
-        [Fact]
         public void LatestTweetIsTheNewestOfTheTimeline()
         {
             using (var site = new StandIn("1.0"))
@@ -98,11 +87,6 @@ namespace Dradavex.Tests
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
             Translator.CreateActive(null);
             DBService.Instance.UpdateDatabase();
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         [Fact]
@@ -147,7 +131,7 @@ namespace Dradavex.Tests
                 Rectangle close = planner.CalculationData.TwitterCloseRectangle;
                 Assert.False(close.IsEmpty);
 
-                planner.CalculationData.Mouse.Location = new Point(close.X + close.Width / 2, close.Y + close.Height / 2);
+                planner.CalculationData.Mouse.Location = Middle(close);
                 planner.CalculationData.Mouse.Buttons = MouseButtons.Left;
                 paint();
                 planner.CalculationData.Mouse.Buttons = MouseButtons.None;

@@ -9,11 +9,6 @@ namespace Dradavex.Actions
     /// </summary>
     public static class ActionEngine
     {
-        public static void Execute(Action action)
-        {
-            Execute<bool>(() => { action(); return true; });
-        }
-
         public static void Execute<T>(Func<T> work, Action<T> completed = null)
         {
             var worker = new BackgroundWorker();

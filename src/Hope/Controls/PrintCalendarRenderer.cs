@@ -20,10 +20,6 @@ namespace Dradavex.Hope.Controls
 		private delegate Size CalendarEventHandler(CalendarControl calendar);
 		private int _numberOfRowsAvailable = int.MaxValue;
 		private int _indexOfFirstRow;
-		/// <summary>
-		/// Runs the printing; a standard controller prints without showing a progress dialog.
-		/// </summary>
-		public PrintController PrintController { get; set; } = new StandardPrintController();
 		public void Print(Form parentForm, DateTime startdate, DateTime enddate)
 		{
 			PrintCalendarOptionForm optionForm = new PrintCalendarOptionForm
@@ -62,7 +58,8 @@ namespace Dradavex.Hope.Controls
 					// Each page is forced to the orientation chosen in the options form.
 					e.PageSettings.Landscape = printDocument.DefaultPageSettings.Landscape;
 				};
-				printDocument.PrintController = PrintController;
+				// A standard controller prints without showing a progress dialog.
+				printDocument.PrintController = new StandardPrintController();
 				int roomCount = DBService.Instance.GetCount<Room>();
 				printDocument.PrintPage += delegate(object sender, PrintPageEventArgs e)
 				{

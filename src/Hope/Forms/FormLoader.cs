@@ -670,6 +670,14 @@ namespace Dradavex.Hope.Forms
 			ShowDialog(parent, new TrialForm());
 		}
 
+		/// <summary>
+		/// Opens the welcome window modally, with the parent disabled while it is open.
+		/// </summary>
+		public static void ShowWelcome(System.Windows.Forms.Form parent)
+		{
+			ShowDialog(parent, new WelcomeForm());
+		}
+
 		#endregion
 		/// <summary>
 		/// Every dialog opened through this helper blocks input to the parent while it is open. The

@@ -88,7 +88,7 @@ namespace Dradavex.Tests
         private static List<SizeF> PrintedPages(Action print)
         {
             string home = File.ReadLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
-            string folder = Path.Combine(home, "PDF"), pdf = null;
+            string folder = Path.Combine(home, "PDF"), pdf = null, text = null;
             // Jobs of other tests still in the queue would land after the files counted here.
             Assert.True(TestHome.PumpUntil(() =>
             {
@@ -98,8 +98,8 @@ namespace Dradavex.Tests
             string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
             print();
             Assert.True(TestHome.PumpUntil(() => Directory.Exists(folder) && (pdf = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null
-                                                 && File.ReadAllText(pdf, Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30000));
-            return Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), @"/MediaBox\s*\[\s*0\s+0\s+([\d.]+)\s+([\d.]+)")
+                                                 && (text = File.ReadAllText(pdf, Encoding.ASCII)).TrimEnd().EndsWith("%%EOF"), 30000));
+            return Regex.Matches(text, @"/MediaBox\s*\[\s*0\s+0\s+([\d.]+)\s+([\d.]+)")
                 .Cast<Match>().Select(m => new SizeF(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture))).ToList();
         }
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dradavex.Config;
 using Dradavex.Hope.Controls;
 using Dradavex.Hope.Controls.Planner;
+using Dradavex.Hope.Controls.Planner.Calculations.Actions.KeyActions;
 using Dradavex.Hope.Controls.Planner.Calculations.Data;
 using Dradavex.Hope.Controls.Planner.Data.Objects;
 using Dradavex.Hope.Database;
@@ -66,14 +67,17 @@ namespace Dradavex.Tests
             return new Point(column.Position.X + column.Position.Width / 2, row.Position.Y + row.Position.Height / 2);
         }
 
-        /// <summary>Presses the left button at from, moves to to and releases, painting between.</summary>
-        private static void Drag(CalendarControl planner, Point from, Point to)
+        /// <summary>Presses the left button at from, moves through path and releases, painting between.</summary>
+        private static void Drag(CalendarControl planner, Point from, params Point[] path)
         {
             planner.CalculationData.Mouse.Location = from;
             planner.CalculationData.Mouse.Buttons = MouseButtons.Left;
             Paint(planner);
-            planner.CalculationData.Mouse.Location = to;
-            Paint(planner);
+            foreach (Point to in path)
+            {
+                planner.CalculationData.Mouse.Location = to;
+                Paint(planner);
+            }
             planner.CalculationData.Mouse.Buttons = MouseButtons.None;
             Paint(planner);
         }
@@ -207,6 +211,11 @@ namespace Dradavex.Tests
 
             Assert.Empty(DBService.Instance.GetReservations(Start, Start.AddDays(10)).GetReservationsForRoomId(room.Id));
             Assert.Null(PeriodOf(planner, room, reservation));
+
+            // The key's action reports itself done.
+            var action = new DeleteKeyAction(planner);
+            action.StartAction();
+            Assert.True(action.IsFinished);
         }
 
         [Fact]
@@ -283,6 +292,36 @@ namespace Dradavex.Tests
             Reservation saved = DBService.Instance.Get<Reservation>(reservation.Id);
             Assert.Equal(Start.AddDays(2), saved.StartDate);
             Assert.Equal(Start.AddDays(9), saved.EndDate);
+
+            // Dragged past the other end the date stays, and it follows the mouse again on the way back.
+            Drag(planner, inDay(9, -5), inDay(1, -5), inDay(10, -5));
+            Assert.Equal(Start.AddDays(10), DBService.Instance.Get<Reservation>(reservation.Id).EndDate);
+            Drag(planner, inDay(2, 5), inDay(12, 5), inDay(1, 5));
+            Assert.Equal(Start.AddDays(1), DBService.Instance.Get<Reservation>(reservation.Id).StartDate);
+        }
+
+        [Fact]
+        public void HolidaysAreMarkedAlsoOnASharedDayALeapDayOrWithATime()
+        {
+            Room room = Saved(new Room { Name = "P" + Guid.NewGuid().ToString("N") });
+            var holidays = new Holidays
+                               {
+                                   new Holiday { Name = "Yearly", Date = new DateTime(2020, 3, 5), IsYearlyReoccuring = true },
+                                   new Holiday { Name = "Once", Date = new DateTime(2031, 3, 5) },
+                                   new Holiday { Name = "Leap day", Date = new DateTime(2028, 2, 29), IsYearlyReoccuring = true },
+                                   new Holiday { Name = "Made at noon", Date = Start.AddDays(9).AddHours(12) }
+                               };
+            CalendarControl planner = Plain(p => p.LoadData += () => p.Data.Holidays = holidays, room);
+
+            // A holiday's cell is tinted, the Tuesday before it is not.
+            using (var bitmap = new Bitmap(planner.Width, planner.Height))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    planner.Draw(g);
+                Func<int, Color> cell = day => bitmap.GetPixel(Cell(planner, room, day).X, Cell(planner, room, day).Y);
+                Assert.NotEqual(cell(1), cell(2));
+                Assert.NotEqual(cell(8), cell(9));
+            }
         }
 
         [Fact]
@@ -368,6 +407,13 @@ namespace Dradavex.Tests
             planner.Data.VScrollBar.Value = 10;
             Paint(planner);
             Assert.Equal("R10", planner.CalculationData.RowHeaderPositions[0].RowHeader.Mainname);
+
+            // Once every room fits, the bar is off and the first room is on top again.
+            planner.Size = new Size(1000, 3000);
+            Paint(planner);
+            Assert.False(planner.Data.VScrollBar.Enabled);
+            Assert.Equal("R0", planner.CalculationData.RowHeaderPositions[0].RowHeader.Mainname);
+            planner.Size = new Size(1000, 400);
 
             // Held down, the right arrow keeps moving the first day.
             planner.CalculationData.Mouse.Location = Middle(planner.CalculationData.ColumnHeader.RightArrow);

@@ -91,10 +91,11 @@ namespace Dradavex.Hope.Controls.Planner.Calculations
                 return;
             }
 
-            // The scrollbar is disabled when every row fits; interactive planners count one extra
-            // row for the add icon.
+            // The scrollbar is disabled when every row fits, and goes back to the first row;
+            // interactive planners count one extra row for the add icon.
             if (GetNumberOfVisibleRows() > _planner.Data.RowItems.Count)
             {
+                _planner.Data.VScrollBar.Value = _planner.Data.VScrollBar.Minimum;
                 _planner.Data.VScrollBar.Enabled = false;
                 return;
             }

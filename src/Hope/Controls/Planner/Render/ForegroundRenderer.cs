@@ -157,6 +157,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			Painter.TwitterMessage(textSize2, twitter, fnt, g);
 			
 			g.DrawImageUnscaled(Dradavex.View.Icons.PngVault.TwitterClose_16x16, closeSize);
+			fnt.Dispose();
 
 			// Records the close icon and the whole banner (icon, text and close icon) as drawn.
 			_calendar.CalculationData.TwitterCloseRectangle = closeSize;
@@ -289,18 +290,20 @@ namespace Dradavex.Hope.Controls.Planner.Render
 					if (h.IsYearlyReoccuring)
 					{
 						// A yearly holiday is keyed in the start year, and also in the end year
-						// when the visible range crosses New Year. Two holidays on the same date
-						// make Dictionary.Add throw.
-						ht.Add(new DateTime(_cache.RenderStartDate.Year, h.Date.Month, h.Date.Day), h);
+						// when the visible range crosses New Year; a 29 February only in leap years.
+						// Of two holidays on the same date the later one is kept.
+						if (DateTime.DaysInMonth(_cache.RenderStartDate.Year, h.Date.Month) >= h.Date.Day)
+							ht[new DateTime(_cache.RenderStartDate.Year, h.Date.Month, h.Date.Day)] = h;
 
-						if (_cache.RenderEndDate.Year != _cache.RenderStartDate.Year)
+						if (_cache.RenderEndDate.Year != _cache.RenderStartDate.Year && DateTime.DaysInMonth(_cache.RenderEndDate.Year, h.Date.Month) >= h.Date.Day)
 						{
-							ht.Add(new DateTime(_cache.RenderEndDate.Year, h.Date.Month, h.Date.Day), h);
+							ht[new DateTime(_cache.RenderEndDate.Year, h.Date.Month, h.Date.Day)] = h;
 						}
 					}
 					else
 					{
-						ht.Add(h.Date, h);
+						// Keyed by the day alone: a holiday's date can carry the time it was made.
+						ht[h.Date.Date] = h;
 					}
 				}
 			}

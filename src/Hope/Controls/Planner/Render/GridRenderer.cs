@@ -134,7 +134,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
             };
             byte[] types =
             {
-                (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line
+                (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line
             };
             GraphicsPath path = new GraphicsPath(points, types);
             // Closing the figure adds the fourth edge back to the first point.

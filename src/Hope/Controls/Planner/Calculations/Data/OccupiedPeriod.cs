@@ -104,8 +104,9 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Data
             if (_path.IsVisible(p))
                 return true;
 
-            if (_path.IsOutlineVisible(p, new Pen(Color.White, VisualMargin)))
-                return true;
+            using (Pen pen = new Pen(Color.White, VisualMargin))
+                if (_path.IsOutlineVisible(p, pen))
+                    return true;
 
             return false;
         }

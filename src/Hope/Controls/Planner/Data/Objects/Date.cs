@@ -214,14 +214,13 @@ namespace Dradavex.Hope.Controls.Planner.Data.Objects
             if (mi == null)
                 return "?";
             // Tries the longest text first and returns the first one strictly narrower than
-            // maxWidth. Level 4 is an empty string. If even that does not fit, level 5 throws, so
-            // the loop never gets far.
+            // maxWidth. Level 4 is an empty string, returned even when maxWidth is zero or less.
             for (int level = 0; level < int.MaxValue; level++)
             {
                 string ret = GetFormatedDateString(level, mi);
                 Size s = TextRenderer.MeasureText(ret, f);
                 int localWidth = s.Width;
-                if (localWidth < maxWidth)
+                if (localWidth < maxWidth || level == 4)
                 {
                     return ret;
                 }

@@ -261,8 +261,8 @@ namespace Dradavex.Hope.Controls.Planner.Data.Objects
     /// <returns>True if the two periods overlap, false otherwise.</returns>
     public bool HasOverlap(Period p)
     {
-      // End date is empty, meaning the interval is not bounded. The only thing we can compare is
-      // whether the start date of the other period lies inside this period.
+      // End date is empty: the other period is a single selected day (one night), which overlaps
+      // when that day lies inside this period.
       if (p.EndDate == null)
         return _startDate <= p.StartDate && p.StartDate < _endDate;
 

@@ -44,8 +44,7 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
 
         public void PaintWeekendColumn(Graphics g, List<Rectangle> weekendColumns)
         {
-            // A new brush is made on every call and is not disposed here.
-            g.FillRectangles(new SolidBrush(ColorHelper.GetGrey(240)), weekendColumns.ToArray());
+            g.FillRectangles(GetBrush(ColorHelper.GetGrey(240)), weekendColumns.ToArray());
         }
 
         public void PaintColumnLines(Graphics g, int x, int y, int lineHeight, Date dt)
@@ -101,7 +100,7 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
 
         internal void PaintAlternateRowBackground(Graphics g, List<Rectangle> alternateRows)
         {
-            g.FillRectangles(new SolidBrush(ColorHelper.GetGrey(225)), alternateRows.ToArray());
+            g.FillRectangles(GetBrush(ColorHelper.GetGrey(225)), alternateRows.ToArray());
         }
     }
 }

@@ -72,7 +72,8 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
             // Skip a zero or negative area, which a narrow control or a large x can produce.
             if (r.Width > 0 && r.Height > 0)
             {
-                g.FillRectangle(_background.GetBrush(r), r);
+                using (Brush brush = _background.GetBrush(r))
+                    g.FillRectangle(brush, r);
             }
         }
 
@@ -99,9 +100,9 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
             Font origFont = _columnText.GetFont(r);
             // Week numbers use the header font's family one point smaller, in white, without the
             // underline style.
-            Font weekFont = new Font(origFont.FontFamily, origFont.Size - 1f);
-            RenderHelper.RenderText(g, weekText, weekFont, Color.White,
-                _columnText.FormatFlags, r);
+            using (Font weekFont = new Font(origFont.FontFamily, origFont.Size - 1f))
+                RenderHelper.RenderText(g, weekText, weekFont, Color.White,
+                    _columnText.FormatFlags, r);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
         }
         public void TwitterBackground(Color backColor, Rectangle r, Graphics g)
         {
-            g.FillRectangle(new SolidBrush(backColor), r);
+            g.FillRectangle(GetBrush(backColor, backColor.A), r);
         }
         public void TwitterMessage(Rectangle r, string message, Font f, Graphics g)
         {
@@ -151,6 +151,7 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
             Rectangle r = new Rectangle(textLocation.X - 10, textLocation.Y - 10, textSize.Width + 20, textSize.Height + 20);
             System.Drawing.Drawing2D.LinearGradientBrush b = new System.Drawing.Drawing2D.LinearGradientBrush(r, Color.White, Color.LightSteelBlue, 90f);
             g.FillRectangle(b, r);
+            b.Dispose();
             // The border brush covers a rectangle one pixel taller on each side, so the gradient
             // also spans the border's top and bottom edges. The rectangle is then restored before
             // drawing.
@@ -159,9 +160,11 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
             r.Inflate(0, -1);
             Pen p = new Pen(b, 1f);
             g.DrawRectangle(p, r);
+            p.Dispose();
+            b.Dispose();
             if (_planner.CalculationData.SelectedPeriod == null)
             {
-                p = new Pen(Color.FromArgb(164, Color.SteelBlue), 1f);
+                p = GetPen(Color.FromArgb(164, Color.SteelBlue));
                 int middle = active.Left + active.Width / 2;
                 g.DrawLine(p, middle, active.Bottom, r.Left, r.Top);
                 g.DrawLine(p, middle, active.Bottom, r.Right, r.Top);

@@ -131,6 +131,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
         /// </summary>
         private void Mouse_MouseButtonsChanged()
         {
+            OccupiedPeriod periodMoving = PeriodMoving;
             if (!_isChanged)
             {
                 if (_planner.CalculationData.SelectedOccupiedPeriod != null &&
@@ -181,7 +182,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
             // Ensures a booking stays selected after a drag even when none was selected before.
             if (_planner.CalculationData.SelectedOccupiedPeriod == null)
             {
-                _planner.CalculationData.SelectedOccupiedPeriod = PeriodMoving;
+                _planner.CalculationData.SelectedOccupiedPeriod = periodMoving;
             }
 
             _planner.Cursor = Cursors.Default;
@@ -255,12 +256,14 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
                             break;
                         case Mode.ChangeEndDate:
                             // A resize that would make the end reach or pass the start is undone,
-                            // so a booking always keeps at least one night.
+                            // so a booking always keeps at least one night; the previous column
+                            // then stays where the end still is.
                             PeriodMoving.Period.EndDate.AddDays(daysDifference);
 
                             if (PeriodMoving.Period.EndDate <= PeriodMoving.Period.StartDate)
                             {
                                 PeriodMoving.Period.EndDate.AddDays(-daysDifference);
+                                return;
                             }
                             break;
                         case Mode.ChangeStartDate:
@@ -271,6 +274,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
                             if (PeriodMoving.Period.StartDate >= PeriodMoving.Period.EndDate)
                             {
                                 PeriodMoving.Period.StartDate.AddDays(-daysDifference);
+                                return;
                             }
                             break;
                     }

@@ -47,8 +47,7 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters.Base
 
         protected void DrawSolidColor(Graphics g, Color c, Rectangle destination)
         {
-            // This allocates a new brush on every call and bypasses the cache used by GetBrush.
-            g.FillRectangle(new SolidBrush(c), destination);
+            g.FillRectangle(GetBrush(c, c.A), destination);
         }
     }
 }

@@ -15,6 +15,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.KeyActions.Base
             ProcessKey();
             // Runs after ProcessKey, which therefore still sees the pressed key.
             _planner.CalculationData.Keyboard.Key = System.Windows.Forms.Keys.None;
+            _isFinished = true;
         }
 
         protected abstract void ProcessKey();

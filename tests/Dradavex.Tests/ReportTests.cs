@@ -104,6 +104,29 @@ namespace Dradavex.Tests
             Assert.Contains("Amount due: " + Money(500m), text);
         }
 
+        /// <summary>
+        /// A layout folder holding only the given report's data.xml.
+        /// </summary>
+        private static string Layout(string report, string xml)
+        {
+            string file = TestHome.NewFile(Path.Combine(report, "data.xml"));
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, xml);
+            return Path.GetDirectoryName(Path.GetDirectoryName(file));
+        }
+
+        [Fact]
+        public void InvoiceTotalsWithAHeightStayOnThePageAtTheirPlace()
+        {
+            string layouts = Layout("Invoice", "<report name=\"Invoice\"><section name=\"Total\" x=\"300\" y=\"50\" height=\"300\" showstotals=\"1\">" +
+                                               "<field name=\"Rate\" value=\"{Rate}\" x=\"0\" y=\"25\" /></section></report>");
+            Document document = new InvoiceReport(new List<BaseObject> { _q1, _q2, _q3 }, layouts).CreateDocument();
+
+            Assert.Equal(1, document.Sections.Count);
+            Assert.Equal(new[] { 50.0, 75.0 }, document.Sections[0].Elements.OfType<TextFrame>().Select(f => f.Top.Position.Point));
+            Assert.Contains("Amount due: " + Money(1300m), Text(document));
+        }
+
         [Fact]
         public void ReservationOverviewHasOneRowPerReservationAndTheCurrencyTotal()
         {
@@ -129,6 +152,19 @@ namespace Dradavex.Tests
             Assert.Equal("RptA||4|2|" + Money(600m), rows[1]);
             Assert.Equal("RptB||1|2|" + Money(300m), rows[2]);
             Assert.Equal(new DateTime(2041, 2, 25), DBService.Instance.Get<Reservation>(_q1.Id).StartDate);
+        }
+
+        [Fact]
+        public void RoomOccupancyDividesByNothingAsZero()
+        {
+            // A free stay: the divisor sums to zero, one division names no column, the period has no length.
+            string layouts = Layout("RoomOccupancy", "<report name=\"RoomOccupancy\"><section><groupby><column name=\"Room\" value=\"{Room.Name}\" width=\"100\" /></groupby><calculated>" +
+                                                     "<column name=\"Revenue\" value=\"{Rate}\" width=\"80\" /><column name=\"PerRevenue\" value=\"#DIV(Revenue,Revenue)\" width=\"60\" />" +
+                                                     "<column name=\"PerNight\" value=\"#DIV(Revenue,Nights)\" width=\"60\" /><column name=\"Occupied\" value=\"#FIXED(percentageofdays,Revenue)\" width=\"60\" /></calculated></section></report>");
+            var free = new Reservations { new Reservation { Room = new Room { Name = "Free" }, StartDate = From.Date, EndDate = From.Date.AddDays(2) } };
+
+            List<string> rows = TableRows(new RoomOccupancyReport(free, From, From, layouts).CreateDocument());
+            Assert.Equal("Free|0|0|0|%", rows[1]);
         }
 
         [Fact]

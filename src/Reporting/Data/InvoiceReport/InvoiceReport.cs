@@ -103,7 +103,7 @@ namespace Dradavex.Reporting.Data.InvoiceReport
 
                         // Fills the columns of a row left to right, then moves down by the height
                         // and starts a new page section when the next block would pass the page
-                        // height.
+                        // height; a totals section only sums here and takes no room.
                         if (offsetX + 1 < columns)
                         {
                             offsetX++;
@@ -111,7 +111,7 @@ namespace Dradavex.Reporting.Data.InvoiceReport
                             xOffset += PageWidthInPixels/columns;
                         }
                         else
-                            if (height > 0)
+                            if (height > 0 && showStatistics != "1")
                             {
                                 offsetX = 0;
                                 yOffset += height;

@@ -187,9 +187,9 @@ namespace Dradavex.Reporting.Data.RoomOccupancyReport
                                                 decimal nightsBooked = totalAmount;
                                                 // Booked nights as a share of the report range in
                                                 // days; for 15 nights over a 30-day range this gives
-                                                // 50, shown as "50%".
-                                                var ratio = nightsBooked/(decimal) (_enddate - _startdate).TotalDays*
-                                                            100;
+                                                // 50, shown as "50%". A range of no length gives 0.
+                                                var days = (decimal) (_enddate - _startdate).TotalDays;
+                                                var ratio = days == 0 ? 0 : nightsBooked/days*100;
                                                 // The "#" format rounds to a whole number and prints
                                                 // nothing before the percent sign when the ratio is
                                                 // zero.
@@ -233,10 +233,13 @@ namespace Dradavex.Reporting.Data.RoomOccupancyReport
         private object Division(CalculatedCellData calculatedCell0, CalculatedCellData calculatedCell1)
         {
             // Each operand uses the decimal sum when positive and otherwise the integer sum, so
-            // the cell types need not match.
+            // the cell types need not match. A name that matches no cell, or a divisor that sums
+            // to zero, gives 0.
+            if (calculatedCell0 == null || calculatedCell1 == null)
+                return 0;
             decimal value0 = calculatedCell0.Decimal > 0 ? calculatedCell0.Decimal : calculatedCell0.Integer;
             decimal value1 = calculatedCell1.Decimal > 0 ? calculatedCell1.Decimal : calculatedCell1.Integer;
-            return value0/value1;
+            return value1 == 0 ? (object) 0 : value0/value1;
         }
 
         /// <summary>

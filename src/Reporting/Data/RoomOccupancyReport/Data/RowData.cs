@@ -82,7 +82,7 @@ namespace Dradavex.Reporting.Data.RoomOccupancyReport.Data
                         return result;
                     }
                 }
-                return 0;
+                return o1.Cells.Count.CompareTo(o2.Cells.Count);
             });
         }
     }

@@ -99,28 +99,36 @@ namespace Dradavex.Common
         public static bool SendFileToPrinter(string szPrinterName, string szFileName)
         {
             // Open the file.
-            FileStream fs = new FileStream(szFileName, FileMode.Open);
+            using (FileStream fs = new FileStream(szFileName, FileMode.Open))
             // Create a BinaryReader on the file.
-            BinaryReader br = new BinaryReader(fs);
-            // Convert.ToInt32 throws for files of 2 GB or more, since the native write takes a
-            // 32-bit byte count.
-            Byte[] bytes = new Byte[fs.Length];
-            bool bSuccess = false;
-            // Unmanaged pointer.
-            IntPtr pUnmanagedBytes = new IntPtr(0);
-            int nLength = Convert.ToInt32(fs.Length);
+            using (BinaryReader br = new BinaryReader(fs))
+            {
+                // Convert.ToInt32 throws for files of 2 GB or more, since the native write takes a
+                // 32-bit byte count.
+                Byte[] bytes = new Byte[fs.Length];
+                bool bSuccess = false;
+                // Unmanaged pointer.
+                IntPtr pUnmanagedBytes = new IntPtr(0);
+                int nLength = Convert.ToInt32(fs.Length);
 
-            // Read contents of the file into the array.
-            bytes = br.ReadBytes(nLength);
-            // Allocate some unmanaged memory for those bytes.
-            pUnmanagedBytes = Marshal.AllocCoTaskMem(nLength);
-            // Copy the managed byte array into the unmanaged array.
-            Marshal.Copy(bytes, 0, pUnmanagedBytes, nLength);
-            // Send the unmanaged bytes to the printer.
-            bSuccess = SendBytesToPrinter(szPrinterName, pUnmanagedBytes, nLength);
-            // Free the unmanaged memory that you allocated earlier.
-            Marshal.FreeCoTaskMem(pUnmanagedBytes);
-            return bSuccess;
+                // Read contents of the file into the array.
+                bytes = br.ReadBytes(nLength);
+                // Allocate some unmanaged memory for those bytes.
+                pUnmanagedBytes = Marshal.AllocCoTaskMem(nLength);
+                try
+                {
+                    // Copy the managed byte array into the unmanaged array.
+                    Marshal.Copy(bytes, 0, pUnmanagedBytes, nLength);
+                    // Send the unmanaged bytes to the printer.
+                    bSuccess = SendBytesToPrinter(szPrinterName, pUnmanagedBytes, nLength);
+                }
+                finally
+                {
+                    // Free the unmanaged memory that you allocated earlier.
+                    Marshal.FreeCoTaskMem(pUnmanagedBytes);
+                }
+                return bSuccess;
+            }
         }
 
         public static bool SendStringToPrinter(string szPrinterName, string szString)
@@ -134,11 +142,17 @@ namespace Dradavex.Common
             // Assume that the printer is expecting ANSI text, and then convert
             // the string to ANSI text.
             pBytes = Marshal.StringToCoTaskMemAnsi(szString);
-            // Send the converted ANSI string to the printer.
-            SendBytesToPrinter(szPrinterName, pBytes, dwCount);
-            Marshal.FreeCoTaskMem(pBytes);
-            // Always returns true, whatever the printer call reports.
-            return true;
+            bool bSuccess;
+            try
+            {
+                // Send the converted ANSI string to the printer.
+                bSuccess = SendBytesToPrinter(szPrinterName, pBytes, dwCount);
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(pBytes);
+            }
+            return bSuccess;
         }
         #endregion
 

@@ -33,13 +33,10 @@ namespace Dradavex.Common
         public static Image GetImage(string resourceName)
         {
             Assembly assembly = Assembly.GetCallingAssembly();
-            using (Stream stream = assembly.GetManifestResourceStream(resourceName))
-            {
-                // The image keeps no dependency on the stream only because validation and embedded
-                // color management are read eagerly here; an unknown name yields a null stream and
-                // an exception.
-                return Image.FromStream(stream, true, true);
-            }
+            // The image reads from its stream for as long as it lives, so the stream is left open;
+            // an unknown name yields a null stream and an exception.
+            Stream stream = assembly.GetManifestResourceStream(resourceName);
+            return Image.FromStream(stream, true, true);
         }
 
         public static Icon GetIcon(string resourceName)

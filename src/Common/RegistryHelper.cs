@@ -55,12 +55,14 @@ namespace Dradavex.Common
         /// </summary>
         public static object GetValue(string key, string name)
         {
-            var registryKey = Registry.CurrentUser.OpenSubKey(key, false);
-            if (registryKey == null)
+            using (var registryKey = Registry.CurrentUser.OpenSubKey(key, false))
             {
-                return null;
+                if (registryKey == null)
+                {
+                    return null;
+                }
+                return registryKey.GetValue(name);
             }
-            return registryKey.GetValue(name);
         }
     }
 }

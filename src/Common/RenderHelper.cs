@@ -120,8 +120,7 @@ namespace Dradavex.Common
                                         Rectangle imagePosition,
                                         Point mouseLocation)
         {
-            // The hover test uses the normal image centred vertically, but both images are drawn
-            // at the top-left corner of imagePosition.
+            // Both images are drawn, and hovered, centred vertically at the left of imagePosition.
             int verticalPadding = (imagePosition.Height - normalImage.Height) / 2;
             var newImageBounds = new Rectangle(imagePosition.X,
                                         imagePosition.Y + verticalPadding,
@@ -130,12 +129,12 @@ namespace Dradavex.Common
             if (newImageBounds.Contains(mouseLocation))
             {
                 g.DrawImage(mouseoverImage, new Rectangle(
-                                            imagePosition.Location,
+                                            newImageBounds.Location,
                                             mouseoverImage.Size));
                 return;
             }
             g.DrawImage(normalImage, new Rectangle(
-                                        imagePosition.Location,
+                                        newImageBounds.Location,
                                         normalImage.Size));
         }
     }

@@ -35,7 +35,7 @@ namespace Dradavex.Common
                     return sr.ReadToEnd();
                 }
             }
-            catch (TimeoutException)
+            catch (WebException ex) when (ex.Status == WebExceptionStatus.Timeout)
             {
                 // With retryOnTimeOut the call repeats with no limit or delay for as long as
                 // timeouts continue. Other exceptions are not caught here and reach the caller.

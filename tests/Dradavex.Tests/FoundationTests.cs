@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Dradavex.Common;
 using Dradavex.Config;
 using Dradavex.Security;
 using Microsoft.Win32;
@@ -27,6 +28,16 @@ namespace Dradavex.Tests
             Assert.Equal(11, Configurator.GetInt("CalendarFontSize", 8));
             Assert.True(Configurator.GetBool("PrintCalendarLandscape", false));
             Assert.Equal("none", Configurator.GetString("Missing", "none"));
+        }
+
+        [Fact]
+        public void SendingAFileToAPrinterLetsGoOfTheFile()
+        {
+            string file = TestHome.NewFile("page.ps");
+            File.WriteAllText(file, "%!PS\nshowpage\n");
+            // Here there is no Windows spooler to take it.
+            try { PrinterHelper.SendFileToPrinter("PDF", file); } catch (DllNotFoundException) { }
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]

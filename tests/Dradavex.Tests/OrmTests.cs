@@ -68,6 +68,11 @@ namespace Dradavex.Tests
             return new OrmGuest { Name = name, Visits = 1 };
         }
 
+        private static string[] Names(BaseObjectCollection items)
+        {
+            return items.Select(item => item.ToShortString()).OrderBy(name => name).ToArray();
+        }
+
         [Fact]
         public void UpdateDatabaseCreatesTheSchemaAndASecondRunChangesNothing()
         {
@@ -177,6 +182,15 @@ namespace Dradavex.Tests
 
                 var read = db.Get<OrmGuest>(guest.Id);
                 Assert.Equal(new[] { "late", "quiet" }, read.Tags.Cast<OrmTag>().Select(tag => tag.Name).OrderBy(name => name));
+
+                guest.Tags.Remove(late);
+                Assert.False(db.Save(guest).HasFailed);
+                read = db.Get<OrmGuest>(guest.Id);
+                Assert.Equal(new[] { "quiet" }, Names(read.Tags));
+
+                read.Tags.Clear();
+                Assert.False(db.Save(read).HasFailed);
+                Assert.Empty(db.Get<OrmGuest>(guest.Id).Tags);
             }
         }
     }

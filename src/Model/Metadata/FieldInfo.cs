@@ -69,7 +69,13 @@ namespace Dradavex.Model.Metadata {
     }
 
     private bool _isOneToManyRelation;
-    public bool IsOneToManyRelation { get { return _isOneToManyRelation; } }
+    public bool IsOneToManyRelation {
+      get {
+        // The flag is set while the object type is worked out, so that comes first.
+        if (!_objectType.HasValue) SetObjectType();
+        return _isOneToManyRelation;
+      }
+    }
     /// <summary>
     /// Also true for non-collection fields, since the flag is only set for collections.
     /// </summary>

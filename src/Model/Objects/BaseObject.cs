@@ -317,6 +317,9 @@ namespace Dradavex.Model.Objects
         {
             _isNew = false;
             _dirtyFields.Clear();
+            // A save writes the collections' added and removed items too, so those start again here.
+            foreach (FieldInfo fi in EntityInfo.GetInfo(GetType()).GetFields(ObjectType.BaseObjectCollection))
+                ((BaseObjectCollection)fi.GetValue(this)).ResetCollectionState();
         }
 
         public bool HasChanged(string fieldname)

@@ -33,7 +33,6 @@ namespace Dradavex.Model.Objects {
       add { _afterObjectAdded += value; }
       remove { _afterObjectAdded -= value; }
     }
-    // Don't forget to not call this event in clear!
     private void OnAfterObjectAdded(BaseObject baseObject) {
       // Copying to a local is not done, so a handler removed on another thread between check and
       // call could leave a null delegate.
@@ -46,7 +45,6 @@ namespace Dradavex.Model.Objects {
       remove { _afterObjectRemoved -= value; }
     }
 
-    // Don't forget to not call this event in clear!
     private void OnAfterObjectRemoved(BaseObject baseObject) {
       if (_afterObjectRemoved != null) _afterObjectRemoved(baseObject);
     }
@@ -137,13 +135,11 @@ namespace Dradavex.Model.Objects {
     }
 
     /// <summary>
-    /// Clears without unhooking PropertyChanged, firing the removed events or logging removals, so
-    /// nothing is left for a save to delete.
+    /// Removes every item through RemoveAt, so each removal is logged for the next save, unhooked
+    /// and told to the owner like any other.
     /// </summary>
     new public void Clear() {
-      base.Clear();
-      _added.Clear();
-      _removed.Clear();
+      for (int i = Count - 1; i >= 0; i--) RemoveAt(i);
     }
     #endregion
 

@@ -6,7 +6,7 @@
 // - SQL Server Compact keeps the type names integer and decimal as int and numeric (and reads int
 //   back as Int32), so table definitions declare those names;
 // - ALTER TABLE with several ADD columns runs as one ALTER TABLE ... ADD COLUMN per column, and
-//   "ALTER column c type t" (SQLite has no ALTER COLUMN) rebuilds the table with the new type.
+//   "ALTER TABLE ... ALTER COLUMN c t" (SQLite has no ALTER COLUMN) rebuilds the table with type t.
 // The other forms the program writes (nvarchar(n), ntext, bit, datetime, money, CREATE INDEX,
 // DROP TABLE, UPPER/LIKE, several statements in one text) SQLite takes as they are.
 // One difference stays: SQLite compares text case-sensitively, SQL Server Compact's default
@@ -31,7 +31,7 @@ namespace System.Data.SqlServerCe
 FROM pragma_table_info(@TABLE_NAME)";
 
         private static readonly Regex AlterTable = new Regex(@"^\s*ALTER\s+TABLE\s+(\w+)\s+(.*?)\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        private static readonly Regex AlterColumn = new Regex(@"^ALTER\s+column\s+(\w+)\s+type\s+(.+)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex AlterColumn = new Regex(@"^ALTER\s+COLUMN\s+(\w+)\s+(.+)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         private readonly SqliteCommand _inner;
         private SqlCeConnection _connection;
@@ -74,8 +74,7 @@ FROM pragma_table_info(@TABLE_NAME)";
 
             string table = alter.Groups[1].Value;
             int result = 0;
-            // The program writes the first change clause straight after the added columns, without a comma.
-            foreach (string clause in SplitTopLevel(Regex.Replace(alter.Groups[2].Value, @"\s+(?=ALTER\s+column\s)", ", ", RegexOptions.IgnoreCase)))
+            foreach (string clause in SplitTopLevel(alter.Groups[2].Value))
             {
                 Match change = AlterColumn.Match(clause);
                 if (change.Success)

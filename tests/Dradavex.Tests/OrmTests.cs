@@ -29,10 +29,12 @@ namespace Dradavex.Tests
                 ConnectionString = connectionString;
             }
 
-            public static Database Create()
+            /// <summary>The SQL, when given, runs on the empty file before the first update.</summary>
+            public static Database Create(string sql = null)
             {
                 var db = new Database("Data Source=" + TestHome.NewFile("altavex.sdf"));
                 new SqlCeEngine(db.ConnectionString).CreateDatabase();
+                if (sql != null) db.Scalar(sql);
                 db.Update();
                 return db;
             }
@@ -86,6 +88,21 @@ namespace Dradavex.Tests
                 db.Update();
                 Assert.Equal(schemaVersion, db.Scalar("PRAGMA schema_version"));
                 Assert.Equal("Ann", db.Get<OrmGuest>(guest.Id).Name);
+            }
+        }
+
+        [Fact]
+        public void UpdateAltersAChangedColumnAndRunsOnlyForANewVersion()
+        {
+            using (var db = Database.Create("CREATE TABLE OrmCountry (OrmCountryId nvarchar(36) NOT NULL, Name nvarchar(100))"))
+            {
+                Assert.Equal("nvarchar(255)", db.Scalar("SELECT type FROM pragma_table_info('OrmCountry') WHERE name = 'Name'"));
+                Assert.False(db.Save(new OrmCountry { Name = "Wales" }).HasFailed);
+
+                // The stamped version is current, so the next start leaves the schema alone.
+                db.Scalar("CREATE TABLE Leftover (Id int)");
+                db.Update();
+                Assert.Equal(1L, db.Scalar("SELECT COUNT(*) FROM sqlite_master WHERE name = 'Leftover'"));
             }
         }
 
@@ -193,6 +210,54 @@ namespace Dradavex.Tests
                 Assert.Empty(db.Get<OrmGuest>(guest.Id).Tags);
             }
         }
+
+        [Fact]
+        public void EveryItemReadsBackEachOfItsManyToManyCollections()
+        {
+            using (var db = Database.Create())
+            {
+                foreach (string name in new[] { "Gil", "Hal" })
+                {
+                    var guest = NewGuest(name);
+                    guest.Tags.Add(new OrmTag { Name = name + " tag" });
+                    guest.Visited.Add(new OrmCountry { Name = name + " country" });
+                    db.Save(guest.Tags[0]);
+                    db.Save(guest.Visited[0]);
+                    db.Save(guest);
+                }
+
+                foreach (OrmGuest guest in db.GetAll<OrmGuests>())
+                {
+                    Assert.Equal(new[] { guest.Name + " tag" }, Names(guest.Tags));
+                    Assert.Equal(new[] { guest.Name + " country" }, Names(guest.Visited));
+                }
+            }
+        }
+
+        [Fact]
+        public void ConditionGroupsBindEachValueAndKeepTheirOwnOperator()
+        {
+            using (var db = Database.Create())
+            {
+                foreach (int visits in new[] { 1, 3, 5 })
+                    db.Save(new OrmGuest { Name = "V" + visits, Visits = visits });
+                var hidden = new OrmGuest { Name = "Hidden", Visits = 3 };
+                db.Save(hidden);
+                db.Delete(hidden);
+                var visitsField = new DBFieldInfo(typeof(OrmGuest).GetProperty("Visits"));
+                var nameField = new DBFieldInfo(typeof(OrmGuest).GetProperty("Name"));
+
+                var range = new ConditionGroup(OperationType.And, new ComparisonCondition(ComparisonType.HigherThenOrEqual, visitsField, 2));
+                range.Conditions.Add(new ComparisonCondition(ComparisonType.LowerThenOrEqual, visitsField, 4));
+                Assert.Equal(new[] { "V3" }, Names(db.GetItems(typeof(OrmGuests), typeof(OrmGuest), range)));
+
+                var either = new ConditionGroup(OperationType.Or, new ComparisonCondition(ComparisonType.Equal, nameField, "V1"));
+                either.ConditionGroups.Add(new ConditionGroup(OperationType.And, new ComparisonCondition(ComparisonType.Equal, visitsField, 3)));
+                Assert.Equal(new[] { "V1", "V3" }, Names(db.GetItems(typeof(OrmGuests), typeof(OrmGuest), either)));
+
+                Assert.Equal(new[] { "V1", "V3", "V5" }, Names(db.GetItems(typeof(OrmGuests), typeof(OrmGuest), new ConditionGroup(OperationType.And))));
+            }
+        }
     }
 
     [Recyclable]
@@ -206,6 +271,7 @@ namespace Dradavex.Tests
         private Color _colour;
         private OrmCountry _country;
         private OrmTags _tags = new OrmTags();
+        private OrmCountries _visited = new OrmCountries();
 
         [IsRequired]
         [IsUnique]
@@ -221,6 +287,7 @@ namespace Dradavex.Tests
         public Color Colour { get { return _colour; } set { SetFieldValue(ref _colour, value, "Colour"); } }
         public OrmCountry Country { get { return _country; } set { SetFieldValue(ref _country, value, "Country"); } }
         public OrmTags Tags { get { return _tags; } set { SetFieldValue(ref _tags, value, "Tags"); } }
+        public OrmCountries Visited { get { return _visited; } set { SetFieldValue(ref _visited, value, "Visited"); } }
 
         public override string ToShortString() { return _name; }
     }
@@ -233,6 +300,8 @@ namespace Dradavex.Tests
         public string Name { get { return _name; } set { SetFieldValue(ref _name, value, "Name"); } }
         public override string ToShortString() { return _name; }
     }
+
+    public class OrmCountries : BaseObjectTypedCollection<OrmCountry> { }
 
     public class OrmTag : BaseObject
     {

@@ -32,12 +32,13 @@ namespace Dradavex.ORM.Helpers
 
             if(childCollectionType.IsManyToManyRelation)
             {
-                // The join table is read once per child type; later parents reuse the cached ids.
-                if(!relationCache.IsMany2ManyLoaded(childType.Type))
+                // The join table is read once per parent and child type; later parents reuse the
+                // cached ids.
+                if(!relationCache.IsMany2ManyLoaded(parentType.Type, childType.Type))
                 {
                     relationCache.LoadMany2Many(orm, parentType.Type, childType.Type, conditionGroup);
                 }
-                List<string> list = relationCache.GetMany2ManyChildIds(parent.Id, childType.Type);
+                List<string> list = relationCache.GetMany2ManyChildIds(parent.Id, parentType.Type, childType.Type);
                 foreach(string id in list)
                 {
                     // A child id with no loaded object yields null and is skipped.

@@ -15,7 +15,7 @@ namespace Dradavex.ORM.Queries {
 
 			// Matches only while the stored ConcurrencyId equals the item's value, and bumps it by
 			// one, for example from 4 to 5.
-			query.AppendFormat("UPDATE {0} SET IsHidden = 0, ConcurrencyId = @ConcurrencyIdNew WHERE {0}ID = @{0}ID AND ConcurrencyId = @COncurrencyIdOld", info.Tablename);
+			query.AppendFormat("UPDATE {0} SET IsHidden = 0, ConcurrencyId = @ConcurrencyIdNew WHERE {0}ID = @{0}ID AND ConcurrencyId = @ConcurrencyIdOld", info.Tablename);
 			query.AddParameter("@ConcurrencyIdNew", baseObject.ConcurrencyId + 1);
 			query.AddParameter(string.Format("@{0}ID", info.Tablename), baseObject.Id);
 			query.AddParameter("@ConcurrencyIdOld", baseObject.ConcurrencyId);

@@ -58,40 +58,44 @@ namespace Dradavex.ORM.QueryBuilding {
 		}
 
 		private static void ConvertToQuery(Query query, ComparisonCondition condition) {
+			// The parameter takes the column name plus its position in the query, so two conditions on
+			// one column, such as the two ends of a range, each bind their own value.
+			string parameter = condition.DBFieldInfo.Columnname + "_" + query.ParameterCount;
 			switch (condition.ComparisonType) {
 				case ComparisonType.HigherThen:
-					query.AppendFormat("{0} > @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} > @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				case ComparisonType.LowerThen:
-					query.AppendFormat("{0} < @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} < @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				case ComparisonType.HigherThenOrEqual:
-					query.AppendFormat("{0} >= @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} >= @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				case ComparisonType.LowerThenOrEqual:
-					query.AppendFormat("{0} <= @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} <= @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				case ComparisonType.Equal:
-					query.AppendFormat("{0} = @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} = @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				case ComparisonType.NotEqual:
-					query.AppendFormat("{0} <> @{0}", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("{0} <> @{1}", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				// Both sides are upper-cased so the match ignores case. Wildcards must already be
 				// in the value, because none are added here.
 				case ComparisonType.Like:
-					query.AppendFormat("UPPER({0}) LIKE UPPER(@{0})", condition.DBFieldInfo.Columnname);
+					query.AppendFormat("UPPER({0}) LIKE UPPER(@{1})", condition.DBFieldInfo.Columnname, parameter);
 					break;
 				default:
 					throw new NotImplementedException();
 			}
 
-			query.AddParameter(string.Format("@{0}", condition.DBFieldInfo.Columnname), condition.Value);
+			query.AddParameter("@" + parameter, condition.Value);
 		}
 
 		private static void ConvertToQuery(Query query, IdentifierCondition condition) {
-			query.AppendFormat("{0} = @{0}", condition.DBEntityInfo.IdentifierColumnname);
-			query.AddParameter(string.Format("@{0}", condition.DBEntityInfo.IdentifierColumnname), condition.Value);
+			string parameter = condition.DBEntityInfo.IdentifierColumnname + "_" + query.ParameterCount;
+			query.AppendFormat("{0} = @{1}", condition.DBEntityInfo.IdentifierColumnname, parameter);
+			query.AddParameter("@" + parameter, condition.Value);
 		}
 
 		private static void ConvertToQuery(Query query, InCondition condition) {
@@ -100,7 +104,7 @@ namespace Dradavex.ORM.QueryBuilding {
 				if (i > 0) {
 					query.Append(", ");
 				}
-				var paramName = string.Format("{0}_In{1}", condition.DBFieldInfo.Columnname, i);
+				var paramName = string.Format("{0}_In{1}", condition.DBFieldInfo.Columnname, query.ParameterCount);
 				query.AppendFormat("@{0}", paramName);
 				query.AddParameter(string.Format("@{0}", paramName), condition.ValueList[i]);
 			}
@@ -124,13 +128,13 @@ namespace Dradavex.ORM.QueryBuilding {
 
 		/// <summary>
 		/// The column and parameter names come from the item's type name plus "Id", not from
-		/// DBEntityInfo.
+		/// DBEntityInfo; the parameter also takes its position in the query.
 		/// </summary>
 		private static void ConvertToQuery(Query query, NotSelfCondition condition) {
 			var info = EntityInfo.GetInfo(condition.Item.GetType());
 
-			query.AppendFormat("{0}Id <> @{0}Id", info.Type.Name);
-			query.AddParameter(string.Format("@{0}Id", info.Type.Name), condition.Item.Id);
+			query.AppendFormat("{0}Id <> @{0}Id_{1}", info.Type.Name, query.ParameterCount);
+			query.AddParameter(string.Format("@{0}Id_{1}", info.Type.Name, query.ParameterCount), condition.Item.Id);
 		}
 	}
 }

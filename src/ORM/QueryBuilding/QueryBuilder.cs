@@ -36,23 +36,27 @@ namespace Dradavex.ORM.QueryBuilding
         }
         #region ConvertToQuery Conditions
         /// <summary>
-        /// Writes nested groups first, then this group's own conditions in parentheses, all joined
-        /// by this group's operator.
+        /// Writes nested groups first, each in parentheses so its own operator binds inside it,
+        /// then this group's own conditions in parentheses, all joined by this group's operator.
+        /// Nested groups without any condition write nothing and are left out.
         /// </summary>
         public static void ConvertToQuery(Query query, ConditionGroup conditionGroup)
         {
             string operation = GetOperationString(conditionGroup);
+            var conditionGroups = conditionGroup.ConditionGroups.FindAll(group => group.IsValid);
 
-            for (int i = 0; i < conditionGroup.ConditionGroups.Count; i++)
+            for (int i = 0; i < conditionGroups.Count; i++)
             {
                 if (i > 0)
                 {
                     query.Append(operation);
                 }
-                ConvertToQuery(query, conditionGroup.ConditionGroups[i]);
+                query.Append("( ");
+                ConvertToQuery(query, conditionGroups[i]);
+                query.Append(" )");
             }
             // separate condigroups have to be seperated by the operator too
-            if (conditionGroup.ConditionGroups.Count > 0 && conditionGroup.Conditions.Count > 0)
+            if (conditionGroups.Count > 0 && conditionGroup.Conditions.Count > 0)
             {
                 query.Append(operation);
             }

@@ -17,20 +17,19 @@ namespace Dradavex.ORM.Relations
     internal class RelationCache
     {
         private readonly Dictionary<string, Dictionary<string, List<string>>> _relationCache = new Dictionary<string, Dictionary<string, List<string>>>();
-        private Dictionary<string, BaseObject> _childObjects = new Dictionary<string, BaseObject>();
+        private readonly Dictionary<Type, Dictionary<string, BaseObject>> _childObjects = new Dictionary<Type, Dictionary<string, BaseObject>>();
 
         /// <summary>
-        /// The key holds only the child type, so two parent types sharing a child type share one
-        /// entry.
+        /// The key holds the parent and the child type, so each join table has its own entry.
         /// </summary>
-        private string CreateMany2ManyKey(Type childType)
+        private string CreateMany2ManyKey(Type parentType, Type childType)
         {
-            return "m2m_" + childType.FullName;
+            return "m2m_" + parentType.FullName + "_" + childType.FullName;
         }
 
-        public bool IsMany2ManyLoaded(Type childType)
+        public bool IsMany2ManyLoaded(Type parentType, Type childType)
         {
-            var key = CreateMany2ManyKey(childType);
+            var key = CreateMany2ManyKey(parentType, childType);
             return _relationCache.ContainsKey(key);
         }
 
@@ -56,7 +55,7 @@ namespace Dradavex.ORM.Relations
                     {
                         childIds.Add(childId);
                     }
-                    Add(parentId, childType, childId);
+                    Add(parentId, parentType, childType, childId);
                 }
             }
 
@@ -68,17 +67,17 @@ namespace Dradavex.ORM.Relations
                     orm, null);
                 childQuery.Execute();
 
-                // Replaces objects loaded for any earlier child type.
-                _childObjects = childQuery.GetAsDictionaryOnPrimaryKey();
+                // Kept per child type, beside the objects loaded for other child types.
+                _childObjects[childType] = childQuery.GetAsDictionaryOnPrimaryKey();
             } else
             {
-                _childObjects = new Dictionary<string, BaseObject>();
+                _childObjects[childType] = new Dictionary<string, BaseObject>();
             }
 
         }
-        private void Add(string parentId, Type childType, string childId)
+        private void Add(string parentId, Type parentType, Type childType, string childId)
         {
-            string key = CreateMany2ManyKey(childType);
+            string key = CreateMany2ManyKey(parentType, childType);
             Dictionary<string, List<string>> parentDictionary;
             if(!_relationCache.ContainsKey(key))
             {
@@ -106,9 +105,9 @@ namespace Dradavex.ORM.Relations
         /// <summary>
         /// An unknown parent or unloaded type gives an empty list, never null.
         /// </summary>
-        public List<string> GetMany2ManyChildIds(string parentId, Type childType)
+        public List<string> GetMany2ManyChildIds(string parentId, Type parentType, Type childType)
         {
-            string key = CreateMany2ManyKey(childType);
+            string key = CreateMany2ManyKey(parentType, childType);
             if(_relationCache.ContainsKey(key) && _relationCache[key].ContainsKey(parentId))
             {
                 return _relationCache[key][parentId];
@@ -120,13 +119,13 @@ namespace Dradavex.ORM.Relations
         }
 
         /// <summary>
-        /// Only objects loaded by the last LoadMany2Many are found; orm and type are not used.
+        /// Only objects loaded by LoadMany2Many for this child type are found; orm is not used.
         /// </summary>
         public BaseObject GetChildObject(ORMGeneric orm, Type type, string id)
         {
-            if(_childObjects.ContainsKey(id))
+            if(_childObjects.ContainsKey(type) && _childObjects[type].ContainsKey(id))
             {
-                return _childObjects[id];
+                return _childObjects[type][id];
             }
             else
             {

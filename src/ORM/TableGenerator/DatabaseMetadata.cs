@@ -26,10 +26,8 @@ namespace Dradavex.ORM.TableGenerator
 
         public static bool IsCurrentVersion(ORMGeneric orm)
         {
-            // This takes the entry assembly's version, while SetCurrentVersion stamps the
-            // executing assembly's version; the check only passes when both give the same version
-            // string.
-            var currentVersion = Assembly.GetEntryAssembly().GetName().Version.ToString();
+            // The same version that SetCurrentVersion stamps: the executing assembly's.
+            var currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             orm.ConnectionManager.OpenConnection();
             try

@@ -77,15 +77,15 @@ namespace Dradavex.ORM.TableGenerator
 
             for (int i = 0; i < changeFields.Count; i++)
             {
-                if (i > 0)
-                {
-                    sb.Append(", ");
-                }
-                // The change clauses follow the ADD list in the same statement.
-                sb.AppendFormat(" ALTER column {0} type {1}", changeFields[i].Name, changeFields[i].ToTypeSql());
+                // SQL Server Compact changes one column per statement, so each change is an ALTER
+                // TABLE of its own.
+                sqlList.Add(string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2};", tablename, changeFields[i].Name, changeFields[i].ToTypeSql()));
             }
             sb.Append(";");
-            sqlList.Add(sb.ToString());
+            if (addFields.Count > 0)
+            {
+                sqlList.Add(sb.ToString());
+            }
             if (updateStatements.Count > 0)
             {
                 sqlList.AddRange(updateStatements);

@@ -24,6 +24,10 @@ namespace Dradavex.ORM.Queries.Objects {
 			_stringBuilder.AppendFormat(s, oList);
 		}
 
+		public int ParameterCount {
+			get { return _parameters.Count; }
+		}
+
 		public void AddParameter(string name, object value) {
 			// Colors are stored as their ARGB integer.
 			if(value is System.Drawing.Color) {

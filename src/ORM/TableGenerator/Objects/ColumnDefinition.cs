@@ -30,6 +30,12 @@ namespace Dradavex.ORM.TableGenerator.Objects {
 			_name = name;
 			_fieldType = fieldType;
 			_fieldLength = size;
+			// A varchar of 8000 characters is made as ntext (see ToTypeSql), so it is described as
+			// the ntext column it reads back as.
+			if(fieldType == FieldType.Varchar && size == 8000) {
+				_fieldType = FieldType.Text;
+				_fieldLength = -1;
+			}
 		}
 
 		/// <summary>
@@ -59,7 +65,8 @@ namespace Dradavex.ORM.TableGenerator.Objects {
 				case FieldType.Currency:
 					return "money";
 				case FieldType.Decimal:
-					return "decimal";
+					// A plain decimal has no decimal places; four keep fractions as money does.
+					return "decimal(19,4)";
 				default:
 					throw new NotImplementedException();
 			}

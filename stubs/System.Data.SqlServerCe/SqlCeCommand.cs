@@ -25,7 +25,7 @@ namespace System.Data.SqlServerCe
 
         private const string Columns =
             @"SELECT name AS COLUMN_NAME,
- CASE WHEN instr(type, '(') > 0 THEN CAST(substr(type, instr(type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
+ CASE WHEN instr(type, '(') > 0 AND lower(type) LIKE '%char%' THEN CAST(substr(type, instr(type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
  lower(trim(CASE WHEN instr(type, '(') > 0 THEN substr(type, 1, instr(type, '(') - 1) ELSE type END)) AS DATA_TYPE,
  CASE WHEN ""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE
 FROM pragma_table_info(@TABLE_NAME)";

@@ -57,7 +57,6 @@ namespace Dradavex.ORM.TableGenerator.Objects
                     break;
                 case "numeric":
                     _fieldType = FieldType.Decimal;
-                    _fieldLength = -1; // Precision and scale are no character length.
                     break;
                 default:
                     throw new NotImplementedException();

@@ -125,6 +125,21 @@ namespace Dradavex.Tests
         }
 
         [Fact]
+        public void CancelInTheSaveQuestionKeepsTheEditsOpen()
+        {
+            var room = Saved(new Room { Name = NewName() });
+            var form = Shown(new GenericEditForm(room, true));
+            string edited = NewName();
+            All(form).OfType<TextBox>().First(b => b.Text == room.Name).Text = edited;
+
+            Assert.Equal(1, ClosingMessageBoxes(form.Close));
+            Assert.True(form.Visible);
+            Assert.Equal(edited, room.Name);
+            Click(form, ButtonText.Save);
+            Assert.Equal(edited, DBService.Instance.Get<Room>(room.Id).Name);
+        }
+
+        [Fact]
         public void AGuestNeedsANameAndAnEmailAddressOfItsOwnAndIsDeletedFromTheList()
         {
             string email = NewName() + "@example.org";

@@ -160,6 +160,15 @@ namespace Dradavex.Tests
         }
 
         [Fact]
+        public void ThePeriodDialogWithoutDatesGivesCancel()
+        {
+            var dialog = new Dradavex.View.WinForms.PeriodSelectionForm();
+            dialog.Show();
+            All(dialog).OfType<System.Windows.Forms.Button>().Single(b => b.Text == Translator.Get(ButtonText.Select)).PerformClick();
+            Assert.Equal(System.Windows.Forms.DialogResult.Cancel, dialog.DialogResult);
+        }
+
+        [Fact]
         public void AnEmptyPeriodGivesReportsWithoutRows()
         {
             DateTime from = new DateTime(2043, 1, 1), until = new DateTime(2043, 1, 31);

@@ -1,8 +1,11 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Dradavex.Config;
 using Dradavex.Model.Attributes;
+using Dradavex.Model.Attributes.Type;
 using Dradavex.Model.Attributes.View;
 using Dradavex.Model.Objects;
 using Dradavex.View.Controls.Custom;
@@ -13,6 +16,7 @@ using Dradavex.View.WinForms.Generic;
 using Xunit;
 using static Dradavex.Tests.TestHelpers;
 using ListControl = Dradavex.View.Controls.Generic.ListControl;
+using FieldInfo = Dradavex.Model.Metadata.FieldInfo;
 
 namespace Dradavex.Tests
 {
@@ -42,6 +46,31 @@ namespace Dradavex.Tests
 
         public class ViewTestRooms : BaseObjectTypedCollection<ViewTestRoom> { }
 
+        /// <summary>A record with a link picked through F2, a list of records and an amount.</summary>
+        public class ViewTestStay : BaseObject
+        {
+            private ViewTestRoom _room;
+            private decimal _price;
+
+            [BaseObjectType(View = BaseObjectTypeView.TextBox)]
+            public ViewTestRoom Room { get { return _room; } set { SetFieldValue(ref _room, value, "Room"); } }
+
+            public ViewTestRooms Rooms { get; set; } = new ViewTestRooms();
+
+            public decimal Price { get { return _price; } set { SetFieldValue(ref _price, value, "Price"); } }
+
+            public int SelectionFormsShown;
+            public ViewTestRoom SelectionFormAnswer;
+
+            public override BaseObject SelectRelationItem(Form parent, FieldInfo fieldInfo)
+            {
+                SelectionFormsShown++;
+                return SelectionFormAnswer;
+            }
+
+            public override string ToShortString() { return Room == null ? "" : Room.Name; }
+        }
+
         private class RoomEditForm : EditForm
         {
             public RoomEditForm(BaseObject item) : base(item, false)
@@ -51,6 +80,40 @@ namespace Dradavex.Tests
             }
 
             public bool Save() { return SaveControl(_item); }
+
+            public void Reload() { RefreshView(); }
+        }
+
+        private class RoomList : OneToManyControl
+        {
+            public RoomList(BaseObject parent, FieldInfo field) : base(parent, field) { }
+            protected override BaseObject ShowCreationScreen(bool persistToDatabase) { return null; }
+            protected override void ShowEditScreen(BaseObject item, bool persistToDatabase) { }
+        }
+
+        private class RoomLinks : ManyToManyListControl
+        {
+            public RoomLinks(BaseObjectCollection selected) : base(selected) { }
+            protected override BaseObjectCollection ShowSelectionScreen() { return null; }
+        }
+
+        private class Header : SectionHeaderControl
+        {
+            public void MoveMouse(Point p) { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0)); }
+        }
+
+        private static void Key(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
+        }
+
+        private static T Shown<T>(T control) where T : Control
+        {
+            var form = new Form();
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return control;
         }
 
         private class SearchableList : ListControl
@@ -84,6 +147,22 @@ namespace Dradavex.Tests
         }
 
         [Fact]
+        public void DateAndNumberInputsTakeWhatTheyAreGiven()
+        {
+            // The drop-down sets the picked day and keeps the time of day the picker held.
+            var picker = Shown(new DateTimePickerEx());
+            ((DateTimePicker)picker).Value = DateTime.Today + ((DateTimePicker)picker).Value.TimeOfDay;
+            Assert.Equal(DateTime.Today, picker.Value);
+
+            var noEmpty = new DateTimePickerEx { AllowNull = false };
+            Assert.NotEqual(" ", noEmpty.CustomFormat);
+
+            var nights = new IntegerUpDownWithLabel { MaximumValue = 9999 };
+            nights.Value = 12000;
+            Assert.Equal(9999, nights.Value);
+        }
+
+        [Fact]
         public void EditFormMadeFromTheFieldsWritesTheEnteredValuesIntoTheEntity()
         {
             Configurator.CreateActive(TestHome.NewFile("config.xml"));
@@ -106,6 +185,62 @@ namespace Dradavex.Tests
             Assert.Equal(2, room.Beds);
             Assert.True(room.Smoking);
             form.Dispose();
+        }
+
+        [Fact]
+        public void EditFormShowsLinksListsAndAmountsAndPicksALinkOncePerF2()
+        {
+            Configurator.CreateActive(TestHome.NewFile("config.xml"));
+            ViewTestRoom single = new ViewTestRoom { Name = "Single" }, twin = new ViewTestRoom { Name = "Twin" };
+            var stay = new ViewTestStay { Price = 250m, Rooms = { single, twin }, SelectionFormAnswer = twin };
+            var form = new RoomEditForm(stay);
+            form.Reload();
+            Assert.Equal(250m, All(form).OfType<NumericUpDown>().Single().Value);
+            Assert.Contains(All(form).OfType<TextBox>(), box => box.Text == stay.Rooms.ToShortString());
+
+            var picker = All(form).OfType<TextBoxSelectObjectControl>().Single();
+            int changes = 0;
+            picker.SelectionChanged += () => changes++;
+            Key(picker.Control, Keys.F2);
+            Assert.Equal(1, stay.SelectionFormsShown);
+            Assert.Same(twin, picker.SelectedItem);
+            Assert.Equal(1, changes);
+
+            // A cancelled selection form gives back the record's own value, here none.
+            stay.SelectionFormAnswer = null;
+            Key(picker.Control, Keys.F2);
+            Assert.Same(twin, picker.SelectedItem);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ListsRefreshedAgainShowEachItemOnceAndDownOnAnEmptyListSelectsNothing()
+        {
+            var stay = new ViewTestStay { Rooms = { new ViewTestRoom { Name = "Single" }, new ViewTestRoom { Name = "Twin" } } };
+            var rates = new RoomList(stay, Dradavex.Model.Metadata.EntityInfo.GetInfo(typeof(ViewTestStay)).FieldInfos.Find(f => f.Name == "Rooms"));
+            rates.RefreshView(stay.Rooms);
+            rates.RefreshView(stay.Rooms);
+            Assert.Equal(2, rates.ItemCount);
+
+            var links = new RoomLinks(stay.Rooms);
+            links.RefreshView(stay.Rooms);
+            links.RefreshView(stay.Rooms);
+            Assert.Equal(2, All(links).OfType<ListView>().Single().Items.Count);
+
+            var types = Shown(new DropDownSelectObjectControl());
+            types.GetItems += () => new ViewTestRooms();
+            Key(types.Control, Keys.Down);
+            Assert.Null(types.SelectedItem);
+
+        }
+
+        [Fact]
+        public void AClickableHeaderShowsTheHandOverItsText()
+        {
+            var header = Shown(new Header { IsClickable = true, Text = "Rates" });
+            header.Refresh();
+            header.MoveMouse(new Point(5, header.PaddingTop + 5));
+            Assert.Equal(Cursors.Hand, header.Cursor);
         }
 
         [Fact]

@@ -134,18 +134,17 @@ namespace Dradavex.View.WinForms
         #endregion
 
         /// <summary>
-        /// Reads the picker's inner value directly, so the picker is expected to hold a date when
-        /// this is read.
+        /// An empty picker reads as DateTime.MinValue.
         /// </summary>
         public DateTime Startdate
         {
-            get { return ucStartdate.Value.Value; }
+            get { return ucStartdate.Value ?? DateTime.MinValue; }
             set { ucStartdate.Value = value; }
         }
 
         public DateTime Enddate
         {
-            get { return ucEnddate.Value.Value; }
+            get { return ucEnddate.Value ?? DateTime.MinValue; }
             set { ucEnddate.Value = value; }
         }
 

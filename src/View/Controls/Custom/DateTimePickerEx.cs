@@ -17,11 +17,16 @@ namespace Dradavex.View.Controls.Custom
     public class DateTimePickerEx : DateTimePicker
     {
         private bool _hideValue = true;
+        private bool _allowNull;
         private PopupForm<MonthCalendarPopupControl> _popup;
         private PictureBox _deleteValueImage;
         private bool _showDeleteIcon;
 
-        public bool AllowNull { get; set; }
+        public bool AllowNull
+        {
+            get { return _allowNull; }
+            set { _allowNull = value; SetFormat(); }
+        }
 
         public bool ShowDeleteIcon
         {
@@ -94,9 +99,9 @@ namespace Dradavex.View.Controls.Custom
         public DateTimePickerEx()
         {
             Format = DateTimePickerFormat.Custom;
-            // Starting from Now with _hideValue set means a new picker shows blank even though it
-            // holds a date.
-            base.Value = DateTime.Now;
+            // A new picker is empty, held as MinDate like any cleared one, so a date picked in the
+            // drop-down, today's too, is a change.
+            base.Value = MinDate;
             AllowNull = true;
             _hideValue = true;
 

@@ -34,6 +34,7 @@ namespace Dradavex.View.Controls.Custom
 				var measuredString = TextRenderer.MeasureText(e.Graphics, "*", font);
 				var layout = new RectangleF(width - (float)measuredString.Width, 0, measuredString.Width, Height);
 				e.Graphics.DrawString("*", font, Brushes.Red, layout, stringFormat);
+				font.Dispose();
 			}
 
 			if (showMoreInfoIcon)

@@ -150,8 +150,13 @@ namespace Dradavex.View.Controls.Custom
             // Drawn at native size with its corner at the bottom-right, e.g. a 400x300 list and
             // 100x50 logo draws at (300, 250).
             g.DrawImageUnscaled(img, backImg.Width - img.Width, backImg.Height - img.Height, img.Width, img.Height);
+            g.Dispose();
 
+            // The backdrop it replaces is released.
+            Image old = BackgroundImage;
             BackgroundImage = backImg;
+            if (old != null)
+                old.Dispose();
         }
 
         // Implements the manual sorting of items by columns.

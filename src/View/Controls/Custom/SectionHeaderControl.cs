@@ -69,7 +69,7 @@ namespace Dradavex.View.Controls.Custom
         private void SetMouseCursor(Point p)
         {
             Cursor cursor = Cursors.Default;
-            if (p != Point.Empty && _isClickable && _rText.Contains(p))
+            if (p != Point.Empty && (_isClickable && _rText.Contains(p) || _questionBounds.Contains(p)))
             {
                cursor = Cursors.Hand;
             }
@@ -130,10 +130,6 @@ namespace Dradavex.View.Controls.Custom
             {
                 Cursor = Cursors.Hand;
             }
-            else
-            {
-                Cursor = Cursors.Default;
-            }
         }
 
         protected override void OnMouseEnter(EventArgs e)
@@ -153,7 +149,7 @@ namespace Dradavex.View.Controls.Custom
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
-            if (Cursor == Cursors.Hand)
+            if (_questionBounds.Contains(e.Location))
             {
                 HtmlForm form = new HtmlForm(MoreInfoText);
                 form.Show(this);

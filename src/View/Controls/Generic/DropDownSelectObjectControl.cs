@@ -86,13 +86,15 @@ namespace Dradavex.View.Controls.Generic
 					// normally loads them has not fired yet.
 					if (dd.Items.Count == 0)
 						LoadDropDown();
-					if (dd.SelectedIndex == -1)
+					if (dd.SelectedIndex == -1 && dd.Items.Count > 0)
 					{
-						// With nothing selected, Down starts at the first item and Up at the last.
+						// With nothing selected, Down starts at the first item and Up at the last;
+						// the key is used up so the list does not move on past it.
 						if (e.KeyCode == Keys.Down)
 							dd.SelectedIndex = 0;
 						else if (e.KeyCode == Keys.Up)
 							dd.SelectedIndex = dd.Items.Count - 1;
+						e.Handled = true;
 					}
 					dd.Focus();
 					dd.DroppedDown = true;

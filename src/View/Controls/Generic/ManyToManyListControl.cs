@@ -137,6 +137,7 @@ namespace Dradavex.View.Controls.Generic
                                 return item1.ToString().CompareTo(item2.ToString());
                             });
 
+            lvItems.Items.Clear();
             _items.ForEach(delegate(BaseObject item)
                                {
                                    lvItems.Items.Add(CreateListViewItem(item));

@@ -157,6 +157,7 @@ namespace Dradavex.View.Controls.Generic
             _items = items;
             // Sorts the caller's collection in place by ToString before listing it.
             _items.Sort((item1, item2) => item1.ToString().CompareTo(item2.ToString()));
+            lvItems.Items.Clear();
             _items.ForEach(item => lvItems.Items.Add(CreateListViewItem(item)));
             UpdateLocationAddLink();
             return true;
@@ -225,8 +226,8 @@ namespace Dradavex.View.Controls.Generic
         {
             if (lvItems.SelectedItems.Count != 1) return;
             ShowEditScreen((BaseObject)lvItems.SelectedItems[0].Tag, false);
-            // The row text is refreshed from ToString after editing.
-            lvItems.SelectedItems[0].Text = lvItems.SelectedItems[0].Tag.ToString();
+            // The row text is refreshed from ToShortString after editing, as the rows are made.
+            lvItems.SelectedItems[0].Text = ((BaseObject)lvItems.SelectedItems[0].Tag).ToShortString();
         }
 
         private void DeleteLink()

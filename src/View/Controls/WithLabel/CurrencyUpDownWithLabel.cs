@@ -17,15 +17,13 @@ namespace Dradavex.View.Controls.WithLabel
 
 		public decimal MinimumValue
 		{
-			// The getter casts to int, so a fractional minimum such as 0.5 reads back as 0.
-			get { return (int) InnerControl.Minimum; }
+			get { return InnerControl.Minimum; }
 			set { InnerControl.Minimum = value; }
 		}
 
 		public decimal MaximumValue
 		{
-			// The cast to int also truncates here, so a maximum of 99.99 reads back as 99.
-			get { return (int) InnerControl.Maximum; }
+			get { return InnerControl.Maximum; }
 			set { InnerControl.Maximum = value; }
 		}
 

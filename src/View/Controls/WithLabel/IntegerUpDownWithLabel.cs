@@ -14,11 +14,15 @@ namespace Dradavex.View.Controls.WithLabel
 
 		protected override void SetValue(int value)
 		{
-			// Values below Minimum are clamped up to it instead of letting NumericUpDown throw;
-			// values above Maximum are not clamped and still throw.
+			// Values outside Minimum..Maximum are clamped to the nearer bound instead of letting
+			// NumericUpDown throw.
 			if (value < InnerControl.Minimum)
 			{
 				InnerControl.Value = InnerControl.Minimum;
+			}
+			else if (value > InnerControl.Maximum)
+			{
+				InnerControl.Value = InnerControl.Maximum;
 			}
 			else 
 			{

@@ -26,9 +26,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
 
         protected override bool HasValue
         {
-            // Tests the wrapper's Text, not the inner box, so it only works while RefreshView
-            // writes to the same property.
-            get { return _view.Text.Length > 0; }
+            get { return View.Text.Length > 0; }
         }
 
         protected override void CreateView()
@@ -47,9 +45,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
 
             if (entities != null)
             {
-                // Writes to the wrapper's Text rather than to View, the inner text box, which
-                // ClearView empties.
-                _view.Text = entities.ToShortString();
+                View.Text = entities.ToShortString();
             }
             else
             {

@@ -15,6 +15,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
     public class BaseObjectViewHandler : ViewHandler
     {
         BaseObjectTypeView _viewType;
+        BaseObject _baseObject;
 
         public override int PaddingRight
         {
@@ -71,21 +72,21 @@ namespace Dradavex.View.Handlers.ViewHandlers
 
             View.MainAction = typeAttr.MainAction;
             View.HideEraser = typeAttr.HideEraser;
+
+            // Only the drop-down lists candidate records, so only it asks the record for them.
+            if (this._viewType == BaseObjectTypeView.DropDown)
+                ((DropDownSelectObjectControl)View).GetItems += () =>
+                    _baseObject.GetObjects(this._fieldInfo.Info);
+
+            // Added once with the view; they act on the record of the latest refresh.
+            View.CreateItem += (f) => _baseObject.CreateRelationItem(f, this._fieldInfo.Info);
+            View.ShowItem += (f, item) => _baseObject.ShowRelationItem(f, this._fieldInfo.Info, item);
+            View.SelectItem += (f) => _baseObject.SelectRelationItem(f, this._fieldInfo.Info);
         }
 
         public override bool RefreshView(BaseObject baseObject)
         {
-            // Only the drop-down lists candidate records, so only it asks the record for them.
-            if (this._viewType == BaseObjectTypeView.DropDown)
-                ((DropDownSelectObjectControl)View).GetItems += () =>
-                    baseObject.GetObjects(this._fieldInfo.Info);
-
-            // These handlers are added on every call and never removed, so repeated refreshes of
-            // the same view run each action once per earlier refresh.
-            View.CreateItem += (f) => baseObject.CreateRelationItem(f, this._fieldInfo.Info);
-            View.ShowItem += (f, item) => baseObject.ShowRelationItem(f, this._fieldInfo.Info, item);
-            View.SelectItem += (f) => baseObject.SelectRelationItem(f, this._fieldInfo.Info);
-
+            _baseObject = baseObject;
             View.RefreshView(this._fieldInfo.Info.GetValue<BaseObject>(baseObject));
             return true;
         }

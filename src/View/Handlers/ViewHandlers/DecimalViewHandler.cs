@@ -7,7 +7,7 @@ using Dradavex.View.Controls.WithLabel.Base;
 namespace Dradavex.View.Handlers.ViewHandlers
 {
     /// <summary>
-    /// Edits a decimal with two places, within the control's default range.
+    /// Edits a decimal with two places, from int.MinValue up to int.MaxValue.
     /// </summary>
     public class DecimalViewHandler : ViewHandler
     {
@@ -31,7 +31,8 @@ namespace Dradavex.View.Handlers.ViewHandlers
             _view = new WithLabelBase<NumericUpDown, decimal>(_fieldInfo.Info);
             ViewHelper.HookEventToSelectDeselectOnEnter(View);
             View.ReadOnly = _isReadonly;
-            // The default bounds stay in place, so values outside them cannot be shown.
+            View.Minimum = int.MinValue;
+            View.Maximum = int.MaxValue;
             View.DecimalPlaces = 2;
         }
 

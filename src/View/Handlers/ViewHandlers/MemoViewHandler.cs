@@ -44,8 +44,8 @@ namespace Dradavex.View.Handlers.ViewHandlers
             if (memoText != null)
             {
                 // Stored text may hold bare line feeds; the multi-line box needs the platform
-                // newline to break lines.
-                memoText = memoText.Replace("\n", System.Environment.NewLine);
+                // newline to break lines. A line feed after a carriage return is left as it is.
+                memoText = System.Text.RegularExpressions.Regex.Replace(memoText, "(?<!\r)\n", System.Environment.NewLine);
                 View.Text = memoText;
             }
             else

@@ -353,10 +353,7 @@ namespace Dradavex.View.WinForms.Generic
                     case DialogResult.None:
                     case DialogResult.Cancel:
                     default:
-                        // Cancel keeps the form open but still rolls back the item, so the pending
-                        // edits are discarded from the object while the controls keep showing
-                        // them.
-                        _item.RollbackChanges();
+                        // Cancel keeps the form open with the item as edited.
                         return false;
                 }
             }

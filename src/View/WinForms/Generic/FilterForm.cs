@@ -74,7 +74,7 @@ namespace Dradavex.View.WinForms.Generic
             _actionListControl.Location = new System.Drawing.Point(this.Width - 16, 12);
             // Stretches from y=12 down to the bottom of the close button, spanning the filter
             // area, separator gap and button row.
-            _actionListControl.Height = ucFilterControl.Height - _actionListControl.Location.Y + btnClose.Location.Y - lblLine.Location.Y + btnClose.Height;
+            _actionListControl.Height = btnClose.Location.Y + btnClose.Height - _actionListControl.Location.Y;
             _actionListControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
 
             _actionListControl.GetValue += ucFilterControl.GetValue;

@@ -157,8 +157,7 @@ namespace Dradavex.View.Controls.Generic.Base
 				{
 					case Keys.Delete:
 					case Keys.Back:
-						// Clearing by key raises SelectionChanged, unlike the eraser image, which
-						// only clears the view.
+						// Clearing by key raises SelectionChanged, as the eraser image and the menu do.
 						RefreshViewSelection(null);
 						OnSelectionChanged();
 						break;
@@ -226,8 +225,7 @@ namespace Dradavex.View.Controls.Generic.Base
 		{
 			//Magic number 6=padding 
 			Int32 left = this.Width - EraserOffsetWidth - _imgSelect.Width - SpaceBetweenControlAndSelectionImage * 2 - PngVault.Eraser_Small.Width - 4;
-			// Clicking the eraser does not raise SelectionChanged.
-			_deleteValueImage = ImageHelper.CreatePictureBox(PngVault.Eraser_Small, new Point(left, 4), delegate { RefreshViewSelection(null); });
+			_deleteValueImage = ImageHelper.CreatePictureBox(PngVault.Eraser_Small, new Point(left, 4), delegate { RefreshViewSelection(null); OnSelectionChanged(); });
 			// Anchoring right keeps it next to the search icon when the control is resized after
 			// creation.
 			_deleteValueImage.Anchor = AnchorStyles.Right | AnchorStyles.Top;
@@ -383,12 +381,21 @@ namespace Dradavex.View.Controls.Generic.Base
 
 		private void SelectItemThruCreateForm()
 		{
-			RefreshViewSelection(OnCreateItem());
+			// A cancelled form gives null and keeps the current value.
+			BaseObject item = OnCreateItem();
+			if (item == null)
+				return;
+			RefreshViewSelection(item);
+			OnSelectionChanged();
 		}
 
 		private void SelectItemThruSelectionForm()
 		{
-			RefreshViewSelection(OnSelectItem());
+			BaseObject item = OnSelectItem();
+			if (item == null)
+				return;
+			RefreshViewSelection(item);
+			OnSelectionChanged();
 		}
 
 		private void ShowDetailsForSelectedItem()

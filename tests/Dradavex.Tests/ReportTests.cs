@@ -218,6 +218,25 @@ namespace Dradavex.Tests
         }
 
         [Fact]
+        public void AReportThatCannotBeBuiltReachesTheErrorHandler()
+        {
+            Exception reported = null;
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) => reported = e.Exception;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+            System.Windows.Forms.Application.ThreadException += handler;
+            try
+            {
+                // A layout folder without the report's data.xml.
+                Dradavex.View.ViewHelper.ShowPdfInNewThread(new InvoiceReport(new List<BaseObject> { _q1 }, TestHome.NewFile("none")));
+                Assert.True(TestHome.PumpUntil(() => reported != null));
+            }
+            finally
+            {
+                System.Windows.Forms.Application.ThreadException -= handler;
+            }
+        }
+
+        [Fact]
         public void ShowAsPdfSavesTheFileAndReportsAMissingViewer()
         {
             var before = new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "*.pdf"));

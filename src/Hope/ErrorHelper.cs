@@ -77,7 +77,10 @@ namespace Dradavex.Hope
 				}
 				catch ( Exception ex )
 				{
+					// The failure is kept once and the rest wait for the next call: another try
+					// would fail the same way and add an error each time.
 					_unsavedErrors.Add( ConvertToError( ex ) );
+					break;
 				}
 			}
 

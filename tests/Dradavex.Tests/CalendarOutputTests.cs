@@ -85,7 +85,7 @@ namespace Dradavex.Tests
         /// Runs the print and reads back the PDF that the printer stand-in (cups-pdf) writes into PDF/
         /// of the printing user's home: each page's size, width and height in points.
         /// </summary>
-        private static List<SizeF> PrintedPages(Action print)
+        private static List<SizeF> PrintedPages(Action print, Action<string> read = null)
         {
             string home = File.ReadLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
             string folder = Path.Combine(home, "PDF"), pdf = null, text = null;
@@ -99,6 +99,7 @@ namespace Dradavex.Tests
             print();
             Assert.True(TestHome.PumpUntil(() => Directory.Exists(folder) && (pdf = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null
                                                  && (text = File.ReadAllText(pdf, Encoding.ASCII)).TrimEnd().EndsWith("%%EOF"), 30000));
+            if (read != null) read(pdf);
             return Regex.Matches(text, @"/MediaBox\s*\[\s*0\s+0\s+([\d.]+)\s+([\d.]+)")
                 .Cast<Match>().Select(m => new SizeF(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture))).ToList();
         }
@@ -167,6 +168,24 @@ namespace Dradavex.Tests
             Assert.True(pages.Count > 1);
             Assert.All(pages, page => Assert.True(page.Width > page.Height));
             Assert.True(Hope.Config.PrintCalendarLandscape);
+        }
+
+        [Fact]
+        public void PrintPutsEachBlockOfRoomsOnItsOwnPage()
+        {
+            // More rooms than a page holds, and few days: a page per block of rooms.
+            while (DBService.Instance.GetCount<Room>() < 100)
+                Saved(new Room { Name = "B" + Guid.NewGuid().ToString("N") });
+            Answer<PrintCalendarOptionForm>(form =>
+            {
+                form.RangeEnd = Start.AddDays(3);
+                form.Landscape = false;
+            });
+            string folder = Path.GetDirectoryName(TestHome.NewFile("pages"));
+            PrintedPages(() => new PrintCalendarRenderer().Print(null, Start, Start.AddDays(3)),
+                         pdf => Process.Start(new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=png16m -r30 -sOutputFile=" + folder + "/%d.png " + pdf) { UseShellExecute = false }).WaitForExit());
+            Assert.True(File.Exists(Path.Combine(folder, "2.png")));
+            Assert.NotEqual(File.ReadAllBytes(Path.Combine(folder, "1.png")), File.ReadAllBytes(Path.Combine(folder, "2.png")));
         }
 
         [Fact]

@@ -149,6 +149,28 @@ namespace Dradavex.Tests
 
             room.RoomRates.Add(Rate(90, PriorityType.Medium, MonthType.June, MonthType.September));
             Assert.True(room.ValidateSelf().HasFailed);
+
+            // Winter, 15 November to 10 February, shares the 10th with spring starting that day, and
+            // meets neither spring from the 11th nor two July weeks.
+            var july = Rate(120, PriorityType.Medium, MonthType.July, MonthType.July);
+            july.RatePeriod.EndDay = 14;
+            var winter = Rate(100, PriorityType.Medium, MonthType.November, MonthType.February);
+            winter.RatePeriod.StartDay = 15;
+            winter.RatePeriod.EndDay = 10;
+            var spring = Rate(80, PriorityType.Medium, MonthType.February, MonthType.June);
+            spring.RatePeriod.StartDay = 10;
+            spring.RatePeriod.EndDay = 5;
+            var seasons = new Room { Name = "102" };
+            seasons.RoomRates.Add(winter);
+            seasons.RoomRates.Add(spring);
+            Assert.True(seasons.ValidateSelf().HasFailed);
+            spring.RatePeriod.StartDay = 11;
+            spring.RatePeriod.EndDay = 30;
+            var year = new Room { Name = "103" };
+            year.RoomRates.Add(july);
+            year.RoomRates.Add(winter);
+            year.RoomRates.Add(spring);
+            Assert.False(year.ValidateSelf().HasFailed);
         }
 
         [Fact]
@@ -172,6 +194,13 @@ namespace Dradavex.Tests
             control.RefreshView(loaded);
             control.SaveView(loaded);
             Assert.Equal(240m, loaded.Rate);
+
+            // Without a room, too.
+            loaded.Room = null;
+            loaded.Rate = 300m;
+            control.RefreshView(loaded);
+            control.SaveView(loaded);
+            Assert.Equal(300m, loaded.Rate);
         }
         [Fact]
         public void TheReservationFormDerivesNightsRateAndNumberAndKeepsACustomRateUntilReset()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dradavex.Config;
+using Dradavex.Hope.Controls.Generic;
 using Dradavex.Hope.Database;
 using Dradavex.Hope.Forms;
 using Dradavex.Hope.Forms.Generic;
@@ -72,28 +73,6 @@ namespace Dradavex.Tests
             All(form).OfType<Button>().Single(b => b.Text == Translator.Get(text)).PerformClick();
         }
 
-        /// <summary>
-        /// Runs the action, answering every message box it shows with its default button; gives the
-        /// number of boxes.
-        /// </summary>
-        private static int ClosingMessageBoxes(Action action)
-        {
-            int boxes = 0;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    boxes++;
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); }
-            return boxes;
-        }
-
         [Fact]
         public void ARoomIsSavedFromItsEditFormWithItsAttributesAndRatesAndAnOverlappingRateIsRefused()
         {
@@ -141,6 +120,25 @@ namespace Dradavex.Tests
             Assert.False(All(list).OfType<Button>().Single(b => b.Text == Translator.Get(ButtonText.Edit)).Enabled);
             Assert.Null(DBService.Instance.GetAll<Guests>().FindById(guest.Id));
             list.Close();
+        }
+
+        [Fact]
+        public void TheListControlDeletesEverySelectedItem()
+        {
+            var first = Saved(new Guest { Name = NewName() });
+            var second = Saved(new Guest { Name = NewName() });
+            var form = new Form { Size = new System.Drawing.Size(800, 600) };
+            var list = new GenericListControl { Dock = DockStyle.Fill };
+            form.Controls.Add(list);
+            list.Initialize<Guest, Guests>();
+            list.RefreshView();
+            Shown(form);
+            Select(form, first);
+            Select(form, second);
+            Click(form, ButtonText.Delete);
+            Assert.Null(DBService.Instance.GetAll<Guests>().FindById(first.Id));
+            Assert.Null(DBService.Instance.GetAll<Guests>().FindById(second.Id));
+            form.Close();
         }
 
         [Fact]

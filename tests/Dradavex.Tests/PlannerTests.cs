@@ -407,6 +407,10 @@ namespace Dradavex.Tests
             typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
             Assert.Equal(arriving.Id, clicked.Id);
+
+            // A refresh lets go of the names it replaces.
+            panel.RefreshView();
+            Assert.True(link.IsDisposed);
         }
     }
 }

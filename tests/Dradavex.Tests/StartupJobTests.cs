@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlServerCe;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Dradavex.Common;
 using Dradavex.Config;
@@ -166,6 +168,47 @@ namespace Dradavex.Tests
             Assert.Equal(1, fontChanges);
             Assert.False(save.Visible);
             form.Close();
+        }
+
+        [Fact]
+        public void OptionsKeepTheDatabaseLocationWhereTheDatabaseCannotBeCopied()
+        {
+            Configurator.CreateActive(TestHome.NewFile("config.xml"));
+            Translator.CreateActive(null);
+            string folder = Path.GetDirectoryName(TestHome.NewFile("old"));
+            File.WriteAllText(DBService.GetDatabaseFilePath(folder), "");
+            HopeConfig.DatabaseLocation = folder;
+            var form = new OptionsForm();
+            form.Show();
+            // The folder exists, but no file can be written in it.
+            All(form).OfType<DirectorySelectorWithLabel>().Single(c => c.Name == "ucDatabaseLocation").InnerControl.SelectedPath = "/proc";
+            var save = All(form).OfType<Button>().Single(b => b.Text == Translator.Get(ButtonText.Save));
+            Assert.Equal(1, ClosingMessageBoxes(() => save.PerformClick()));
+            Assert.Equal(folder, HopeConfig.DatabaseLocation);
+            Assert.True(save.Visible);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AnErrorThatCannotBeSavedIsKeptWithOneFailureToSaveIt()
+        {
+            FieldInfo instance = typeof(DBService).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object reachable = instance.GetValue(null);
+            instance.SetValue(null, new DBService(new SqlCeConnection("Data Source=/proc/no-such-process/altavex.sdf")));
+            try
+            {
+                int before = ErrorHelper.UnsavedErrors.Count;
+                for (int i = 1; i <= 3; i++)
+                {
+                    ErrorHelper.AddException(new InvalidOperationException("Disk is full"));
+                    Assert.Equal(before + 2 * i, ErrorHelper.UnsavedErrors.Count);
+                }
+            }
+            finally
+            {
+                instance.SetValue(null, reachable);
+                ErrorHelper.UnsavedErrors.Clear();
+            }
         }
 
         [Fact]

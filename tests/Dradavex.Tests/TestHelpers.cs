@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Dradavex.Hope.Database;
 using Dradavex.Model.Objects;
@@ -32,6 +33,28 @@ namespace Dradavex.Tests
         public static Point Middle(Rectangle r)
         {
             return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
+        /// <summary>
+        /// Runs the action, answering every message box it shows with its default button; gives the
+        /// number of boxes.
+        /// </summary>
+        public static int ClosingMessageBoxes(System.Action action)
+        {
+            int boxes = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    boxes++;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); }
+            return boxes;
         }
     }
 }

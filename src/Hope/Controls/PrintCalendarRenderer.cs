@@ -48,11 +48,12 @@ namespace Dradavex.Hope.Controls
 				DateTime enddate = enddateOriginal;
 				PrintDocument printDocument = new PrintDocument();
 				printDocument.PrinterSettings.PrinterName = printerName;
-				printDocument.PrinterSettings.DefaultPageSettings.Margins = new Margins(40, 40, 40, 40);
-				printDocument.PrinterSettings.DefaultPageSettings.Landscape = landscape;
-				// The document takes up the margins and orientation set above (Mono's PrinterSettings
-				// setter does not copy them, as .NET's does).
-				printDocument.DefaultPageSettings = printDocument.PrinterSettings.DefaultPageSettings;
+				// .NET hands out a new copy of the printer's page settings on each get (Mono keeps one),
+				// so one copy takes the margins and orientation and becomes the document's.
+				PageSettings pageSettings = printDocument.PrinterSettings.DefaultPageSettings;
+				pageSettings.Margins = new Margins(40, 40, 40, 40);
+				pageSettings.Landscape = landscape;
+				printDocument.DefaultPageSettings = pageSettings;
 				printDocument.QueryPageSettings += delegate(object sender, QueryPageSettingsEventArgs e)
 				{
 					// Each page is forced to the orientation chosen in the options form.

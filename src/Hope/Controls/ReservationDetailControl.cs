@@ -520,6 +520,11 @@ namespace Dradavex.Hope.Controls
 
                 this.ucRate.Value = item.Rate;
             }
+            else
+            {
+                // Without a room the stored rate is shown as it is, not the box's old value.
+                this.ucRate.Value = item.Rate;
+            }
             this.ucRate.EnableValueChangedEvent();
 
             this.ucPaymentMethod.Value = item.PaymentMethod;
@@ -581,7 +586,10 @@ namespace Dradavex.Hope.Controls
             this.ucReferrer.Value = null;
             this.ucNumberOfDays.Value = 0;
             UpdateCustomRateFlag(false);
+            // Events are off so the cleared rate is not marked custom again.
+            this.ucRate.DisableValueChangedEvent();
             this.ucRate.Value = 0;
+            this.ucRate.EnableValueChangedEvent();
             this.ucPaymentMethod.Value = null;
             this.ucCardNumber.Value = string.Empty;
             this.ucCardExpiration.Value = string.Empty;

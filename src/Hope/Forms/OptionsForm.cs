@@ -113,8 +113,9 @@ namespace Dradavex.Hope.Forms
         }
 
 		/// <summary>
-		/// Yes saves and closes, No discards and closes, Cancel keeps the form open. The restart
-		/// warning comes after the prompt, so a location saved through it is covered too.
+		/// Yes saves and closes (stays open if Save refused a value), No discards and closes, Cancel
+		/// keeps the form open. The restart warning comes after the prompt, so a location saved
+		/// through it is covered too.
 		/// </summary>
 		protected override bool CloseView()
 		{
@@ -130,6 +131,7 @@ namespace Dradavex.Hope.Forms
                 
                 if (result == DialogResult.Yes) Save();
                 else if (result == DialogResult.Cancel) return false;
+                if (result == DialogResult.Yes && HasChanges()) return false;
             }
 
             if (_hasDatabaseLocationChanged)
@@ -160,11 +162,10 @@ namespace Dradavex.Hope.Forms
                     }
                 }
 
-                if (allOk)
+                // The copy runs before Config.DatabaseLocation is overwritten, because the old
+                // location is read from it as the copy source; a failed copy keeps the old location.
+                if (allOk && CopyDatabase(Config.DatabaseLocation, ucDatabaseLocation.Value))
                 {
-                    // The copy runs before Config.DatabaseLocation is overwritten, because the old
-                    // location is read from it as the copy source.
-                    CopyDatabase(Config.DatabaseLocation, ucDatabaseLocation.Value);
                     Config.DatabaseLocation = ucDatabaseLocation.Value;
                     _hasDatabaseLocationChanged = true;
                     ucDatabaseLocation.AcceptChanges();
@@ -230,10 +231,10 @@ namespace Dradavex.Hope.Forms
 
         /// <summary>
         /// Copies only when no database file exists at the target. An existing file there is left
-        /// as is. A failed copy is logged and swallowed, so the caller still switches the
-        /// configured location.
+        /// as is. False when a database at the old location could not be copied (logged and
+        /// shown); with none there, the new location starts without one.
         /// </summary>
-        private void CopyDatabase(string oldPath, string newPath)
+        private bool CopyDatabase(string oldPath, string newPath)
         {
             var o = Hope.Database.DBService.GetDatabaseFilePath(oldPath);
             var n = Hope.Database.DBService.GetDatabaseFilePath(newPath);
@@ -249,12 +250,18 @@ namespace Dradavex.Hope.Forms
                 catch(Exception ex)
                 {
                     Log.Error<OptionsForm>(string.Format("Copy of database from '{0}' to '{1}' failed: {2}", o, n, ex));
+                    if (System.IO.File.Exists(o))
+                    {
+                        MessageBox.Show(this, GetMessageBoxText("DatabaseLocationUnreachable"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return false;
+                    }
                 }
             }
             else
             {
                 Log.Debug<OptionsForm>(string.Format("Can't copy '{0}' to '{1}'. '{1}' already exists", o, n));
             }
+            return true;
         }
 
         /// <summary>

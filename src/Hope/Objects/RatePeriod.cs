@@ -179,7 +179,7 @@ namespace Dradavex.Hope.Objects {
 						endDay2 = _endDay;
 					}
 				}
-				else if (_startMonth >= _endMonth) {
+				else if (_startMonth > _endMonth || (_startMonth == _endMonth && _startDay >= _endDay)) {
 					startMonth1 = (int) _startMonth;
 					endMonth1 = (int) _endMonth;
 					startDay1 = _startDay;
@@ -210,13 +210,13 @@ namespace Dradavex.Hope.Objects {
 				if (startMonth2 >= endMonth1 && startMonth2 <= startMonth1 && endMonth2 <= startMonth1 && endMonth2 >= endMonth1) {
 					//partially overlapping this period ends in that periode
 					if (endMonth1 == startMonth2) {
-						// Both ranges count as overlapping unless each ends before the other
-						// starts on the shared month boundary.
-						if (endDay1 <= startDay2 && endDay2 < startDay1) return false; //so they don't match
+						// Apart only if period 1 ends before period 2 starts and, when period 2
+						// ends in period 1's start month, period 2 ends before period 1 starts.
+						if (endDay1 < startDay2 && (endMonth2 != startMonth1 || endDay2 < startDay1)) return false; //so they don't match
 					}
 					//partially overlapping but that period ends in this periode
 					else if (endMonth2 == startMonth1) {
-						if (endDay2 <= startDay1 && endDay1 < startDay2) return false; //so they don't match
+						if (endDay2 < startDay1) return false; //so they don't match
 					}
 					else if (startMonth1 == startMonth2 && endMonth1 == endMonth2) {
 						if (startMonth1 == endMonth1) { //contained within this same month

@@ -120,10 +120,10 @@ namespace Dradavex.Hope.Controls.Generic
 
 		private void DeleteItemAndReloadView()
 		{
-			// Only the single SelectedObject is deleted, even though the Delete action is enabled
-			// for any selection.
+			// Every selected item is deleted, as the Delete action is enabled for any selection.
 			BaseObject item = SelectedObject;
-			DeleteItem(item);
+			foreach (BaseObject selected in SelectedObjects)
+				DeleteItem(selected);
 			RefreshView(item);
 		}
 

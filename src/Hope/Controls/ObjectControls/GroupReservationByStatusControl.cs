@@ -181,6 +181,9 @@ namespace Dradavex.Hope.Controls.ObjectControls
             // Layout stays suspended while controls are cleared and added, so it runs once in
             // PerformLayout.
             flowPanel.SuspendLayout();
+            // The previous reservation controls are disposed; clearing alone keeps their handles.
+            for (int i = flowPanel.Controls.Count - 1; i >= 0; i--)
+                flowPanel.Controls[i].Dispose();
             flowPanel.Controls.Clear();
             // Height is rebuilt from the vertical padding, e.g. 3 + 3 = 6, then each control adds
             // its height and vertical margin, and 2 more is added when there are items.

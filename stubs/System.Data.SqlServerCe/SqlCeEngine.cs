@@ -6,7 +6,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
 {
-    public class SqlCeEngine
+    public class SqlCeEngine : IDisposable
     {
         private readonly string _connectionString;
 
@@ -25,6 +25,11 @@ namespace System.Data.SqlServerCe
             if (File.Exists(file))
                 throw new IOException("The database file already exists: " + file);
             SqliteConnection.CreateFile(file);
+        }
+
+        /// <summary>Like SQL Server Compact's engine, disposable; the stand-in holds nothing open.</summary>
+        public void Dispose()
+        {
         }
     }
 }

@@ -149,8 +149,8 @@ namespace Dradavex.Hope.Database {
 		/// </summary>
 		public void UpdateDatabase() {
 			if (!File.Exists(DatabaseLocation)) {
-				var engine = new SqlCeEngine(ConnectionString);
-				engine.CreateDatabase();
+				using (var engine = new SqlCeEngine(ConnectionString))
+					engine.CreateDatabase();
 			}
 			UpdateDatabase(GetType().Assembly);
 		}

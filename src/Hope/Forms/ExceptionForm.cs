@@ -158,13 +158,14 @@ namespace Dradavex.Hope.Forms
 		#region Send error to Dradavex
 		/// <summary>
 		/// Runs after each send: removes the sent row, then sends the next one until the list is
-		/// empty.
+		/// empty or a send fails.
 		/// </summary>
 		private void SendErrorToDradavexCompletion(int removedIndex)
 		{
-			// The worker always returns 0, so the first row is the one removed.
+			// The worker returns 0 once a row is sent, so the first row is the one removed; after a
+			// failed send (-1) the rows stay listed and sending stops.
 			if (removedIndex >= 0 && removedIndex < lvItems.Items.Count) lvItems.Items.RemoveAt(removedIndex);
-			if (lvItems.Items.Count > 0) SendErrorToDradavex();
+			if (removedIndex >= 0 && lvItems.Items.Count > 0) SendErrorToDradavex();
 		}
 
 		private void SendErrorToDradavex()
@@ -178,8 +179,8 @@ namespace Dradavex.Hope.Forms
 
 		private int SendErrorToDradavexThreaded()
 		{
-            // Returns 0 in every case, which the completion handler uses as the row index to
-            // remove.
+            // Returns 0, which the completion handler uses as the row index to remove, or -1 when
+            // sending failed.
             if (_errorToRemove == null) return 0;
             try
             {
@@ -202,6 +203,7 @@ namespace Dradavex.Hope.Forms
             catch (Exception e)
             {
                 ErrorHelper.AddException(e);
+                return -1;
             }
 		    return 0;
 		}

@@ -152,10 +152,7 @@ namespace Dradavex.Hope.Forms
                         if (month == DateTime.Now.Month)
                         {
                             item.Focused = true;
-                            // This takes the last item already added, i.e. the one before the
-                            // current month, as the scroll target; in January it is December of
-                            // the year before.
-                            startLocation = this.lvMonths.Items[this.lvMonths.Items.Count - 1];
+                            startLocation = item;
                         }
                     }
 

@@ -696,6 +696,8 @@ namespace Dradavex.Hope.Forms
 			// The parent is also passed as the owner, so the dialog stays in front of it.
 			System.Windows.Forms.DialogResult dr = f.ShowDialog(parent);
 			parent.Enabled = true;
+			// A closed dialog is not shown again; callers read only what it keeps in plain fields.
+			f.Dispose();
 
 			return dr;
 		}
@@ -722,6 +724,7 @@ namespace Dradavex.Hope.Forms
          optionsForm.ShowRoomTypeOnCalendarChanged += showRoomTypeChanged;
          optionsForm.CalendarFontChanged += calendarFontChanged;
          optionsForm.ShowDialog(form);
+         optionsForm.Dispose();
       }
    }
 }

@@ -50,10 +50,13 @@ namespace Dradavex.Hope.Forms {
         WebHelper.LaunchBrowser("http://www.planner.example/aboutus.aspx");
       };
       chkShowWelcomeNextTime.CheckedChanged += delegate(object sender, EventArgs e) { Config.WelcomeFormShowOnNextStart = chkShowWelcomeNextTime.Checked; };
-      // Re-applies all texts so the form follows a language switch without being reopened.
-      Languages.Instance.LanguageChanged += delegate(Language language) {
+      // Re-applies all texts so the form follows a language switch without being reopened, until
+      // the form is disposed.
+      Action<Language> languageChanged = delegate(Language language) {
         InitializeTexts();
       };
+      Languages.Instance.LanguageChanged += languageChanged;
+      Disposed += delegate { Languages.Instance.LanguageChanged -= languageChanged; };
    }
     /// <summary>
     /// Do everything at the form initialize

@@ -229,16 +229,16 @@ namespace Dradavex.Hope.Controls.ActionLists
                 startdate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             if (enddate == DateTime.MinValue)
                 enddate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month));
-            PeriodSelectionForm ab = new PeriodSelectionForm();
+            using (PeriodSelectionForm ab = new PeriodSelectionForm())
             {
                 ab.Startdate = startdate;
                 ab.Enddate = enddate;
-            }
-            if (ab.ShowDialog(parentForm) == DialogResult.OK)
-            {
-                startdate = ab.Startdate;
-                enddate = ab.Enddate;
-                return true;
+                if (ab.ShowDialog(parentForm) == DialogResult.OK)
+                {
+                    startdate = ab.Startdate;
+                    enddate = ab.Enddate;
+                    return true;
+                }
             }
             return false;
         }
@@ -273,8 +273,8 @@ namespace Dradavex.Hope.Controls.ActionLists
                     InfoText = Translator.Get(ControlText.ActionControl, "PrintInfo"),
                     ClickAction = printAction
                 });   
-            ActionForm p = new ActionForm(actions);
-            p.ShowDialog(parentForm);
+            using (ActionForm p = new ActionForm(actions))
+                p.ShowDialog(parentForm);
         }
         #endregion
         #region EmailActions

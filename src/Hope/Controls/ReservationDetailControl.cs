@@ -496,11 +496,7 @@ namespace Dradavex.Hope.Controls
             UpdateCustomRateFlag(item.IsCustomRate);
 
             this.ucRate.DisableValueChangedEvent();
-            if (item.IsCustomRate)
-            {
-                this.ucRate.Value = item.Rate;
-            }
-            else if (item.Room != null)
+            if (!item.IsCustomRate && item.Room != null)
             {
                 string errorMessage;
                 // Uses the item's own dates, not the today/tomorrow defaults shown in the pickers.
@@ -517,14 +513,10 @@ namespace Dradavex.Hope.Controls
                         UpdateCustomRateFlag(true);
                     }
                 }
-
-                this.ucRate.Value = item.Rate;
             }
-            else
-            {
-                // Without a room the stored rate is shown as it is, not the box's old value.
-                this.ucRate.Value = item.Rate;
-            }
+            // The stored rate is shown in every case (custom, without a room, or not calculable),
+            // never the box's old value.
+            this.ucRate.Value = item.Rate;
             this.ucRate.EnableValueChangedEvent();
 
             this.ucPaymentMethod.Value = item.PaymentMethod;

@@ -204,7 +204,7 @@ namespace Dradavex.Config
             {
                 Interval = 1000
             };
-            _saveWait.Tick += (param0, param1) => SaveTimed();
+            _saveWait.Tick += (sender, e) => SaveTimed();
         }
 
 
@@ -226,7 +226,7 @@ namespace Dradavex.Config
             //reading the right nodes
             if (xmldoc.FirstChild.Name == "Config")
             {
-                foreach (XmlNode xmlnode in (xmldoc.FirstChild.ChildNodes))
+                foreach (XmlNode xmlnode in xmldoc.FirstChild.ChildNodes)
                 {
                     _items.Add(xmlnode.Name, xmlnode.InnerText);
                 }

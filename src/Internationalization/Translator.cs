@@ -160,10 +160,10 @@ namespace Dradavex.Internationalization
 
 			// Underscores become ampersands, which Windows Forms treats as mnemonic markers; e.g.
 			// "_File" shows F as the access key.
-			return ReplaceUnderscoreWithApesant(text);
+			return ReplaceUnderscoreWithAmpersand(text);
 		}
 
-		private static string ReplaceUnderscoreWithApesant(string text)
+		private static string ReplaceUnderscoreWithAmpersand(string text)
 		{
 			return text.Replace('_', '&');
 		}

@@ -34,11 +34,11 @@ namespace Dradavex.Internationalization
 			{
 				_activeTranslator = new Translator(language);
 				// Persisted so the next start reopens the same language.
-				Configurator.Set("ActiveLanguage", language.Filename);
+				Configurator.Set(Config.ActiveLanguage, language.Filename);
 			}
 			else
 			{
-				string filename = Configurator.GetString("ActiveLanguage", null);
+				string filename = Configurator.GetString(Config.ActiveLanguage, null);
 				_activeTranslator = new Translator(Languages.Instance.Find(filename) ?? Languages.Instance.DefaultLanguage);
 			}
 			

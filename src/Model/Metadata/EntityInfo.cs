@@ -127,34 +127,34 @@ namespace Dradavex.Model.Metadata
             this._defaultObjects = (DefaultObject[])type.GetCustomAttributes(typeof(DefaultObject), false);
             this._fieldInfos = new List<FieldInfo>(properties.Length);
 
-            foreach (var propgeninfo in properties)
+            foreach (var propertyInfo in properties)
             {
                 // IsHidden skips the IgnoreType check, so for recyclable types it is added even if
                 // marked ignored.
-                if (propgeninfo.Name == "IsHidden")
+                if (propertyInfo.Name == "IsHidden")
                 {
                     //Recyclable objects need a hidden field to move them to the recycle bin
                     if (type.IsDefined(typeof(RecyclableAttribute), false))
                     {
-                        this._fieldInfos.Add(FieldInfo.GetInfo(propgeninfo));
+                        this._fieldInfos.Add(FieldInfo.GetInfo(propertyInfo));
                     }
                 }
-                else if (!propgeninfo.IsDefined(typeof(Attributes.Type.IgnoreTypeAttribute), true))
+                else if (!propertyInfo.IsDefined(typeof(Attributes.Type.IgnoreTypeAttribute), true))
                 {
-                    this._fieldInfos.Add(FieldInfo.GetInfo(propgeninfo));
+                    this._fieldInfos.Add(FieldInfo.GetInfo(propertyInfo));
                 }
 
                 // The primary key is the property named Id, even when that property is ignored as
                 // a field; if none exists, PrimaryKeyFieldInfo stays null.
-                if (propgeninfo.Name == "Id")
+                if (propertyInfo.Name == "Id")
                 {
-                    this._primaryKeyFieldInfo = FieldInfo.GetInfo(propgeninfo);
+                    this._primaryKeyFieldInfo = FieldInfo.GetInfo(propertyInfo);
                 }
 
                 // If several properties carry DefaultSort, the last one in reflection order wins.
-                if (propgeninfo.IsDefined(typeof(DefaultSortAttribute), true))
+                if (propertyInfo.IsDefined(typeof(DefaultSortAttribute), true))
                 {
-                    this._defaultSortFieldInfo = FieldInfo.GetInfo(propgeninfo);
+                    this._defaultSortFieldInfo = FieldInfo.GetInfo(propertyInfo);
                 }
             }
         }
@@ -217,8 +217,8 @@ namespace Dradavex.Model.Metadata
         {
             if (_singleTypeInfo == null)
             {
-                var baseObject = (BaseObjectCollection)Activator.CreateInstance(_type);
-                _singleTypeInfo = GetInfo(baseObject.GetSingleType());
+                var collection = (BaseObjectCollection)Activator.CreateInstance(_type);
+                _singleTypeInfo = GetInfo(collection.GetSingleType());
             }
             return _singleTypeInfo;
         }

@@ -149,7 +149,7 @@ namespace Dradavex.Model.Objects {
     }
     public BaseObject FindById(string id) {
       int index = FindIndexById(id);
-      return index >= 0 ? (BaseObject) this[index] : null;
+      return index >= 0 ? this[index] : null;
     }
     /// <summary>
     /// Compares Id strings by value; returns -1 when nothing matches.

@@ -156,7 +156,7 @@ namespace Dradavex.Common
                     fieldInfo.SetValue(newObject, objectValue);
                 }
             }
-            return (T)(object)newObject;
+            return (T)newObject;
         }
     }
 }

@@ -148,13 +148,11 @@ namespace Dradavex.ORM.TableGenerator
                                 var value = property.Value.ToString();
                                 string[] colorValues = value.Split(',');
                                 // Color defaults are written as "r,g,b", for example "255,0,0".
-                                // Note that the second and third parts are named blue and green
-                                // but are passed in that order as FromArgb's green and blue.
                                 Int32 red = Convert.ToInt32(colorValues[0]);
-                                Int32 blue = Convert.ToInt32(colorValues[1]);
-                                Int32 green = Convert.ToInt32(colorValues[2]);
+                                Int32 green = Convert.ToInt32(colorValues[1]);
+                                Int32 blue = Convert.ToInt32(colorValues[2]);
 
-                                fields[property.Name].PropertyInfo.SetValue(obj, Color.FromArgb(red, blue, green), null);
+                                fields[property.Name].PropertyInfo.SetValue(obj, Color.FromArgb(red, green, blue), null);
                             }
                             else if (fields[property.Name].PropertyInfo.PropertyType == typeof(DateTime))
                             {

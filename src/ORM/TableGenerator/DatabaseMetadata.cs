@@ -129,7 +129,7 @@ namespace Dradavex.ORM.TableGenerator
                 {
                     foreach (var defaultObject in entityInfo.Info.DefaultObjects)
                     {
-                        var obj = (BaseObject)Activator.CreateInstance(entityInfo.Info.Type);
+                        var item = (BaseObject)Activator.CreateInstance(entityInfo.Info.Type);
 
                         var fields = new Dictionary<string, FieldInfo>();
 
@@ -152,7 +152,7 @@ namespace Dradavex.ORM.TableGenerator
                                 Int32 green = Convert.ToInt32(colorValues[1]);
                                 Int32 blue = Convert.ToInt32(colorValues[2]);
 
-                                fields[property.Name].PropertyInfo.SetValue(obj, Color.FromArgb(red, green, blue), null);
+                                fields[property.Name].PropertyInfo.SetValue(item, Color.FromArgb(red, green, blue), null);
                             }
                             else if (fields[property.Name].PropertyInfo.PropertyType == typeof(DateTime))
                             {
@@ -160,13 +160,13 @@ namespace Dradavex.ORM.TableGenerator
                                 // Date defaults must be written as yyyyMMdd, for example
                                 // "20240131".
                                 DateTime dateTime = DateTime.ParseExact(value, "yyyyMMdd", null);
-                                fields[property.Name].PropertyInfo.SetValue(obj, dateTime, null);
+                                fields[property.Name].PropertyInfo.SetValue(item, dateTime, null);
                             }
                             else if (fields[property.Name].PropertyInfo.PropertyType == typeof(Boolean))
                             {
                                 var value = property.Value.ToString();
                                 bool booleanValue = Boolean.Parse(value);
-                                fields[property.Name].PropertyInfo.SetValue(obj, booleanValue, null);
+                                fields[property.Name].PropertyInfo.SetValue(item, booleanValue, null);
                             }
                             else if (fields[property.Name].PropertyInfo.PropertyType.IsSubclassOf(typeof(BaseObjectCollection)))
                             {
@@ -178,15 +178,15 @@ namespace Dradavex.ORM.TableGenerator
                                 foreach (var childId in values)
                                     childItems.Add(CreateDummyChild(childItems, childId));
 
-                                fields[property.Name].PropertyInfo.SetValue(obj, childItems, null);
+                                fields[property.Name].PropertyInfo.SetValue(item, childItems, null);
                             }
                             else
                             {
-                                fields[property.Name].PropertyInfo.SetValue(obj, property.Value, null);
+                                fields[property.Name].PropertyInfo.SetValue(item, property.Value, null);
                             }
                         }
 
-                        defaultValueObjects.Add(obj);
+                        defaultValueObjects.Add(item);
                     }
                 }
             }
@@ -200,9 +200,9 @@ namespace Dradavex.ORM.TableGenerator
 
                 try
                 {
-                    foreach (var obj in defaultValueObjects)
-                        if (!orm.Exists(obj.GetType(), obj.Id))
-                            orm.SaveInternal(obj, false);
+                    foreach (var item in defaultValueObjects)
+                        if (!orm.Exists(item.GetType(), item.Id))
+                            orm.SaveInternal(item, false);
                 }
                 finally
                 {

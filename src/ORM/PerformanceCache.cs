@@ -33,7 +33,7 @@ namespace Dradavex.ORM
             {
                 if (_performanceCache.ContainsKey(key))
                 {
-                    return (BaseObject)_performanceCache[key];
+                    return _performanceCache[key];
                 } else
                 {
                     return null;

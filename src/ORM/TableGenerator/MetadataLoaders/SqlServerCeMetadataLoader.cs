@@ -37,7 +37,7 @@ namespace Dradavex.ORM.TableGenerator.MetadataLoaders
                         string tablename = reader[0].ToString().Trim();
                         if (!_ignoreTables.Contains(tablename.ToUpperInvariant()))
                         {
-                            tables.Add(new Table((tablename)));
+                            tables.Add(new Table(tablename));
                         }
                     }
                 }

@@ -42,13 +42,13 @@ namespace Dradavex.ORM.Helpers
                 foreach(string id in list)
                 {
                     // A child id with no loaded object yields null and is skipped.
-                    BaseObject obj = relationCache.GetChildObject(orm, childType.Type, id);
-                    if (obj != null)
+                    BaseObject child = relationCache.GetChildObject(orm, childType.Type, id);
+                    if (child != null)
                     {
                         // A duplicate join row would otherwise add the same child twice.
-                        if (!collection.Contains(obj.Id))
+                        if (!collection.Contains(child.Id))
                         {
-                            collection.Add(obj);
+                            collection.Add(child);
                         }
                     }
                 }

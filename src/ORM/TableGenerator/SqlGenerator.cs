@@ -21,9 +21,9 @@ namespace Dradavex.ORM.TableGenerator
             var childTypeInfo = FieldInfo.GetInfo(propertyInfo);
             EntityInfo eChild = childTypeInfo.GetSingleTypeInfo();
             var childType = eChild.Type;
-            var t1 = propertyInfo.ReflectedType;
+            var parentType = propertyInfo.ReflectedType;
             // The join table name must match RelationHelper's, so both sides map to one table.
-            string joinTablename = RelationHelper.GetJoinTablename(new DBEntityInfo(info.Info.GetSingleTypeInfo()), t1);
+            string joinTablename = RelationHelper.GetJoinTablename(new DBEntityInfo(info.Info.GetSingleTypeInfo()), parentType);
             // maak tabel voor join tussen deze 2 objecten
             StringBuilder joinSb = new StringBuilder();
             joinSb.AppendFormat("CREATE TABLE {0} (", joinTablename);
@@ -31,13 +31,13 @@ namespace Dradavex.ORM.TableGenerator
             // SaveMany2Many.
             joinSb.AppendFormat("{0}Id nvarchar(36) NOT NULL,", joinTablename);
             joinSb.AppendFormat("{0}Id nvarchar(36) NOT NULL,", childType.Name);
-            joinSb.AppendFormat("{0}Id nvarchar(36) NOT NULL);", t1.Name);
+            joinSb.AppendFormat("{0}Id nvarchar(36) NOT NULL);", parentType.Name);
             sqlList.Add(joinSb.ToString());
 
             var columnList = new List<string>(3);
             columnList.Add(string.Format("{0}Id", joinTablename));
             columnList.Add(string.Format("{0}Id", childType.Name));
-            columnList.Add(string.Format("{0}Id", t1.Name));
+            columnList.Add(string.Format("{0}Id", parentType.Name));
             // Each of the three join columns gets its own index.
             GenerateIndexes(sqlList, columnList, joinTablename);
         }
@@ -107,29 +107,29 @@ namespace Dradavex.ORM.TableGenerator
             List<string> indexColumns = new List<string>(1);
             indexColumns.Add(type.Name + "Id");
 
-            foreach (FieldInfo propertyInfo in entityInfo.Info.FieldInfos)
+            foreach (FieldInfo fieldInfo in entityInfo.Info.FieldInfos)
             {
-                if (propertyInfo.Name == BaseObject.Properties.IsHidden.Name)
+                if (fieldInfo.Name == BaseObject.Properties.IsHidden.Name)
                 {
                     continue;
                 }
 
                 // Properties without a column are left out of the table.
-                if (!propertyInfo.HasColumn)
+                if (!fieldInfo.HasColumn)
                 {
                     continue;
                 }
 
-                DBFieldInfo info = new DBFieldInfo(propertyInfo);
+                DBFieldInfo info = new DBFieldInfo(fieldInfo);
 
-                if (propertyInfo.IsBaseObjectCollection())
+                if (fieldInfo.IsBaseObjectCollection())
                 {
                     // many 2 many join table
-                    if (propertyInfo.IsManyToManyRelation)
+                    if (fieldInfo.IsManyToManyRelation)
                     {
                         // Join tables are created only if absent; existing ones are marked
                         // processed.
-                        CheckJoinTable(type, propertyInfo.PropertyInfo, tables, sqlList);
+                        CheckJoinTable(type, fieldInfo.PropertyInfo, tables, sqlList);
                     }
 
                     // in een one 2 many relatie (collection) wordt de relatie naar deze ouder
@@ -139,13 +139,13 @@ namespace Dradavex.ORM.TableGenerator
                 else
                 {
 
-                    if (propertyInfo.IsBaseObject())
+                    if (fieldInfo.IsBaseObject())
                     {
                         // References to other objects are indexed for lookups by foreign id.
                         indexColumns.Add(info.Columnname);
                     }
 
-                    ColumnDefinition col = fieldTypeHandler.GetColumnDefinition(propertyInfo);
+                    ColumnDefinition col = fieldTypeHandler.GetColumnDefinition(fieldInfo);
                     sb.AppendFormat(", {0} ", col.ToFieldSql());
                 }
             }

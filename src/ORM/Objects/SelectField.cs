@@ -29,8 +29,7 @@ namespace Dradavex.ORM.Objects
                 // number gives true, e.g. 1 or -1 both give true.
                 if (_info.PropertyInfo.PropertyType == typeof (bool))
                 {
-                    var v = Convert.ToInt16(value) == 0 ? false : true;
-                    _info.PropertyInfo.SetValue(item, v, null);
+                    _info.PropertyInfo.SetValue(item, Convert.ToInt16(value) != 0, null);
                 }
                 else
                 {

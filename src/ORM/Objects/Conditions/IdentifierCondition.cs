@@ -21,8 +21,8 @@ namespace Dradavex.ORM.Objects.Conditions {
 		/// <summary>
 		/// The value is bound as given. Null binds as DBNull through Parameter.
 		/// </summary>
-		public IdentifierCondition(DBEntityInfo _entityInfo, object value) {
-			this._entityInfo = _entityInfo;
+		public IdentifierCondition(DBEntityInfo entityInfo, object value) {
+			this._entityInfo = entityInfo;
 			_value = value;
 		}
 

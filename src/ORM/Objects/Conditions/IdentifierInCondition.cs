@@ -18,8 +18,8 @@ namespace Dradavex.ORM.Objects.Conditions {
 			get { return _inList; }
 		}
 
-		public IdentifierInCondition(DBEntityInfo _entityInfo, string[] inList) {
-			this._entityInfo = _entityInfo;
+		public IdentifierInCondition(DBEntityInfo entityInfo, string[] inList) {
+			this._entityInfo = entityInfo;
 			_inList = inList;
 		}
 

@@ -21,10 +21,10 @@ namespace Dradavex.ORM.Objects.Conditions
             get { return _info; }
         }
 
-        public InCondition(DBFieldInfo _info, object[] valueList)
+        public InCondition(DBFieldInfo info, object[] valueList)
         {
             _valueList = valueList;
-            this._info = _info;
+            this._info = info;
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace Dradavex.Reporting.Data.GroupByReferrerReport
                 section.AddParagraph("");
                 var par = section.AddParagraph(gi.Value);
                 // Group headings are three points larger than the document's normal font size.
-                par.Format.Font.Size = ((float)section.Document.Styles.Normal.Font.Size) + 3;
+                par.Format.Font.Size = section.Document.Styles.Normal.Font.Size + 3;
                 par.Format.Borders.Bottom.Visible = true;
                 par.Format.Borders.Bottom.Width = new Unit(0.5, UnitType.Point);
                 var table = CreateTable(section);

@@ -179,12 +179,11 @@ namespace Dradavex.Reporting.Data.RoomOccupancyReport
                                                 int i1 = sumColumns.FindIndex(item => item.Name == parts[1]);
                                                 // Uses the integer sum when it is non-zero and falls
                                                 // back to the decimal sum otherwise.
-                                                decimal totalAmount = rowData.CalculatedCells[i1].Integer;
-                                                if (totalAmount == 0)
+                                                decimal nightsBooked = rowData.CalculatedCells[i1].Integer;
+                                                if (nightsBooked == 0)
                                                 {
-                                                    totalAmount = rowData.CalculatedCells[i1].Decimal;
+                                                    nightsBooked = rowData.CalculatedCells[i1].Decimal;
                                                 }
-                                                decimal nightsBooked = totalAmount;
                                                 // Booked nights as a share of the report range in
                                                 // days; for 15 nights over a 30-day range this gives
                                                 // 50, shown as "50%". A range of no length gives 0.

@@ -22,13 +22,13 @@ namespace Dradavex.Reporting.Data.RoomStatusChangeReport.Data
     {
         public LineData FindOrCreate(string text, int numberOfColumns)
         {
-            LineData rowData = Find(item => item.Text.Equals(text, System.StringComparison.OrdinalIgnoreCase ));
-            if (rowData == null)
+            LineData lineData = Find(item => item.Text.Equals(text, System.StringComparison.OrdinalIgnoreCase ));
+            if (lineData == null)
             {
-                rowData = new LineData(text, numberOfColumns);
-                Add(rowData);
+                lineData = new LineData(text, numberOfColumns);
+                Add(lineData);
             }
-            return rowData;
+            return lineData;
         }
 
         public void SortOnText()

@@ -74,7 +74,7 @@ namespace Dradavex.Reporting.Data.InvoiceReport
 
                     int xOffset = 0;
                     int yOffset = 0;
-                    int offsetX = 0;
+                    int columnIndex = 0;
                     for (int i = 0; i < repeated; i++)
                     {
                         if (showStatistics != "1")
@@ -104,16 +104,16 @@ namespace Dradavex.Reporting.Data.InvoiceReport
                         // Fills the columns of a row left to right, then moves down by the height
                         // and starts a new page section when the next block would pass the page
                         // height; a totals section only sums here and takes no room.
-                        if (offsetX + 1 < columns)
+                        if (columnIndex + 1 < columns)
                         {
-                            offsetX++;
+                            columnIndex++;
                             // With two columns each block is shifted by 265 points.
                             xOffset += PageWidthInPixels/columns;
                         }
                         else
                             if (height > 0 && showStatistics != "1")
                             {
-                                offsetX = 0;
+                                columnIndex = 0;
                                 yOffset += height;
                                 xOffset = 0;
                                 if (iy + yOffset + height > PageHeightInPixels)

@@ -71,7 +71,7 @@ namespace Dradavex.View.WinForms.Generic
 		{
 			InitializeActions();
 			ucItems.ItemSelected += EditItemAndReloadView;
-			btnClose.Click += (param0, param1) => Close();
+			btnClose.Click += (sender, e) => Close();
 			HookConfig(typeof(T));
 		}
 

@@ -80,7 +80,7 @@ namespace Dradavex.View.WinForms.Generic
             _actionListControl.GetValue += ucFilterControl.GetValue;
             // Actions read the selection on demand, so they always see the filter's current
             // selection.
-            _actionListControl.GetBaseObjects += () => { return ucFilterControl.SelectedObjects.ConvertAll(item => item as BaseObject); };
+            _actionListControl.GetBaseObjects += () => { return ucFilterControl.SelectedObjects; };
             ucFilterControl.ItemSelectedChanged += _actionListControl.SelectionChanged;
 
             var originalAnchorFilterControl = ucFilterControl.Anchor;

@@ -47,7 +47,7 @@ namespace Dradavex.View.WinForms.Generic
 			ac.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
 			// The panel pulls the current selection on demand instead of holding a copy, so it
 			// always sees what is selected now.
-			ac.GetBaseObjects += delegate { return ucItems.SelectedObjects.ConvertAll(item => (BaseObject) item); };
+			ac.GetBaseObjects += delegate { return ucItems.SelectedObjects; };
 			ucItems.ItemSelectedChanged += ac.SelectionChanged;
 
 			var anchorUc = ucItems.Anchor;

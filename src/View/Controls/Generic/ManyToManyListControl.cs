@@ -262,11 +262,11 @@ namespace Dradavex.View.Controls.Generic
             Hash<string> selectedItemsAfter = new Hash<string>();
             foreach (ListViewItem item in lvItems.Items)
             {
-                var companyInvoice = (BaseObject)item.Tag;
-                var invoice = items.FindById(companyInvoice.Id);
-                if (invoice == null)
-                    items.Add(companyInvoice);
-                selectedItemsAfter.Add(companyInvoice.Id);
+                var listedItem = (BaseObject)item.Tag;
+                var existingItem = items.FindById(listedItem.Id);
+                if (existingItem == null)
+                    items.Add(listedItem);
+                selectedItemsAfter.Add(listedItem.Id);
             }
 
             // Walks backwards so that RemoveAt only shifts entries already checked. Matching is by

@@ -38,12 +38,12 @@ namespace Dradavex.View.Handlers.ViewHandlers
 
         public override bool RefreshView(BaseObject baseObject)
         {
-            var doubleValue = _fieldInfo.Info.GetValue<decimal?>(baseObject);
-            if (doubleValue != null)
+            var decimalValue = _fieldInfo.Info.GetValue<decimal?>(baseObject);
+            if (decimalValue != null)
             {
                 // Resetting to 0 first forces the display to refresh when the value is unchanged.
                 View.Value = 0;
-                View.Value = (decimal)doubleValue;
+                View.Value = (decimal)decimalValue;
             }
             else
                 ClearView();

@@ -198,9 +198,9 @@ namespace Dradavex.View.Handlers.ViewHandlers
                         selectedIds.Remove(baseObjectCollection[i].Id);
                     }
                 }
-                foreach (var baseObject in selectedIds)
+                foreach (var pair in selectedIds)
                 {
-                    baseObjectCollection.Add(baseObject.Value);
+                    baseObjectCollection.Add(pair.Value);
                 }
                 return true;
             }

@@ -64,24 +64,24 @@ namespace Dradavex.View.WinForms.Generic
         {
             // The action panel comes from a throwaway instance of the filtered type; types that
             // return no ActionListControl get no panel and the form keeps its size.
-            var _actionListControl = ReflectionHelper.CreateInstance(ucFilterControl.BaseObjectType).GetActionListControl(Model.Enumerations.ScreenType.Overview) as ActionListControl;
+            var actionListControl = ReflectionHelper.CreateInstance(ucFilterControl.BaseObjectType).GetActionListControl(Model.Enumerations.ScreenType.Overview) as ActionListControl;
 
-            if (_actionListControl == null) return;
+            if (actionListControl == null) return;
 
-            _actionListControl.Width = 200;
+            actionListControl.Width = 200;
             // Placed just past the current right edge, which becomes visible once the form is
             // widened below.
-            _actionListControl.Location = new System.Drawing.Point(this.Width - 16, 12);
+            actionListControl.Location = new System.Drawing.Point(this.Width - 16, 12);
             // Stretches from y=12 down to the bottom of the close button, spanning the filter
             // area, separator gap and button row.
-            _actionListControl.Height = btnClose.Location.Y + btnClose.Height - _actionListControl.Location.Y;
-            _actionListControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+            actionListControl.Height = btnClose.Location.Y + btnClose.Height - actionListControl.Location.Y;
+            actionListControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
 
-            _actionListControl.GetValue += ucFilterControl.GetValue;
+            actionListControl.GetValue += ucFilterControl.GetValue;
             // Actions read the selection on demand, so they always see the filter's current
             // selection.
-            _actionListControl.GetBaseObjects += () => { return ucFilterControl.SelectedObjects; };
-            ucFilterControl.ItemSelectedChanged += _actionListControl.SelectionChanged;
+            actionListControl.GetBaseObjects += () => { return ucFilterControl.SelectedObjects; };
+            ucFilterControl.ItemSelectedChanged += actionListControl.SelectionChanged;
 
             var originalAnchorFilterControl = ucFilterControl.Anchor;
             var originalAnchorLblLine = lblLine.Anchor;
@@ -89,15 +89,15 @@ namespace Dradavex.View.WinForms.Generic
             // Anchoring only to the left while widening keeps the filter and separator at their
             // current width instead of stretching into the new panel's space.
             ucFilterControl.Anchor = lblLine.Anchor = AnchorStyles.Left;
-            this.Width += _actionListControl.Width + 5;
+            this.Width += actionListControl.Width + 5;
             ucFilterControl.Anchor = originalAnchorFilterControl;
             lblLine.Anchor = originalAnchorLblLine;
 
             // The right-anchored close button moved right with the widening; shifting it back by
             // the panel width keeps it under the filter area.
-            btnClose.Location = new System.Drawing.Point(btnClose.Location.X - _actionListControl.Width, btnClose.Location.Y);
+            btnClose.Location = new System.Drawing.Point(btnClose.Location.X - actionListControl.Width, btnClose.Location.Y);
 
-            this.Controls.Add(_actionListControl);
+            this.Controls.Add(actionListControl);
         }
 
         protected override string GetName()

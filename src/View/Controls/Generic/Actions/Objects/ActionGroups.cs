@@ -11,9 +11,9 @@ namespace Dradavex.View.Controls.Generic.Actions.Objects
         /// </summary>
         public IEnumerable<Action> GetActions(DependencyState state)
         {
-            foreach (var actions in from @group in this from item in @group.Actions where item.State == state select item)
+            foreach (var action in from @group in this from item in @group.Actions where item.State == state select item)
             {
-                yield return actions;
+                yield return action;
             }
         }
 
@@ -22,9 +22,9 @@ namespace Dradavex.View.Controls.Generic.Actions.Objects
         /// </summary>
         public IEnumerable<Action> GetActions()
         {
-            foreach (var actions in from @group in this from item in @group.Actions select item)
+            foreach (var action in from @group in this from item in @group.Actions select item)
             {
-                yield return actions;
+                yield return action;
             }
         }
     }

@@ -85,7 +85,7 @@ namespace Dradavex.View.Controls.Custom
 		
 		#region Event
 		public event FileRenamedEventHandler FileRenamed;
-		public delegate void FileRenamedEventHandler(string oldFilname, string newFilename);	
+		public delegate void FileRenamedEventHandler(string oldFilename, string newFilename);	
 		protected void OnFileRenamed(string oldFilename, string newFilename) { if(FileRenamed != null) FileRenamed(oldFilename, newFilename); }
 		#endregion
 
@@ -111,12 +111,12 @@ namespace Dradavex.View.Controls.Custom
 		private void RefreshView()
 		{
 			txtFilename.Text = System.IO.Path.GetFileName(_filename);
-			SetSaveble();
+			SetSaveable();
 		}
 
 		private void txtFilename_TextChanged(object sender, System.EventArgs e)
 		{
-			SetSaveble();
+			SetSaveable();
 		}
 
 		private void picSave_Click(object sender, System.EventArgs e)
@@ -128,7 +128,7 @@ namespace Dradavex.View.Controls.Custom
 		/// The save icon shows only for a non-empty name that differs from the current one. The box
 		/// then shrinks to make room: 122 - 16 - 4 = 102.
 		/// </summary>
-		private void SetSaveble()
+		private void SetSaveable()
 		{
 			if(txtFilename.Text != System.IO.Path.GetFileName(_filename) && txtFilename.Text.Length > 0)
 			{		

@@ -59,15 +59,13 @@ namespace Dradavex.View.Metadata {
             // Passes inherit=true, unlike HasSpan's false, so an inherited attribute can be
             // returned here while HasSpan reports false. With no attribute at all GetValue(0)
             // throws IndexOutOfRangeException, so check HasSpan first.
-            Dradavex.Model.Attributes.View.SpanAttribute returnedValue = (Dradavex.Model.Attributes.View.SpanAttribute)this._info.PropertyInfo.GetCustomAttributes(typeof(Dradavex.Model.Attributes.View.SpanAttribute), true).GetValue(0);
-            return returnedValue;
+            return (Dradavex.Model.Attributes.View.SpanAttribute)this._info.PropertyInfo.GetCustomAttributes(typeof(Dradavex.Model.Attributes.View.SpanAttribute), true).GetValue(0);
         }
 
         public Dradavex.Model.Attributes.View.SectionAttribute GetSection() {
             // Same rule as GetSpan: guard with HasSection, whose lookup ignores inherited
             // attributes.
-            Dradavex.Model.Attributes.View.SectionAttribute returnedValue = (Dradavex.Model.Attributes.View.SectionAttribute)this._info.PropertyInfo.GetCustomAttributes(typeof(Dradavex.Model.Attributes.View.SectionAttribute), true).GetValue(0);
-            return returnedValue;
+            return (Dradavex.Model.Attributes.View.SectionAttribute)this._info.PropertyInfo.GetCustomAttributes(typeof(Dradavex.Model.Attributes.View.SectionAttribute), true).GetValue(0);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Dradavex.View.Controls.Generic
 		private void DropDown_KeyDown(Object sender, KeyEventArgs e)
 		{
 			DropDownEx dd = (DropDownEx)sender;
-			if ((e.KeyCode == Keys.Down || e.KeyCode == Keys.Up))
+			if (e.KeyCode == Keys.Down || e.KeyCode == Keys.Up)
 			{
 				if (!dd.DroppedDown)
 				{

@@ -187,7 +187,7 @@ namespace Dradavex.View.Controls.Generic
             {
                 _addLink = new LinkLabel()
                 {
-                    Text = Translator.Get(ControlText.ManyToManyList, "AddItem", new string[] { Translator.Get(CountType.Singular, _selectedItems.GetSingleType()) }),
+                    Text = Translator.Get(ControlText.ManyToManyList, "AddItem", Translator.Get(CountType.Singular, _selectedItems.GetSingleType())),
                     AutoSize = true, Visible = this.Enabled
                 };
                 _addLink.Click += (sender, e) => { this.AddItem(); };
@@ -199,7 +199,7 @@ namespace Dradavex.View.Controls.Generic
             }
             else
             {
-                var item = (ListViewItem)lvItems.Items[lvItems.Items.Count - 1];
+                var item = lvItems.Items[lvItems.Items.Count - 1];
                 var x = item.Bounds.X + 5;
                 var y = item.Bounds.Bottom + 3;
                 if (y + _addLink.Height + 5 > lvItems.Height)

@@ -31,9 +31,9 @@ namespace Dradavex.View.Handlers.ViewHandlers
             {
                 // Any view type other than DropDown is read as the text-box wrapper.
                 if (this._viewType == BaseObjectTypeView.DropDown)
-                    return ((WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>)_view).InnerControl as SelectObjectControl;
+                    return ((WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>)_view).InnerControl;
                 else
-                    return ((WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>)_view).InnerControl as SelectObjectControl;
+                    return ((WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>)_view).InnerControl;
             }
         }
 
@@ -59,14 +59,12 @@ namespace Dradavex.View.Handlers.ViewHandlers
             // drop-down.
             if (this._viewType == BaseObjectTypeView.TextBox)
             {
-                var view = new WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
-                this._view = view;
+                this._view = new WithLabelBase<TextBoxSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
                 ViewHelper.HookEventToSelectDeselectOnEnter((TextBoxSelectObjectControl)View);
             }
             else
             {
-                var view = new WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
-                this._view = view;
+                this._view = new WithLabelBase<DropDownSelectObjectControl, SelectObjectControl>(this._fieldInfo.Info);
                 ViewHelper.HookEventToSelectDeselectOnEnter((DropDownSelectObjectControl)View);
             }
 

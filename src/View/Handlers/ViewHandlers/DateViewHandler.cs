@@ -13,7 +13,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
     {
         public DateViewHandler(FieldInfo fieldInfo, bool @readonly, TypeAttribute typeAttribute) : base(fieldInfo, @readonly, typeAttribute) { }
 
-        DateTimePickerEx View { get { return ((WithLabelBase<DateTimePickerEx, DateTime?>)(object)_view).InnerControl; } }
+        DateTimePickerEx View { get { return ((WithLabelBase<DateTimePickerEx, DateTime?>)_view).InnerControl; } }
 
         protected override bool HasValue { get {return View.Value.HasValue; } }
 

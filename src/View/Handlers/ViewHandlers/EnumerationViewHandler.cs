@@ -82,7 +82,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
             /// </summary>
             public override string ToString()
             {
-                return Translator.Get((object)Value);
+                return Translator.Get(Value);
             }
         }
     }

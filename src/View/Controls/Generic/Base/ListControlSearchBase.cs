@@ -129,14 +129,12 @@ namespace Dradavex.View.Controls.Generic.Base
             //check if all parts are in one row
             //make one string of all row values
             var sb = new StringBuilder();
-            var values = new System.Collections.Generic.List<string>(fiList.Count);
             foreach (var fi in fiList)
             {
                 // Values are joined with spaces, so a word can also match across two adjacent
                 // columns, e.g. "ab cd" matches "ab" by "cd".
                 var s = GetStringValue(fi, item);
                 sb.AppendFormat("{0} ", s);
-                values.Add(s);
             }
 
             string haystack = sb.ToString().ToLowerInvariant();

@@ -32,7 +32,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
         public MemoSectionViewHandler(FieldInfo fieldInfo, bool @readonly, TypeAttribute typeAttribute)
             : base(fieldInfo, @readonly, typeAttribute)
         {
-            _span.SetSpan(4, 255);
+            _span.SetSpan(4, byte.MaxValue);
         }
 
         protected override bool HasValue

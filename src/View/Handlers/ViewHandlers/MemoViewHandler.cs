@@ -19,8 +19,7 @@ namespace Dradavex.View.Handlers.ViewHandlers
         public MemoViewHandler(FieldInfo fieldInfo, bool @readonly, TypeAttribute typeAttribute)
             : base(fieldInfo, @readonly, typeAttribute)
         {
-            // Span arguments are passed as 4 and 255.
-            _span.SetSpan(4, 255);
+            _span.SetSpan(4, byte.MaxValue);
         }
 
         protected override bool HasValue

@@ -12,7 +12,7 @@ namespace Dradavex.View.Controls.Generic.Base
     /// Base class for a detailfilter-control. A detailfilter is a control 
     /// that allows users to search objects by date-range, category or attribute
     /// </summary>
-    /// <seealso cref="Dradavex.View.Controls.Generic.Base.UserControlBase" />
+    /// <seealso cref="Dradavex.View.Controls.UserControlBase" />
     public partial class DetailFilterControlBase : UserControlBase
     {
         #region Fields

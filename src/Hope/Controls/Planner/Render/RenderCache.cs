@@ -31,7 +31,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
         private Date _renderEndDate;
         private int? _monthHeaderHeight;
         private int? _rowHeaderWidth;
-        private int? _columnHeaderWidth;
+        private int? _columnHeaderHeight;
         private int? _columnWidth;
         private int? _totalNumberOfRows;
         private int? _numberOfVisibleRows;
@@ -202,17 +202,13 @@ namespace Dradavex.Hope.Controls.Planner.Render
             }
         }
 
-        /// <summary>
-        /// Returns a height although its backing field is named _columnHeaderWidth; ClearCache
-        /// resets that field, so keep the two in step when renaming.
-        /// </summary>
         public int ColumnHeaderHeight
         {
             get
             {
-                if (!_columnHeaderWidth.HasValue)
-                    _columnHeaderWidth = _calendar.RenderSettings.ColumnHeaderPainter.Height;
-                return _columnHeaderWidth.Value;
+                if (!_columnHeaderHeight.HasValue)
+                    _columnHeaderHeight = _calendar.RenderSettings.ColumnHeaderPainter.Height;
+                return _columnHeaderHeight.Value;
             }
         }
 
@@ -355,7 +351,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
         public void ClearCache()
         {
             _addRowIcon = null;
-            _columnHeaderWidth = null;
+            _columnHeaderHeight = null;
             _columnWidth = null;
             _dataArea = null;
             _firstVisibleRow = null;

@@ -49,24 +49,23 @@ namespace Dradavex.Hope.Controls.Planner.Render
             int offset = (calHeight - arrowSize.Height)/2;
 
             //Calculate left (back) arrow position
-            int width = x + _cache.RowHeaderWidth;
-            Size arrowSize4 = _cache.NavigationArrowSize;
+            int left = x + _cache.RowHeaderWidth;
             // The left arrow ends exactly where the row header ends.
-            width -= arrowSize4.Width;
+            left -= arrowSize.Width;
             int top = y + offset;
 
             // Set before PaintArrows, which receives only the Graphics and so takes the positions
             // from here.
-            _calendar.CalculationData.ColumnHeader.LeftArrow = new Rectangle(width,
+            _calendar.CalculationData.ColumnHeader.LeftArrow = new Rectangle(left,
                                                                              top,
                                                                              _cache.NavigationArrowSize.Width,
                                                                              _cache.NavigationArrowSize.Height);
 
             //Calculate right (next) arrow position
-            width = (x + _cache.DataArea.Right) + 2;
+            left = (x + _cache.DataArea.Right) + 2;
 
             // The right arrow starts 2 px past the data area's right edge.
-            _calendar.CalculationData.ColumnHeader.RightArrow = new Rectangle(width,
+            _calendar.CalculationData.ColumnHeader.RightArrow = new Rectangle(left,
                                                                               top,
                                                                               _cache.NavigationArrowSize.Width,
                                                                               _cache.NavigationArrowSize.Height);

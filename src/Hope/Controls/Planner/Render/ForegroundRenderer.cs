@@ -108,7 +108,6 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			Font fnt = new Font("Comic Sans MS", 10);
 			Size textSize = TextRenderer.MeasureText(g, twitter, fnt);
 
-			Boolean appendSuffix = false;
 			while (textSize.Width + image.Width > _calendar.Width - _calendar.Data.VScrollBar.Width)
 			{
 				if (twitter.Length == 0)
@@ -121,11 +120,6 @@ namespace Dradavex.Hope.Controls.Planner.Render
 				// plus icon fit left of the vertical scrollbar. If the text runs out, "..." is
 				// drawn even if it still does not fit.
 				twitter = twitter.Substring(0, twitter.Length - 1) + "...";
-				if (!appendSuffix)
-				{
-					appendSuffix = true;
-				}
-
 				twitter = twitter.Substring(0, twitter.Length - 3);
 				textSize = TextRenderer.MeasureText(g, twitter, fnt);
 			}
@@ -148,13 +142,13 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			}
 
 			Rectangle backgroundSize = new Rectangle(x + image.Width, y, textSize.Width + 4 + Dradavex.View.Icons.PngVault.Delete_16x16.Width, height);
-			Rectangle textSize2 = backgroundSize;
-			textSize2.Width = textSize.Width;
-			Rectangle closeSize = new Rectangle(textSize2.Right, y + (height - Dradavex.View.Icons.PngVault.Delete_16x16.Height) / 2, Dradavex.View.Icons.PngVault.Delete_16x16.Width, Dradavex.View.Icons.PngVault.Delete_16x16.Height);
+			Rectangle textBounds = backgroundSize;
+			textBounds.Width = textSize.Width;
+			Rectangle closeSize = new Rectangle(textBounds.Right, y + (height - Dradavex.View.Icons.PngVault.Delete_16x16.Height) / 2, Dradavex.View.Icons.PngVault.Delete_16x16.Width, Dradavex.View.Icons.PngVault.Delete_16x16.Height);
 
 			Painter.TwitterIcon(x, y + (height - image.Height) / 2, image, g);
 			Painter.TwitterBackground(border, backgroundSize, g);
-			Painter.TwitterMessage(textSize2, twitter, fnt, g);
+			Painter.TwitterMessage(textBounds, twitter, fnt, g);
 			
 			g.DrawImageUnscaled(Dradavex.View.Icons.PngVault.TwitterClose_16x16, closeSize);
 			fnt.Dispose();
@@ -167,14 +161,14 @@ namespace Dradavex.Hope.Controls.Planner.Render
 		private void RenderPopupAtMouseLocation(Graphics g, String s)
 		{
 			Size size = RenderHelper.GetSizeForText(s, _calendar.Font);
-			Rectangle r1 = new Rectangle(_calendar.CalculationData.Mouse.Location, size);
+			Rectangle textRectangle = new Rectangle(_calendar.CalculationData.Mouse.Location, size);
 			// The text box sits 8 px below and right of the cursor, with a 5 px border around it.
 			// Mouse (100,50) and text 60x20 give a text box (108,58,60,20) and a border
 			// (103,53,70,30).
-			r1.X += 8;
-			r1.Y += 8;
+			textRectangle.X += 8;
+			textRectangle.Y += 8;
 
-			Rectangle borderRectangle = r1;
+			Rectangle borderRectangle = textRectangle;
 			borderRectangle.X -= 5;
 			borderRectangle.Y -= 5;
 			borderRectangle.Width += 10;
@@ -185,7 +179,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			{
 				Int32 diff = borderRectangle.Right - _cache.DataArea.Right;
 				borderRectangle.X -= diff;
-				r1.X -= diff;
+				textRectangle.X -= diff;
 			}
 
 			//too far below
@@ -193,10 +187,10 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			{
 				Int32 diff = borderRectangle.Bottom - _cache.DataArea.Bottom;
 				borderRectangle.Y -= diff;
-				r1.Y -= diff;
+				textRectangle.Y -= diff;
 			}
 
-			Painter.PopupInformation(g, s, r1, borderRectangle);
+			Painter.PopupInformation(g, s, textRectangle, borderRectangle);
 		}
 
 		private void RenderReservationBarPopup(Graphics g)
@@ -250,9 +244,9 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			// would move.
 			for (Date j = _cache.RenderStartDate.Clone(); j <= _cache.RenderEndDate; j.AddDays(1))
 			{
-				DateTime j2 = j.GetAsDateTime();
+				DateTime date = j.GetAsDateTime();
 
-				if (HolidayTable.ContainsKey(j2))
+				if (HolidayTable.ContainsKey(date))
 				{
 					Int32 numberOfDaysUntilHoliday = j - _cache.RenderStartDate;
 
@@ -265,7 +259,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 					holidayArea.Height = _cache.ColumnHeaderHeight;
 					if (holidayArea.Contains(_cache.MouseLocation))
 					{
-						holidayText = HolidayTable[j2].Name;
+						holidayText = HolidayTable[date].Name;
 					}
 				}
 			}
@@ -275,9 +269,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 
 		private Rectangle CreateHolidayRectangle(Int32 x, Int32 y, Int32 numberOfDaysUntilHoliday)
 		{
-			Rectangle holidayArea = new Rectangle(x + (numberOfDaysUntilHoliday * _cache.ColumnWidth), y, _cache.ColumnWidth, _cache.TotalVisibleRowHeight + _cache.ColumnHeaderHeight);
-
-			return holidayArea;
+			return new Rectangle(x + (numberOfDaysUntilHoliday * _cache.ColumnWidth), y, _cache.ColumnWidth, _cache.TotalVisibleRowHeight + _cache.ColumnHeaderHeight);
 		}
 
 		private Dictionary<DateTime, Holiday> CreateHolidayHash()
@@ -378,8 +370,8 @@ namespace Dradavex.Hope.Controls.Planner.Render
 				return;
 			}
 
-			RowItem dc = _calendar.Data.RowItems.FindByRowHeader(row.RowHeader);
-			if (dc == null)
+			RowItem rowItem = _calendar.Data.RowItems.FindByRowHeader(row.RowHeader);
+			if (rowItem == null)
 			{
 				return;
 			}
@@ -393,8 +385,8 @@ namespace Dradavex.Hope.Controls.Planner.Render
 
 			// A cell valid for a new reservation gets the create tip; otherwise the edit tip for
 			// that overlap type is shown until its counter reaches 2.
-			PeriodOverlapType overlapType = dc.Data.OccupiedPeriods.HasOverlap(header.Date);
-			Rectangle rr2 = new Rectangle(header.Position.X, row.Position.Y, _cache.ColumnWidth, _cache.RowHeight);
+			PeriodOverlapType overlapType = rowItem.Data.OccupiedPeriods.HasOverlap(header.Date);
+			Rectangle activeCell = new Rectangle(header.Position.X, row.Position.Y, _cache.ColumnWidth, _cache.RowHeight);
 
 			Int32 maxProducedTipsPerSession = 2;
 
@@ -402,7 +394,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			{
 				if (Config.NumberOfReservationsCreatedWithCalendar < maxProducedTipsPerSession)
 				{
-					Painter.TipHowToCreateReservation(g, 0, _calendar.Height - tipHeight, _calendar.Width, tipHeight, rr2);
+					Painter.TipHowToCreateReservation(g, 0, _calendar.Height - tipHeight, _calendar.Width, tipHeight, activeCell);
 				}
 			}
 			else
@@ -441,7 +433,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
 
 				if (tipEnabled)
 				{
-					Painter.TipHowToEditReservation(g, 0, _calendar.Height - tipHeight, _calendar.Width, tipHeight, rr2, overlapType, maxProducedTipsPerSession);
+					Painter.TipHowToEditReservation(g, 0, _calendar.Height - tipHeight, _calendar.Width, tipHeight, activeCell, overlapType, maxProducedTipsPerSession);
 				}
 			}
 		}
@@ -471,14 +463,14 @@ namespace Dradavex.Hope.Controls.Planner.Render
 			}
 
 			//Determine the colour we should paint the hover area
-			RowItem dc = _calendar.Data.RowItems.FindByRowHeader(row.RowHeader);
+			RowItem rowItem = _calendar.Data.RowItems.FindByRowHeader(row.RowHeader);
 
-			if (dc == null)
+			if (rowItem == null)
 			{
 				return;
 			}
 
-			PeriodOverlapType overlapType = dc.Data.OccupiedPeriods.HasOverlap(header.Date);
+			PeriodOverlapType overlapType = rowItem.Data.OccupiedPeriods.HasOverlap(header.Date);
 			
 			//Check if overlaptype if valid
 			var isOverlapTypeValid = IsValidOverlapTypeForNewReservation(overlapType, header, _calendar.CalculationData.Mouse.Location);

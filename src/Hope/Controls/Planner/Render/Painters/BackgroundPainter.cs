@@ -66,8 +66,8 @@ namespace Dradavex.Hope.Controls.Planner.Render.Painters
                 {
                     // Steps back one day so the line is also highlighted when hovering over the
                     // previous month's header.
-                    Date gaDate = new Date(dt, -1);
-                    if(!mh.IsSame(gaDate.Month, gaDate.Year))
+                    Date previousDay = new Date(dt, -1);
+                    if(!mh.IsSame(previousDay.Month, previousDay.Year))
                     {
                         highLight = false;
                     }

@@ -195,15 +195,15 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
             ColumnHeader currentColumn =
                 _planner.CalculationData.ColumnHeader.Columns.GetByX(_planner.CalculationData.Mouse.Location.X);
 
-            RowHeaderPosition y =
+            RowHeaderPosition rowHeaderPosition =
                 _planner.CalculationData.RowHeaderPositions.GetByY(_planner.CalculationData.Mouse.Location.Y);
 
             // Outside any column or row the period is left as it is until the mouse comes back
             // over the grid.
-            if (currentColumn != null && y != null)
+            if (currentColumn != null && rowHeaderPosition != null)
             {
                 if (_previousSelectedColumn.Date != currentColumn.Date ||
-                    y.RowHeader.Identifier != PeriodMoving.RowHeader.Identifier)
+                    rowHeaderPosition.RowHeader.Identifier != PeriodMoving.RowHeader.Identifier)
                 {
                     // Changed	
                     _isChanged = true;
@@ -247,9 +247,9 @@ namespace Dradavex.Hope.Controls.Planner.Calculations.Actions.MouseClickActions
                             if (_moveType == MoveType.All || _moveType == MoveType.Rows)
                             {
                                 // Kamer is anders -> updaten
-                                if (PeriodMoving.RowHeader.Identifier != y.RowHeader.Identifier)
+                                if (PeriodMoving.RowHeader.Identifier != rowHeaderPosition.RowHeader.Identifier)
                                 {
-                                    PeriodMoving.Period.ParentRow = _planner.Data.RowItems.FindById(y.RowHeader.Identifier);
+                                    PeriodMoving.Period.ParentRow = _planner.Data.RowItems.FindById(rowHeaderPosition.RowHeader.Identifier);
                                     PeriodMoving.RowHeader = PeriodMoving.Period.ParentRow.Header;
                                 }
                             }

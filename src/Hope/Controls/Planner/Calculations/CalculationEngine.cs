@@ -62,7 +62,7 @@ namespace Dradavex.Hope.Controls.Planner.Calculations
                 {
                     // One wheel notch is 120 units and scrolls one row; the value is negated so
                     // that rolling forward moves up.
-                    int newValue = _planner.Data.VScrollBar.Value - _planner.CalculationData.Mouse.WheelDelta/120;
+                    int newValue = _planner.Data.VScrollBar.Value - _planner.CalculationData.Mouse.WheelDelta/CalculationData.SingleMouseDeltaValue;
                     // A value out of range is ignored rather than clamped, so a notch at either
                     // end does nothing.
                     if (newValue >= _planner.Data.VScrollBar.Minimum && newValue <= _planner.Data.VScrollBar.Maximum)
@@ -432,11 +432,10 @@ namespace Dradavex.Hope.Controls.Planner.Calculations
 
         public Date GetEndDate()
         {
-            int difference = -1;
             Rectangle DataArea = GetDataArea();
             // Subtracts one because the start date itself is the first column; for example, 10
             // columns with start day 1 gives an end at day 10.
-            int columnCount = difference + (DataArea.Width / _planner.RenderSettings.ColumnWidth);
+            int columnCount = DataArea.Width / _planner.RenderSettings.ColumnWidth - 1;
             _endDate = new Date(_planner.Data.StartDate, columnCount);
             return _endDate;
         }

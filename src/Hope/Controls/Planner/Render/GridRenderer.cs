@@ -88,8 +88,7 @@ namespace Dradavex.Hope.Controls.Planner.Render
         {
             int pathHeight = planner.RenderSettings.OccupiedBarPainter.Height;
             //calculate where the bar should start on the x-axis
-            int rowHeaderXStart;
-            rowHeaderXStart = x;
+            int rowHeaderXStart = x;
             // Bars start in the middle of their first day column: header width 100, start 3 days
             // after the render start and column width 20 give x + 100 + 60 + 10 = x + 170.
             x += _cache.RowHeaderWidth + (occupiedPeriod.StartDate - _cache.RenderStartDate) * _cache.ColumnWidth + _cache.ColumnWidth / 2;

@@ -101,7 +101,7 @@ namespace Dradavex.Hope.Controls.Planner.Render {
     /// </summary>
     private Point[] AddPoints(int x, int y, int startDay, int endDay, int daysInCurrentMonth) {
       int lineHeight = Painter.LineHeight;
-      int width = ((endDay - startDay + 1)) * _cache.ColumnWidth;
+      int width = (endDay - startDay + 1) * _cache.ColumnWidth;
       if (startDay == 1) {
         if (endDay == daysInCurrentMonth) {
           return new[] {

@@ -218,9 +218,7 @@ namespace Dradavex.Hope.Controls.Planner.Data.Objects
             for (int level = 0; level < int.MaxValue; level++)
             {
                 string ret = GetFormatedDateString(level, mi);
-                Size s = TextRenderer.MeasureText(ret, f);
-                int localWidth = s.Width;
-                if (localWidth < maxWidth || level == 4)
+                if (TextRenderer.MeasureText(ret, f).Width < maxWidth || level == 4)
                 {
                     return ret;
                 }

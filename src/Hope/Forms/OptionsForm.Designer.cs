@@ -205,7 +205,7 @@ namespace Dradavex.Hope.Forms
 		private Dradavex.View.Controls.WithLabel.CheckBoxWithLabelControl ucShowRoomTypeOnCalendar;
 		private Dradavex.View.Controls.WithLabel.DropDownFontsWithLabelControl ucCalendarFontName;
 		/// <summary>
-		/// The designer limits the size to 0 through 100 and starts it at 0. RefreshView then
+		/// The designer limits the size to 1 through 100 and starts it at 0. RefreshView then
 		/// replaces that with the configured size.
 		/// </summary>
 		private Dradavex.View.Controls.WithLabel.IntegerUpDownWithLabel ucCalendarFontSize;

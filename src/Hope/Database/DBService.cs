@@ -215,8 +215,8 @@ namespace Dradavex.Hope.Database {
 			ConditionGroup group = new ConditionGroup(OperationType.And);
 			// Inclusive on both ends, so reservations that only touch the range at its first or
 			// last day are included.
-			group.Conditions.Add(new ComparisonCondition(ComparisonType.LowerThenOrEqual, new DBFieldInfo(res.GetProperty("StartDate".ToString())), enddate));
-			group.Conditions.Add(new ComparisonCondition(ComparisonType.HigherThenOrEqual, new DBFieldInfo(res.GetProperty("EndDate".ToString())), startdate));
+			group.Conditions.Add(new ComparisonCondition(ComparisonType.LowerThenOrEqual, new DBFieldInfo(res.GetProperty("StartDate")), enddate));
+			group.Conditions.Add(new ComparisonCondition(ComparisonType.HigherThenOrEqual, new DBFieldInfo(res.GetProperty("EndDate")), startdate));
 			return (Reservations) GetItems(typeof (Reservations), res, group, res.GetProperty("StartDate"));
 		}
 
@@ -227,13 +227,13 @@ namespace Dradavex.Hope.Database {
 		public Reservations GetReservations(DateTime? startdate, DateTime? enddate, Room room, Guest guest) {
 			Type res = typeof(Reservation);
 			var group = new ConditionGroup(OperationType.And);
-			PropertyInfo startDateProperty = res.GetProperty("StartDate".ToString());
+			PropertyInfo startDateProperty = res.GetProperty("StartDate");
 
 			if (enddate != null) {
 				group.Conditions.Add(new ComparisonCondition(ComparisonType.LowerThenOrEqual, new DBFieldInfo(startDateProperty), enddate));
 			}
 			if (startdate != null) {
-				group.Conditions.Add(new ComparisonCondition(ComparisonType.HigherThenOrEqual, new DBFieldInfo(res.GetProperty("EndDate".ToString())), startdate));
+				group.Conditions.Add(new ComparisonCondition(ComparisonType.HigherThenOrEqual, new DBFieldInfo(res.GetProperty("EndDate")), startdate));
 			}
 			if (room != null) {
 				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(res.GetProperty("Room")), room));
@@ -270,17 +270,17 @@ namespace Dradavex.Hope.Database {
 			if (checkInDate != null) {
 				// Times are stripped, so the match works only because stored dates carry no time
 				// part.
-				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("StartDate".ToString())), ((DateTime) checkInDate).Date));
+				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("StartDate")), ((DateTime) checkInDate).Date));
 			}
 			if (checkOutDate != null) {
-				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("EndDate".ToString())), ((DateTime) checkOutDate).Date));
+				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("EndDate")), ((DateTime) checkOutDate).Date));
 			}
 			var res = (Reservations)GetItems(typeof(Reservations), typeof(Reservation), group);
 
-			var gli = new Guests();
+			var guests = new Guests();
 			// A guest with several matching reservations is added once per reservation.
-			foreach (var r in res) gli.Add(r.Guest);
-			return gli;
+			foreach (var r in res) guests.Add(r.Guest);
+			return guests;
 		}
 
 		public Reservations GetReservationsCheckingInOn(DateTime dt) {
@@ -298,10 +298,10 @@ namespace Dradavex.Hope.Database {
 		public Reservations GetReservations(DateTime? checkingInOn, DateTime? checkingOutOn) {
 			ConditionGroup group = new ConditionGroup(OperationType.And);
 			if (checkingInOn != null) {
-				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("StartDate".ToString())), ((DateTime) checkingInOn).Date));
+				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("StartDate")), ((DateTime) checkingInOn).Date));
 			}
 			if (checkingOutOn != null) {
-				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("EndDate".ToString())), ((DateTime) checkingOutOn).Date));
+				group.Conditions.Add(new ComparisonCondition(ComparisonType.Equal, new DBFieldInfo(typeof(Reservation).GetProperty("EndDate")), ((DateTime) checkingOutOn).Date));
 			}
 			return (Reservations) GetItems(typeof (Reservations), typeof (Reservation), group);
 		}

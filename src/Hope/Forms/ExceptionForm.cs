@@ -184,16 +184,16 @@ namespace Dradavex.Hope.Forms
             if (_errorToRemove == null) return 0;
             try
             {
-                string g = GetAsString(_errorToRemove);
+                string errorString = GetAsString(_errorToRemove);
                 // A report matching the previous one ignoring case is not posted again, but the
                 // error is still deleted.
-                if (g != null && !g.Equals(_previousErrorString, StringComparison.OrdinalIgnoreCase))
+                if (errorString != null && !errorString.Equals(_previousErrorString, StringComparison.OrdinalIgnoreCase))
                 {
                     WebHelper.PostToUrl("http://www.errorreports.example/errorreport.aspx", new List<KeyValuePair<string, string>>
                                                                                        {
-                                                                                           new KeyValuePair<string, string>("error", g)
+                                                                                           new KeyValuePair<string, string>("error", errorString)
                                                                                        });
-                    _previousErrorString = g;
+                    _previousErrorString = errorString;
                 }
 
                 // The error is deleted only after posting succeeds; if posting throws, the failure

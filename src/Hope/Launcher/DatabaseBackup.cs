@@ -33,12 +33,12 @@ namespace Dradavex.Hope.Launcher
                 string mostRecentBackUp = backupFiles[backupFiles.Count - 1];
                 // Skips the eight-character "Altavex_" prefix to keep the 15-character
                 // "yyyyMMdd_HHmmss" stamp.
-                string dateString = Path.GetFileNameWithoutExtension(backupFiles[backupFiles.Count - 1]).Substring(8, 15);
-                DateTime lastBackupData;
+                string dateString = Path.GetFileNameWithoutExtension(mostRecentBackUp).Substring(8, 15);
+                DateTime lastBackupDate;
 
                 //Check if the backup as made in the current frequency window
-                if (DateTime.TryParseExact(dateString, "yyyyMMdd_HHmmss", null, System.Globalization.DateTimeStyles.None, out lastBackupData) &&
-                    lastBackupData.AddDays(SystemSettings.DatabaseBackupFrequencyInDays) > DateTime.Now)
+                if (DateTime.TryParseExact(dateString, "yyyyMMdd_HHmmss", null, System.Globalization.DateTimeStyles.None, out lastBackupDate) &&
+                    lastBackupDate.AddDays(SystemSettings.DatabaseBackupFrequencyInDays) > DateTime.Now)
                     createBackup = false;
             }
 

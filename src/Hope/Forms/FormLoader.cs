@@ -80,8 +80,7 @@ namespace Dradavex.Hope.Forms
 		{
 			// persistToDatabase decides whether OK writes the object. With false, the changes stay
 			// on the object only, and the caller must save it.
-			System.Windows.Forms.Form f = new GenericEditForm(item, persistToDatabase);
-			return ShowDialog(parentForm, (FormBase)f);
+			return ShowDialog(parentForm, new GenericEditForm(item, persistToDatabase));
 		}
 
 		/// <summary>
@@ -91,8 +90,7 @@ namespace Dradavex.Hope.Forms
 			where T : BaseObject, new()
 			where C : BaseObjectTypedCollection<T>, new()
 		{
-			System.Windows.Forms.Form f = new GenericListForm<T, C>();
-			ShowDialog(parentForm, (FormBase)f);
+			ShowDialog(parentForm, new GenericListForm<T, C>());
 		}
 
 		/// <summary>
@@ -115,8 +113,7 @@ namespace Dradavex.Hope.Forms
 		{
 			// The recycle bin is built from runtime types, so the generic overload only forwards
 			// typeof(T) and typeof(C).
-			System.Windows.Forms.Form f = new GenericRecycleBinForm(singleType, collectionType);
-			ShowDialog(parentForm, (FormBase)f);
+			ShowDialog(parentForm, new GenericRecycleBinForm(singleType, collectionType));
 		}
 
 		/// <summary>
@@ -127,8 +124,7 @@ namespace Dradavex.Hope.Forms
 		internal static void ShowViewGeneric(System.Windows.Forms.Form parentForm, BaseObject item)
 		{
 			// The view form shows the object only. Its dialog result is ignored here.
-			System.Windows.Forms.Form f = new GenericViewForm(item);
-			ShowDialog(parentForm, (FormBase)f);
+			ShowDialog(parentForm, new GenericViewForm(item));
 		}
 
 

@@ -170,7 +170,7 @@ namespace Dradavex.Hope.Controls
 		{
 			Reservations reservations = DBService.Instance.GetReservations(plannerControl.Data.DataLoadedFrom.GetAsDateTime(), plannerControl.Data.DataLoadedUntil.GetAsDateTime());
 			Rooms allRooms = DBService.Instance.GetAll<Rooms>();
-			ReservationStatus status = DBService.Instance.Get<ReservationStatus>("9DCAD0B8-CFD6-11DE-8C90-3B5C55D89593");
+			ReservationStatus status = DBService.Instance.Get<ReservationStatus>(ReservationStatus.Unconfirmed);
 			// Reservations without their own status fall back to this status's colours, or to red
 			// with white text when it is absent.
 			Color reservationColor = (status != null) ? status.Color : Color.FromArgb(236, 0, 0);

@@ -64,7 +64,7 @@ namespace Dradavex.Hope.Controls
             Rooms rooms = DBService.Instance.GetAll<Rooms>();
 
             // Set default values to the reservations and rooms. They might get overwritten by actual information if available.
-            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>("9DCAD0B8-CFD6-11DE-8C90-3B5C55D89593");
+            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>(ReservationStatus.Unconfirmed);
             // If the default status record is missing, reservations without a status fall back to
             // this fixed red with white text.
             Color reservationDefaultColor = defaultStatus != null ? defaultStatus.Color : Color.FromArgb(236, 0, 0);

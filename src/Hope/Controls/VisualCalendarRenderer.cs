@@ -146,7 +146,7 @@ namespace Dradavex.Hope.Controls
             Reservations reservations = DBService.Instance.GetReservations(Data.DataLoadedFrom.GetAsDateTime(), Data.DataLoadedUntil.GetAsDateTime());
             Rooms rooms = DBService.Instance.GetAll<Rooms>();
 
-            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>("9DCAD0B8-CFD6-11DE-8C90-3B5C55D89593");
+            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>(ReservationStatus.Unconfirmed);
             // Reservations without a status use the default status colours, or fixed colours when
             // that status is missing.
             Color statusColor = defaultStatus != null ? defaultStatus.Color : Color.FromArgb(236, 0, 0);
@@ -255,7 +255,7 @@ namespace Dradavex.Hope.Controls
             Reservations reservations = DBService.Instance.GetReservations(Data.DataLoadedFrom.GetAsDateTime(), Data.DataLoadedUntil.GetAsDateTime());
             Rooms rooms = DBService.Instance.GetAll<Rooms>();
 
-            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>("9DCAD0B8-CFD6-11DE-8C90-3B5C55D89593");
+            ReservationStatus defaultStatus = DBService.Instance.Get<ReservationStatus>(ReservationStatus.Unconfirmed);
 
             Color statusColor = defaultStatus != null ? defaultStatus.Color : Color.FromArgb(236, 0, 0);
             Color statusTextColor = defaultStatus != null ? defaultStatus.TextColor : Color.White;

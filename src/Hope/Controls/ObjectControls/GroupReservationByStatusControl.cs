@@ -136,10 +136,10 @@ namespace Dradavex.Hope.Controls.ObjectControls
             switch (_type)
             {
                 case ControlType.Arriving:
-                    item = DBService.Instance.Get<GroupReservationByStatus>("1E4CA5D5-6CCF-452d-968A-4514614BAA98");
+                    item = DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.ArrivingObjectId);
                     break;
                 case ControlType.Leaving:
-                    item = DBService.Instance.Get<GroupReservationByStatus>("2A270BAD-0A04-4262-B1F5-53F85A65E05D");
+                    item = DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.LeavingObjectId);
                     break;
                 default:
                     throw new NotImplementedException();
@@ -167,9 +167,9 @@ namespace Dradavex.Hope.Controls.ObjectControls
             switch (_type)
             {
                 case ControlType.Arriving:
-                    return DBService.Instance.Get<GroupReservationByStatus>("1E4CA5D5-6CCF-452d-968A-4514614BAA98");
+                    return DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.ArrivingObjectId);
                 case ControlType.Leaving:
-                    return DBService.Instance.Get<GroupReservationByStatus>("2A270BAD-0A04-4262-B1F5-53F85A65E05D");
+                    return DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.LeavingObjectId);
                 default:
                     throw new NotImplementedException();
             }
@@ -214,12 +214,12 @@ namespace Dradavex.Hope.Controls.ObjectControls
             switch (_type)
             {
                 case ControlType.Arriving:
-                    filter = DBService.Instance.Get<GroupReservationByStatus>("1E4CA5D5-6CCF-452d-968A-4514614BAA98");
+                    filter = DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.ArrivingObjectId);
                     // Only the date of DateTime.Now at refresh time decides which bookings appear.
                     reservations = DBService.Instance.GetReservationsCheckingInOn(DateTime.Now);
                     break;
                 case ControlType.Leaving:
-                    filter = DBService.Instance.Get<GroupReservationByStatus>("2A270BAD-0A04-4262-B1F5-53F85A65E05D");
+                    filter = DBService.Instance.Get<GroupReservationByStatus>(GroupReservationByStatus.LeavingObjectId);
                     reservations = DBService.Instance.GetReservationsCheckingOutOn(DateTime.Now);
                     break;
                 default:

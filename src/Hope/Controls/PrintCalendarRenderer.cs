@@ -66,24 +66,15 @@ namespace Dradavex.Hope.Controls
 				{
 					// The handler runs once per printed page and carries its position in the
 					// captured start date, end date and row index.
-					DateTime datePage = startdate;
-					Rectangle marginBounds = e.MarginBounds;
-					Size size = marginBounds.Size;
-					int width = size.Width;
-					Rectangle marginBounds2 = e.MarginBounds;
-					Point location = marginBounds2.Location;
-					float width2 = width - location.X;
-					Rectangle marginBounds3 = e.MarginBounds;
-					Size size2 = marginBounds3.Size;
 					DateTime calendarEndDate;
-					Bitmap pageBitmap = Render(datePage, new SizeF(width2, size2.Height), showGuestNames, out calendarEndDate);
+					Bitmap pageBitmap = Render(startdate, new SizeF(e.MarginBounds.Width - e.MarginBounds.X, e.MarginBounds.Height), showGuestNames, out calendarEndDate);
 					e.Graphics.DrawImageUnscaled(pageBitmap, e.MarginBounds.Location);
 					// A page-sized calendar that stops before the end date means more dates
 					// remain; the next page starts the day after the last day drawn.
 					if (calendarEndDate < enddate)
 					{
 						e.HasMorePages = true;
-						startdate = calendarEndDate.AddDays(1.0);
+						startdate = calendarEndDate.AddDays(1);
 						return;
 					}
 					// The column pass ends here by redrawing the final date slice with a width
@@ -108,26 +99,19 @@ namespace Dradavex.Hope.Controls
 			}
 			catch (Exception exception)
 			{
-				Log.Error<SaveCalendarRenderer>(string.Format("Print calender failed: Startdate: {0}, Enddate: {1}, ShowGuestName: {2} {3}{4}", new object[]
-				{
-					startdateOriginal,
-					enddateOriginal,
-					showGuestNames,
-					Environment.NewLine,
-					exception
-				}));
+				Log.Error<SaveCalendarRenderer>(string.Format("Print calender failed: Startdate: {0}, Enddate: {1}, ShowGuestName: {2} {3}{4}", startdateOriginal, enddateOriginal, showGuestNames, Environment.NewLine, exception));
 				// Failures are logged and reported as false rather than thrown.
 				return false;
 			}
 		}
 		private Bitmap Render(DateTime startdate, DateTime enddate, bool showGuestNames)
 		{
-			return RenderCalenderControl(startdate, showGuestNames, (CalendarControl calendar) => calendar.GetSizeForEnddate(enddate, _numberOfRowsAvailable));
+			return RenderCalendarControl(startdate, showGuestNames, (CalendarControl calendar) => calendar.GetSizeForEnddate(enddate, _numberOfRowsAvailable));
 		}
 		private Bitmap Render(DateTime startdate, SizeF calendarSize, bool showGuestNames, out DateTime enddate)
 		{
 			CalendarControl calendar = null;
-			Bitmap bitmap = RenderCalenderControl(startdate, showGuestNames, delegate(CalendarControl c)
+			Bitmap bitmap = RenderCalendarControl(startdate, showGuestNames, delegate(CalendarControl c)
 			{
 				calendar = c;
 				return new Size((int)calendarSize.Width, (int)calendarSize.Height);
@@ -137,7 +121,7 @@ namespace Dradavex.Hope.Controls
 			enddate = calendar.CalculationEngine.GetEndDate().GetAsDateTime();
 			return bitmap;
 		}
-		private Bitmap RenderCalenderControl(DateTime startdate, bool showGuestNames, PrintCalendarRenderer.CalendarEventHandler getCalendarSize)
+		private Bitmap RenderCalendarControl(DateTime startdate, bool showGuestNames, CalendarEventHandler getCalendarSize)
 		{
 			CalendarControl plannerControl = new CalendarControl();
 			plannerControl.RenderType = Dradavex.Hope.Controls.Planner.Data.RenderType.Print;
@@ -155,7 +139,7 @@ namespace Dradavex.Hope.Controls
 			plannerControl.ReloadData();
 			// The sentinel means the row count per page is measured once, from the first rendered
 			// calendar, and reused for every later page.
-			if (this._numberOfRowsAvailable == 2147483647)
+			if (this._numberOfRowsAvailable == int.MaxValue)
 			{
 				this._numberOfRowsAvailable = plannerControl.GetNumberOfRowsForHeight(plannerControl.Size.Height);
 			}

@@ -19,7 +19,7 @@ namespace Dradavex.Hope.Controls
             var info = EntityInfo.GetInfo(item.GetType());
             // Expects the created type to have a field typed exactly as the parent's runtime type;
             // the first such field receives the parent.
-            var parentInfo = info.FieldInfos.Find(info1 => info1.CSharpType == _parent.GetType());
+            var parentInfo = info.FieldInfos.Find(fieldInfo => fieldInfo.CSharpType == _parent.GetType());
             parentInfo.SetValue<BaseObject>(item, _parent);
 
             var result = Forms.FormLoader.ShowEditGeneric(FindForm(), item, persistToDatabase);

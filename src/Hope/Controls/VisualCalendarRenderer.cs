@@ -226,13 +226,13 @@ namespace Dradavex.Hope.Controls
             }
 
             // Loop through left overs and remove them
-            foreach (string remainingReservations in occupiedPeriods.Keys)
+            foreach (string remainingReservationId in occupiedPeriods.Keys)
             {
                 // Each reservation lives in one row, so the search stops at the first row that
                 // removes it.
                 foreach (RowItem rowItem in Data.RowItems)
                 {
-                    if (rowItem.Data.OccupiedPeriods.RemoveById(remainingReservations))
+                    if (rowItem.Data.OccupiedPeriods.RemoveById(remainingReservationId))
                     {
                         // Removed
                         break;

@@ -6,7 +6,6 @@ using Dradavex.Model.Attributes;
 using Dradavex.Model.Attributes.Type;
 using Dradavex.Model.Attributes.View;
 using Dradavex.Internationalization;
-using DataType = Dradavex.Model.Attributes.Type.BaseObjectTypeView;
 using Dradavex.Hope.Database;
 using Dradavex.Model.Metadata;
 using Dradavex.Common.Objects;
@@ -25,7 +24,7 @@ namespace Dradavex.Hope.Objects
         private Room _room;
 
         [DefaultListColumn()]
-        [IsRequired(), BaseObjectType(View = DataType.DropDown, MainAction = MainAction.DropDown)]
+        [IsRequired(), BaseObjectType(View = BaseObjectTypeView.DropDown, MainAction = MainAction.DropDown)]
         public RatePeriod RatePeriod
         {
             get { return _ratePeriod; }

@@ -229,14 +229,14 @@ namespace Dradavex.Hope.Controls.ActionLists
                 startdate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             if (enddate == DateTime.MinValue)
                 enddate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month));
-            using (PeriodSelectionForm ab = new PeriodSelectionForm())
+            using (PeriodSelectionForm periodForm = new PeriodSelectionForm())
             {
-                ab.Startdate = startdate;
-                ab.Enddate = enddate;
-                if (ab.ShowDialog(parentForm) == DialogResult.OK)
+                periodForm.Startdate = startdate;
+                periodForm.Enddate = enddate;
+                if (periodForm.ShowDialog(parentForm) == DialogResult.OK)
                 {
-                    startdate = ab.Startdate;
-                    enddate = ab.Enddate;
+                    startdate = periodForm.Startdate;
+                    enddate = periodForm.Enddate;
                     return true;
                 }
             }

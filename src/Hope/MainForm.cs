@@ -954,7 +954,7 @@ namespace Dradavex.Hope
 			                                      	{
 			                                      		InitializeTexts();
 			                                      		foreach (ToolStripMenuItem menuItem in mnuToolsLanguage.DropDownItems)
-			                                      			menuItem.Checked = menuItem.Tag == (object) language;
+			                                      			menuItem.Checked = menuItem.Tag == language;
 			                                      	};
 
 			toolSave.Click += (sender, e) => SaveCalendar();

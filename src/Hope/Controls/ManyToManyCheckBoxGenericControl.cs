@@ -24,7 +24,7 @@ namespace Dradavex.Hope.Controls
         {
             Type type =  _fieldInfo.CSharpType;
 
-            EntityInfo info = Dradavex.Model.Metadata.EntityInfo.GetInfo( type );
+            EntityInfo info = EntityInfo.GetInfo( type );
             // For a collection field, the element type is created, not the collection.
             if ( info.IsBaseObjectCollection() )
             {

@@ -122,7 +122,7 @@ namespace Dradavex.Hope.Objects
         public override string ToShortString()
         {
             // Trim drops the space when the first name is empty, giving just the name.
-            return string.Format("{0} {1}", _name, _firstname).Trim(); ;
+            return string.Format("{0} {1}", _name, _firstname).Trim();
         }
 
         #endregion

@@ -132,10 +132,7 @@ namespace Dradavex.Hope.Objects
         if (ratePeriodHash.Contains(roomRate.RatePeriod.Id))
         {
           status.AddError(Translator.Get(ValidationText.RateDefinedMultipleTimes,
-            new[]
-            {
-              roomRate.RatePeriod.Name
-            }));
+              roomRate.RatePeriod.Name));
         }
         else
         {
@@ -150,11 +147,8 @@ namespace Dradavex.Hope.Objects
             {
               status.AddError(
                 Translator.Get(ValidationText.OverlappingRoomRate,
-                  new[]
-                  {
                     _roomRates[j].RatePeriod.Name,
-                    roomRate.RatePeriod.Name
-                  }));
+                    roomRate.RatePeriod.Name));
               break;
             }
           }
@@ -171,9 +165,7 @@ namespace Dradavex.Hope.Objects
     public override string ToShortString()
     {
       var result = new System.Text.StringBuilder(_name);
-      // Both sides are cast to BaseObject so the comparison uses that type's operator, not one
-      // declared on RoomType.
-      if ((BaseObject)_type != (BaseObject)null)
+      if (_type != null)
       {
         // Appends the type in brackets, e.g. "101 [Double]". With no type, only the name is
         // returned.

@@ -192,7 +192,7 @@ namespace Dradavex.Hope.Controls.ObjectControls
             {
                 reservations.SortOnGuest();
                 // One font is shared by every reservation control built in this refresh.
-                System.Drawing.Font font = new System.Drawing.Font(Config.CalendarFontName, (float)Config.CalendarFontSize);
+                System.Drawing.Font font = new System.Drawing.Font(Config.CalendarFontName, Config.CalendarFontSize);
                 for (int i = 0; i < reservations.Count; i++)
                 {
                     ReservationControl reservationControl = new ReservationControl(reservations[i], this.OnReservationClicked, font);

@@ -133,8 +133,9 @@ namespace Dradavex.ORM.QueryBuilding {
 		private static void ConvertToQuery(Query query, NotSelfCondition condition) {
 			var info = EntityInfo.GetInfo(condition.Item.GetType());
 
-			query.AppendFormat("{0}Id <> @{0}Id_{1}", info.Type.Name, query.ParameterCount);
-			query.AddParameter(string.Format("@{0}Id_{1}", info.Type.Name, query.ParameterCount), condition.Item.Id);
+			string parameter = info.Type.Name + "Id_" + query.ParameterCount;
+			query.AppendFormat("{0}Id <> @{1}", info.Type.Name, parameter);
+			query.AddParameter("@" + parameter, condition.Item.Id);
 		}
 	}
 }
